@@ -1,0 +1,300 @@
+using System;
+using System.Net;
+using System.Collections;
+using System.Net.Sockets;
+
+namespace EVNOTRA.Email
+{
+	// asp.net 发送mail类
+    /// <summary>
+	/// Summary description for SmtpMail.
+	/// </summary>
+	public class SmtpMail
+	{
+		/// <summary>
+		/// The TCP client is created with the instance; Disconnect closes it and sets the field to
+		/// null, and nothing in this class creates a new one.
+		/// </summary>
+		private SmtpServer smtpServer;
+		private TcpClient tcpClient = new TcpClient();
+		private NetworkStream netStream;
+
+		/// <summary>
+		/// constructor of SmtpMail
+		/// </summary>
+		public SmtpMail()
+		{
+			smtpServer = new SmtpServer();
+		}
+
+		/// <summary>
+		/// constructor of SmtpMail
+		/// </summary>
+		/// <param name="smtpServer">parameter of SmtpServer object</param>
+		public SmtpMail(SmtpServer smtpServer)
+		{
+			this.smtpServer = smtpServer;
+		}
+
+		/// <summary>
+		/// read/write property SmtpServer
+		/// </summary>
+		public SmtpServer SmtpServer
+		{
+			get
+			{
+				return smtpServer;
+			}
+			set
+			{
+				smtpServer = value;
+			}
+		}
+
+		/// <summary>
+		/// Send mail message
+		/// </summary>
+		/// <param name="message">parameter of SmtpMailMessage object</param>
+		public void Send(MailMessage message)
+		{
+			// 連線網站(smtp)
+			this.Connect();
+			//傳送hello彼此之間問候訊息
+			this.Hello();
+			// A user name turns on AUTH LOGIN, and Hello then greets with EHLO, since only the
+			// extended greeting offers AUTH. After the envelope, DATA, the message text and a line
+			// holding a single dot end the body before QUIT.
+			if(smtpServer.UserName.Length > 0)
+			{
+				Auth();
+			}
+			//傳送發送者的email address
+			this.SendData("MAIL FROM: <" + message.FromAddress.Email + ">");
+			//傳送收件者(To:)的email address
+			this.SendRecipients(message.ToAddresses);
+			//傳送副本收件者(CC:)的email address
+			this.SendRecipients(message.CcAddresses);
+			//傳送密件副本收件者(BCC:)的email address
+			this.SendRecipients(message.BccAddresses);
+			//傳送mail訊息
+			this.SendData("DATA");
+			//傳送Message
+			this.SendData(message.ToString());
+			//傳送結束符
+			this.SendData(".");
+			//傳送結束連線
+			this.SendData("QUIT");
+			// 結束網站連線
+			this.Disconnect();
+		}
+
+		/// <summary>
+		/// Send mail
+		/// </summary>
+		/// <param name="fromAddress">發件者</param>
+		/// <param name="toAddress">收件者</param>
+		/// <param name="subject">主旨</param>
+		/// <param name="messageText">內容文字</param>
+		public void Send(string fromAddress, string toAddress, string subject, string messageText)
+		{
+			MailMessage message = new MailMessage(fromAddress, toAddress, subject, messageText);
+			this.Send(message);
+		}
+
+		/// <summary>
+		/// Connect to mail SMTP server.
+		/// </summary>
+		private void Connect()
+		{
+			tcpClient.ReceiveTimeout = MailHelper.recieveTimeout;
+			tcpClient.SendTimeout = MailHelper.sendTimeout;
+			tcpClient.ReceiveBufferSize = MailHelper.receiveBufferSize;
+			tcpClient.SendBufferSize = MailHelper.sendBufferSize;
+			// Close waits up to 10 seconds so that bytes still queued, such as QUIT, can be
+			// delivered.
+			LingerOption lingerOption = new LingerOption(true, 10);
+			tcpClient.LingerState = lingerOption;
+			string response;
+			// Up to connectRetries attempts, and the loop stops at the first 220 service-ready
+			// greeting. Earlier socket errors wait half a second; only one on the last attempt is
+			// thrown.
+			for(int i=0; i<MailHelper.connectRetries; i++)
+			{
+				try
+				{
+					tcpClient.Connect(smtpServer.HostName, smtpServer.Port);
+					netStream = tcpClient.GetStream();
+					response = Receive();
+					if(response.Substring(0, 3).Equals("220"))
+						break;
+				}
+				catch (SocketException socketException)
+				{
+					if(i == MailHelper.connectRetries - 1)
+						throw socketException;
+					// wait for 0.5 seconds before retry to connect
+					System.Threading.Thread.Sleep(500);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Diconnect
+		/// </summary>
+		private void Disconnect()
+		{
+			if(tcpClient!=null)
+			{
+				tcpClient.Close();
+				tcpClient = null;
+			}
+		}
+
+		/// <summary>
+		/// Send hello to the SMTP server
+		/// </summary>
+		private void Hello()
+		{
+			try
+			{
+				if(smtpServer.UserName.Length > 0)
+				{
+					SendData("EHLO " + smtpServer.HostName);
+				}
+				else
+				{
+					SendData("HELO " + smtpServer.HostName);
+				}
+				string str = Receive();
+				// 250 is the only reply accepted to HELO or EHLO; any other reply text becomes the
+				// exception message.
+				if(!str.Substring(0, 3).Equals("250"))
+				{
+					throw new Exception(str);
+				}
+			}
+			catch(Exception e)
+			{
+				throw e;
+			}
+		}
+		/// <summary>
+		/// Authorization
+		/// </summary>
+		private void Auth()
+		{
+			string str=string.Empty;
+			try
+			{
+				SendData("AUTH LOGIN");
+				str = Receive();
+				// AUTH LOGIN exchange: 334 asks for the Base64 user name, 334 again for the Base64
+				// password, and 235 confirms. If the first reply is not 334, the login steps are
+				// skipped without an error.
+				if(str.Substring(0, 3).Equals("334"))
+				{
+					SendData(MailEncoder.ConvertToBase64(smtpServer.UserName));
+					str = Receive();
+					if(!str.Substring(0, 3).Equals("334"))
+					{
+						throw new Exception(str);
+					}
+					SendData(MailEncoder.ConvertToBase64(smtpServer.Password));
+					str = Receive();
+					if(!str.Substring(0, 3).Equals("235"))
+					{
+						throw new Exception(str);
+					}
+				}
+			}
+			catch(Exception e)
+			{
+				throw e;
+			}
+		}
+		/// <summary>
+		/// Send data to server,
+		/// </summary>
+		/// <param name="date">data</param>
+		private void SendData(string date)
+		{
+			// Every command and the message body end with CRLF, as SMTP requires. Text is encoded
+			// with the system default code page.
+			date += "\r\n";
+			byte[] sendBytes = System.Text.Encoding.Default.GetBytes(date.ToCharArray());
+			this.SendDate(sendBytes);
+		}
+		/// <summary>
+		/// Send data
+		/// </summary>
+		/// <param name="date">mail content</param>
+		private void SendDate(byte[] date)
+		{
+			int offset = 0;
+			int total = date.Length;
+			// Count for the total package be sent.
+			int totalPackage = 0;
+			int sendLength = 75;
+			// Send 75 chars per time
+			int lastSendLength = sendLength;
+			try
+			{
+				if(total > 75)
+				{
+					// Ceiling division: 160 bytes give 3 writes of 75, 75 and 10 bytes. Payloads
+					// of 75 bytes or fewer go in a single write.
+					totalPackage = (total % sendLength == 0) ? total / sendLength : total / sendLength + 1;
+					for(int i = 0; i < totalPackage; i++)
+					{
+						offset = i * sendLength;
+						if(i == (totalPackage - 1))
+							lastSendLength = total - i * sendLength;
+						netStream.Write(date, offset, lastSendLength);
+					}
+				}
+				else
+				{
+					netStream.Write(date, 0, date.Length);
+				}
+			}
+			catch{}
+		}
+		/// <summary>
+		/// Receive data from server
+		/// </summary>
+		/// <returns>mail content received</returns>
+		private string Receive()
+		{
+			string str = string.Empty;
+			byte[] response = new byte[1024];
+			// One Read of up to 1024 bytes is taken as the whole reply. If it returns zero bytes,
+			// the result is an empty string.
+			int bytes = netStream.Read(response, 0, response.Length);
+			if(bytes > 0)
+			{
+				str = System.Text.Encoding.Default.GetString(response);
+			}
+			return str;
+		}
+		/// <summary>
+		/// Send recipients
+		/// </summary>
+		/// <param name="addresses">email address</param>
+		private void SendRecipients(IList addresses)
+		{
+			string response = null;
+			// Sends one RCPT TO per address, in list order; an empty list sends nothing.
+			foreach(EmailAddress address in addresses)
+			{
+				SendData("RCPT TO:<" + address.Email + ">");
+				response = Receive();
+				if(response != string.Empty)
+				{
+					if(!response.Substring(0, 3).Equals("250"))
+					{
+					}
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Text.RegularExpressions;
+
+namespace EVNOTRA.Html
+{
+	public class HtmlPageModule
+	{
+		/// <summary>
+		/// 去除Script,设定url跳转,替换样式
+		/// </summary>
+		public static string WipeHtml(string html)
+		{
+			Regex script = new Regex(@"<script[\s\S]+</script *>", RegexOptions.IgnoreCase);
+			Regex hhref = new Regex(@" href *= *[\s\S]*script *:", RegexOptions.IgnoreCase);
+			// Matches from a space followed by "on" up to the last "=" and puts a fixed attribute
+			// name in its place.
+			Regex hstyle = new Regex(@" on[\s\S]*=", RegexOptions.IgnoreCase);
+			Regex hiframe = new Regex(@"<iframe[\s\S]+</iframe *>", RegexOptions.IgnoreCase);
+			Regex hframeset = new Regex(@"<frameset[\s\S]+</frameset *>", RegexOptions.IgnoreCase);
+			Regex hbody = new Regex(@"<body[\s\S]+</body *>", RegexOptions.IgnoreCase);
+
+			html = script.Replace(html, "");
+			html = hhref.Replace(html, "");
+			html = hstyle.Replace(html, " _disibledevent=");
+			html = hiframe.Replace(html, "");
+			html = hframeset.Replace(html, "");
+			html = hbody.Replace(html, "");
+			return html;
+		}
+
+		public static HtmlPageEntity GetHtmlPageEntityFromUrl(string strUrlAbsolute)
+		{
+			// The Uri constructor throws on relative or malformed text.
+			Uri UrlAbsolute = new Uri(strUrlAbsolute);
+			return GetHtmlPageEntityFromUrl(UrlAbsolute);
+		}
+
+		public static HtmlPageEntity GetHtmlPageEntityFromUrl(Uri UrlAbsolute)
+		{
+			HtmlPageEntity result = new HtmlPageEntity(UrlAbsolute);
+			return result;
+		}
+	}
+}
