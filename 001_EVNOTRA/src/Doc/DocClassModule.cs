@@ -619,7 +619,7 @@ namespace EVNOTRA.Doc
 		/// <param name="parentid"></param>
 		public static bool MoveClassArticle(int classid,int parentid)
 		{
-			int ret=0;
+			int ret=CommonSql.ExecuteSqlReturnRowsAffected(ConfigHelper.GetConfigString("ConnectionString"),"update systb_doc set classid=@parentid where classid=@classid",new SqlParameter("@parentid",parentid),new SqlParameter("@classid",classid));
 			if (ret>0)
 			{
 				return true;

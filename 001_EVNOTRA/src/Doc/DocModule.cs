@@ -867,11 +867,11 @@ namespace EVNOTRA.Doc
             {
                 if (isContainChilds>0)
                 {
-                    _w = _w + " status=1 and classid in(" + DocClassModule.GetChildids(ClassId,true,true) + ")";
+                    _w = _w + " record_status=1 and classid in(" + DocClassModule.GetChildids(ClassId,true,true) + ")";
                 }
                 else
                 {
-                    _w = _w + " status=1 and classid=" + ClassId.ToString();
+                    _w = _w + " record_status=1 and classid=" + ClassId.ToString();
 
                 }
             }
@@ -958,7 +958,7 @@ namespace EVNOTRA.Doc
 
         public static bool ChangeDocStatus(int DocId, int ToStatus)
         {
-            string sql = "update systb_doc set status=" + ToStatus.ToString() + "  where id=" + DocId.ToString();
+            string sql = "update systb_doc set record_status=" + ToStatus.ToString() + "  where id=" + DocId.ToString();
             int result = DataAccess.CommonSql.ExecuteSqlReturnRowsAffected(Dictionary.ConfigHelper.GetConfigString("ConnectionString"), sql);
             if (result > 0)
             {

@@ -196,6 +196,7 @@ namespace EVNOTRA.FileLib
 		/// <param name="aimpath"></param>
 		public void MoveFile(string sourcepath,string aimpath)
 		{
+			File.Move(sourcepath,aimpath);
 		}
 
 		/// <summary>

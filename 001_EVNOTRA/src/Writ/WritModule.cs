@@ -171,7 +171,7 @@ namespace EVNOTRA.Writ
             prams[1].Direction=ParameterDirection.Output;
 
             //删除附件
-            string sql="select id from systb_FileBase where ContractTableName='systb_writ' and id="+id;
+            string sql="select id from systb_FileBase where ContractTableName='systb_writ' and ContractTableRecordId="+id;
             string fileidstr=EVNOTRA.DataAccess.CommonSql.ExecuteSqlReturnColumnStrings(ConfigHelper.GetConfigString("ConnectionString"),sql,0);
             try
             {
