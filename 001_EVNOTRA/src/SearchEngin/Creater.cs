@@ -4,8 +4,8 @@ using Lucene.Net ;
 using Lucene.Net.Documents  ;
 using Lucene.Net.Index  ;
 using Lucene.Net.Analysis ;
-using Lucene.Net.QueryParsers ;
-using Lucene.Net.Search ;
+using Lucene.Net.Store ;
+using Lucene.Net.Util ;
 using Lucene.Net.Analysis.Standard ;
 using EVNOTRA.Dictionary ;
 using EVNOTRA.Spider;
@@ -33,14 +33,14 @@ namespace EVNOTRA.SearchEngin
             // text first. A null url, title, classname or keyword makes the Field constructor
             // throw.
             Lucene.Net.Documents.Document doc = new Lucene.Net.Documents.Document();
-            doc.Add(new Lucene.Net.Documents.Field("id", entity.id.ToString(), Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.TOKENIZED));
-            doc.Add(new Lucene.Net.Documents.Field("url", entity.url, Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.TOKENIZED));
-            doc.Add(new Lucene.Net.Documents.Field("title", entity.title, Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.TOKENIZED));
-            doc.Add(new Lucene.Net.Documents.Field("content", EVNOTRA.Html.ConvertHtml.ConvertHTML2Text(entity.content), Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.TOKENIZED));
-            doc.Add(new Lucene.Net.Documents.Field("classname", entity.classname, Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.TOKENIZED));
-            doc.Add(new Lucene.Net.Documents.Field("keyword", entity.keyword, Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.TOKENIZED));
-            doc.Add(new Lucene.Net.Documents.Field("contentdate", entity.contentdate.ToString(), Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.TOKENIZED));
-            doc.Add(new Lucene.Net.Documents.Field("PageRank", entity.PageRank.ToString(), Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.TOKENIZED));
+            doc.Add(new Lucene.Net.Documents.Field("id", entity.id.ToString(), Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.ANALYZED));
+            doc.Add(new Lucene.Net.Documents.Field("url", entity.url, Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.ANALYZED));
+            doc.Add(new Lucene.Net.Documents.Field("title", entity.title, Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.ANALYZED));
+            doc.Add(new Lucene.Net.Documents.Field("content", EVNOTRA.Html.ConvertHtml.ConvertHTML2Text(entity.content), Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.ANALYZED));
+            doc.Add(new Lucene.Net.Documents.Field("classname", entity.classname, Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.ANALYZED));
+            doc.Add(new Lucene.Net.Documents.Field("keyword", entity.keyword, Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.ANALYZED));
+            doc.Add(new Lucene.Net.Documents.Field("contentdate", entity.contentdate.ToString(), Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.ANALYZED));
+            doc.Add(new Lucene.Net.Documents.Field("PageRank", entity.PageRank.ToString(), Lucene.Net.Documents.Field.Store.YES, Lucene.Net.Documents.Field.Index.ANALYZED));
             return doc;
         }
         /// <summary>
@@ -54,8 +54,8 @@ namespace EVNOTRA.SearchEngin
             {
                 // Opening with create=false fails when no index exists at the path, so success
                 // means an index is there. The writer is closed at once to release its lock.
-                Lucene.Net.Index.IndexWriter writer = new IndexWriter(indexPath, new StandardAnalyzer(), false);
-                writer.Close();
+                Lucene.Net.Index.IndexWriter writer = new IndexWriter(FSDirectory.Open(indexPath), new IndexWriterConfig(LuceneVersion.LUCENE_48, new StandardAnalyzer(LuceneVersion.LUCENE_48)) { OpenMode = OpenMode.APPEND });
+                writer.Dispose();
                 return true;
             }
             catch(System.Exception )
@@ -76,13 +76,13 @@ namespace EVNOTRA.SearchEngin
             EVNOTRA.ConsoleInfo.showinfo.ShowInfo("开始重建索引");
             //创建一个写入器
 
-            IndexWriter writer=new IndexWriter(indexPath,new StandardAnalyzer(), true);
+            IndexWriter writer=new IndexWriter(FSDirectory.Open(indexPath), new IndexWriterConfig(LuceneVersion.LUCENE_48, new StandardAnalyzer(LuceneVersion.LUCENE_48)) { OpenMode = OpenMode.CREATE });
             try
             {
                 // create=true above wipes any index already at the path, so this leaves an empty,
                 // optimized index.
-                writer.Optimize();
-                writer.Close();
+                writer.ForceMerge(1);
+                writer.Dispose();
                 EVNOTRA.ConsoleInfo.showinfo.ShowInfo("重建空索引文件成功");
             }
             catch(System.Exception e)
@@ -101,7 +101,7 @@ namespace EVNOTRA.SearchEngin
             // documents are appended.
             CreateNewIndex(strindexpath);
             EVNOTRA.ConsoleInfo.showinfo.ShowInfo("打开索引");
-            IndexWriter writer = new IndexWriter(strindexpath, new StandardAnalyzer(), false);
+            IndexWriter writer = new IndexWriter(FSDirectory.Open(strindexpath), new IndexWriterConfig(LuceneVersion.LUCENE_48, new StandardAnalyzer(LuceneVersion.LUCENE_48)) { OpenMode = OpenMode.APPEND });
             string strAddgIds = EVNOTRA.Spider.ParseDataModule.GetAddIds();
             // GetAddIds must return a comma-separated list of integers; an empty or non-numeric
             // part makes Convert.ToInt32 throw.
@@ -119,8 +119,8 @@ namespace EVNOTRA.SearchEngin
             {
                 // Optimize merges all segments into one before Close, and its cost grows with the
                 // size of the index.
-                writer.Optimize();
-                writer.Close();
+                writer.ForceMerge(1);
+                writer.Dispose();
             }
             catch(System.Exception e)
             {
@@ -142,14 +142,14 @@ namespace EVNOTRA.SearchEngin
                 CreateNewIndex(IndexFolderPath);
             }
             IndexWriter writer = null;
-            writer = new IndexWriter(IndexFolderPath, new StandardAnalyzer(), false);
+            writer = new IndexWriter(FSDirectory.Open(IndexFolderPath), new IndexWriterConfig(LuceneVersion.LUCENE_48, new StandardAnalyzer(LuceneVersion.LUCENE_48)) { OpenMode = OpenMode.APPEND });
             Lucene.Net.Documents.Document doc = GetDocuement(entity);
             writer.AddDocument(doc);
             try
             {
                 // Optimize runs after every single add, so each call rewrites the whole index.
-                writer.Optimize();
-                writer.Close();
+                writer.ForceMerge(1);
+                writer.Dispose();
             }
             catch (System.Exception e)
             {
