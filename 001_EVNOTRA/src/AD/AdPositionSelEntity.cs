@@ -4,9 +4,6 @@ namespace EVNOTRA.AD
     using System.Data.SqlClient;
     using EVNOTRA.Common;
     using EVNOTRA.DataAccess;
-    using EVNOTRA.Basic;
-    using EVNOTRA.Basic.Business;
-    using EVNOTRA.IDataFactory;
     /// <summary>
     /// Holds one booked advertising slot: which position, which user, the booked period, the price
     /// and the payment state, plus the shared record_ bookkeeping fields.

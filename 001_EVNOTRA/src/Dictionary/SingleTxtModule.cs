@@ -3,12 +3,9 @@ namespace EVNOTRA.Dictionary
     using System.Web;
     using System.Data;
     using System.Collections.Generic;
-    using Lucene.Net.Analysis;
     using System.Data.SqlClient;
     using EVNOTRA.Common;
     using EVNOTRA.DataAccess;
-    using EVNOTRA.IDataFactory;
-    using EVNOTRA.Basic.Business;
 
     /// <summary>
     /// 广告单文本内容表（如关于我们）。

@@ -6,12 +6,9 @@ using System.Web.UI.WebControls;
 using System.Security.Cryptography;
 using EVNOTRA.Common;
 using EVNOTRA.Log;
-using EVNOTRA.SiteSet;
 using EVNOTRA.Dictionary;
 using EVNOTRA.User;
 using EVNOTRA.Html;
-using EVNOTRA.Search;
-using EVNOTRA.Config;
 
 
 namespace EVNOTRA.Doc

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using EVNOTRA.Common;
 using EVNOTRA.DataAccess;
 using EVNOTRA.Dictionary;
-using EVNOTRA.QueryString;
 using EVNOTRA.FileLib;
 namespace EVNOTRA.Pic
 {

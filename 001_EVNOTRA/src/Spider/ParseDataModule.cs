@@ -7,7 +7,7 @@ using SLIB = EVNOTRA.Common.StringLib;
 using DFT = EVNOTRA.Common.DataFormat;
 using PGSQL = EVNOTRA.Common.PageSql;
 using CONFIG = EVNOTRA.Dictionary.ConfigHelper;
-using FLIB = EVNOTRA.Common.FileLib;
+using FLIB = EVNOTRA.FileLib;
 using EVNOTRA.Common;
 namespace EVNOTRA.Spider
 {
