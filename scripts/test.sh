@@ -30,7 +30,8 @@ cleanup() {
 }
 trap cleanup EXIT
 
-psql_pg() { $SUDO -u postgres psql -v ON_ERROR_STOP=1 -q "$@"; }
+AS_PG="runuser -u postgres --"; [ -z "$SUDO" ] || AS_PG="sudo -u postgres"
+psql_pg() { $AS_PG psql -v ON_ERROR_STOP=1 -q "$@"; }
 psql_pg -d postgres -c "drop database if exists $DB" \
   -c "do \$\$ begin if not exists (select from pg_roles where rolname='evnotra') then create role evnotra login password 'evnotra'; end if; end \$\$" \
   -c "create database $DB owner evnotra"
