@@ -539,7 +539,7 @@ namespace EVNOTRA.Doc
                     htmltemplete_cake[i] = cakeStrHtml;
                 }
             }
-            for (int i = 0; i < htmltemplete_cake_KeyStr.Length - 1; i++)
+            for (int i = 0; i < htmltemplete_cake_KeyStr.Length; i++)
             {
                 // String.Replace swaps every occurrence. If two markers are identical, the first
                 // pass fills both with the first segment's rendering.
