@@ -27,6 +27,7 @@ namespace EVNOTRA.Advice
 				AdviceEntity entity=new AdviceEntity();
 				entity.id=DataFormat.FormatInt32(datarow["id"]);
 entity.userid=DataFormat.FormatInt32(datarow["userid"]);
+entity.parentid=DataFormat.FormatInt32(datarow["parentid"]);
 entity.username=DataFormat.FormatString(datarow["username"]);
 entity.title=DataFormat.FormatString(datarow["title"]);
 entity.content=DataFormat.FormatString(datarow["content"]);
