@@ -27,9 +27,9 @@ namespace WinSoccer.Entity
         /// </summary>
         public AsiaHandicapDictionary FromDataReader(IDataReader dr)
         {
-            this.Text = dr["AsiaHandicapText"] == null ? "" : (String)dr["AsiaHandicapText"];
+            this.Text = dr["AsiaHandicapText"] == DBNull.Value ? "" : (String)dr["AsiaHandicapText"];
             // Value is read with a direct decimal cast, so the column type must be decimal.
-            this.Value = dr["AsiaHandicapValue"] == null ? 0 : (decimal)dr["AsiaHandicapValue"];
+            this.Value = dr["AsiaHandicapValue"] == DBNull.Value ? 0 : (decimal)dr["AsiaHandicapValue"];
             return this;
         }
     }

@@ -34,11 +34,11 @@ namespace WinSoccer.Entity
         /// </summary>
         public Company FromDataReader(IDataReader dr)
         {
-            this.CompanyName = dr["CompanyName"] == null ? "" : (String)dr["CompanyName"];
-            this.CompanyId = dr["CompanyId"] == null ? 0 : (int)dr["CompanyId"];
+            this.CompanyName = dr["CompanyName"] == DBNull.Value ? "" : (String)dr["CompanyName"];
+            this.CompanyId = dr["CompanyId"] == DBNull.Value ? 0 : (int)dr["CompanyId"];
             // CompanyType is cast straight from the column value, so the column must hold an int
             // that matches one of the WinSoccerEnums.CompanyType values.
-            this.CompanyType = dr["CompanyType"] == null ? default(WinSoccerEnums.CompanyType) : (WinSoccerEnums.CompanyType)dr["CompanyType"];
+            this.CompanyType = dr["CompanyType"] == DBNull.Value ? default(WinSoccerEnums.CompanyType) : (WinSoccerEnums.CompanyType)dr["CompanyType"];
             return this;
         }
     }

@@ -56,11 +56,11 @@ namespace WinSoccer.Entity
         /// </summary>
         public GameEUODispersion FromDataReader(IDataReader dr)
         {
-            this.DispersionId = dr["DispersionId"] == null? 0 : (int)dr["DispersionId"];
-            this.GameId = dr["GameId"] == null? 0 : (int)dr["GameId"];
-            this.Dis3 = dr["Dis3"] == null? 0 : (decimal)dr["Dis3"];
-            this.Dis1 = dr["Dis1"] == null? 0 : (decimal)dr["Dis1"];
-            this.Dis0 = dr["Dis0"] == null? 0 : (decimal)dr["Dis0"];
+            this.DispersionId = dr["DispersionId"] == DBNull.Value? 0 : (int)dr["DispersionId"];
+            this.GameId = dr["GameId"] == DBNull.Value? 0 : (int)dr["GameId"];
+            this.Dis3 = dr["Dis3"] == DBNull.Value? 0 : (decimal)dr["Dis3"];
+            this.Dis1 = dr["Dis1"] == DBNull.Value? 0 : (decimal)dr["Dis1"];
+            this.Dis0 = dr["Dis0"] == DBNull.Value? 0 : (decimal)dr["Dis0"];
             return this;
         }
     }

@@ -81,22 +81,22 @@ namespace WinSoccer.Entity
         /// </summary>
         public OneSoccerAsiaHandicap FromDataReader(IDataReader dr)
         {
-            this.AsiaHandicapId = dr["AsiaHandicapId"] == null ? 0 : Convert.ToInt32(dr["AsiaHandicapId"]);
-            this.GameId = dr["GameId"] == null ? 0 : Convert.ToInt32(dr["GameId"]);
+            this.AsiaHandicapId = dr["AsiaHandicapId"] == DBNull.Value ? 0 : Convert.ToInt32(dr["AsiaHandicapId"]);
+            this.GameId = dr["GameId"] == DBNull.Value ? 0 : Convert.ToInt32(dr["GameId"]);
             // ToString on the column value gives the text for any column type, not only string
             // columns.
-            this.CompanyName = dr["CompanyName"] == null ? "" : dr["CompanyName"].ToString();
-            this.HomeWaterLevel = dr["HomeWaterLevel"] == null ? 0 : Convert.ToDecimal(dr["HomeWaterLevel"]);
-            this.AwayWaterLevel = dr["AwayWaterLevel"] == null? 0 : Convert.ToDecimal(dr["AwayWaterLevel"]);
-            this.AsiaHandicapText = dr["AsiaHandicapText"] == null? "" : dr["AsiaHandicapText"].ToString();
+            this.CompanyName = dr["CompanyName"] == DBNull.Value ? "" : dr["CompanyName"].ToString();
+            this.HomeWaterLevel = dr["HomeWaterLevel"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["HomeWaterLevel"]);
+            this.AwayWaterLevel = dr["AwayWaterLevel"] == DBNull.Value? 0 : Convert.ToDecimal(dr["AwayWaterLevel"]);
+            this.AsiaHandicapText = dr["AsiaHandicapText"] == DBNull.Value? "" : dr["AsiaHandicapText"].ToString();
             // This is a direct cast, so the column must be decimal. Convert.ToDecimal would also
             // accept float or int columns.
-            this.AsiaHandicapValue = dr["AsiaHandicapValue"] == null ? 0 : (decimal)dr["AsiaHandicapValue"];
+            this.AsiaHandicapValue = dr["AsiaHandicapValue"] == DBNull.Value ? 0 : (decimal)dr["AsiaHandicapValue"];
             // The fallback time here is 1982-01-01.
-            this.UpdateTime = dr["UpdateTime"] == null ? new DateTime(1982, 1, 1, 0, 0, 0) : Convert.ToDateTime(dr["UpdateTime"]);
+            this.UpdateTime = dr["UpdateTime"] == DBNull.Value ? new DateTime(1982, 1, 1, 0, 0, 0) : Convert.ToDateTime(dr["UpdateTime"]);
             // Convert.ToBoolean also accepts numeric columns, where 0 maps to false and any other
             // value to true.
-            this.IsEarliest = dr["IsEarliest"] == null? false : Convert.ToBoolean(dr["IsEarliest"]);
+            this.IsEarliest = dr["IsEarliest"] == DBNull.Value? false : Convert.ToBoolean(dr["IsEarliest"]);
 
             return this;
         }

@@ -181,26 +181,26 @@ namespace WinSoccer.Entity
         }
 
         /// <summary>
-        /// Columns compared with DBNull.Value fall back to 0, or to -10000 for the two line values.
+        /// A DBNull column falls back to 0 ("" for text), or to -10000 for the two line values.
         /// Every cast is direct, so the column types must match exactly: int, decimal, string or
         /// DateTime.
         /// </summary>
         public OneSoccerGame FromDataReader(IDataReader dr)
         {
-            this.Id = dr["Id"] == null ? 0 : (int)dr["Id"];
-            this.GameId = dr["GameId"] == null ? 0 : (int)dr["GameId"];
-            this.LeagueName = dr["LeagueName"] == null ? "" : (String)dr["LeagueName"];
-            this.Rounds = dr["Rounds"] == null ? 0 : (int)dr["Rounds"];
-            this.HomeTeam = dr["HomeTeam"] == null ? "" : (String)dr["HomeTeam"];
-            this.AwayTeam = dr["AwayTeam"] == null ? "" : (String)dr["AwayTeam"];
-            this.HomeScore = dr["HomeScore"] == null ? 0 : (int)dr["HomeScore"];
-            this.AwayScore = dr["AwayScore"] == null ? 0 : (int)dr["AwayScore"];
+            this.Id = dr["Id"] == DBNull.Value ? 0 : (int)dr["Id"];
+            this.GameId = dr["GameId"] == DBNull.Value ? 0 : (int)dr["GameId"];
+            this.LeagueName = dr["LeagueName"] == DBNull.Value ? "" : (String)dr["LeagueName"];
+            this.Rounds = dr["Rounds"] == DBNull.Value ? 0 : (int)dr["Rounds"];
+            this.HomeTeam = dr["HomeTeam"] == DBNull.Value ? "" : (String)dr["HomeTeam"];
+            this.AwayTeam = dr["AwayTeam"] == DBNull.Value ? "" : (String)dr["AwayTeam"];
+            this.HomeScore = dr["HomeScore"] == DBNull.Value ? 0 : (int)dr["HomeScore"];
+            this.AwayScore = dr["AwayScore"] == DBNull.Value ? 0 : (int)dr["AwayScore"];
             // Missing average odds become 0, so a 0 here means no odds, not a real price.
             this.AvgOdds0 = dr["AvgOdds0"] == DBNull.Value ? 0 : (decimal)dr["AvgOdds0"];
             this.AvgOdds1 = dr["AvgOdds1"] == DBNull.Value ? 0 : (decimal)dr["AvgOdds1"];
             this.AvgOdds3 = dr["AvgOdds3"] == DBNull.Value ? 0 : (decimal)dr["AvgOdds3"];
             // The fallback time here is 1982-01-01 00:00.
-            this.StartTime = dr["StartTime"] == null ? new DateTime(1982, 1, 1, 0, 0, 0) : (DateTime)dr["StartTime"];
+            this.StartTime = dr["StartTime"] == DBNull.Value ? new DateTime(1982, 1, 1, 0, 0, 0) : (DateTime)dr["StartTime"];
             this.Dis3 = dr["Dis3"] == DBNull.Value ? 0 : (decimal)dr["Dis3"];
             this.Dis1 = dr["Dis1"] == DBNull.Value ? 0 : (decimal)dr["Dis1"];
             this.Dis0 = dr["Dis0"] == DBNull.Value ? 0 : (decimal)dr["Dis0"];
