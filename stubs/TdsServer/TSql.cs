@@ -237,7 +237,7 @@ namespace TdsServer
                 if (tok.Kind != K.Ws && tok.Kind != K.Comment) atStart = false;
                 i++;
             }
-            if (limit != null) sb.Append(" limit ").Append(limit);
+            if (limit != null) sb.Append("\nlimit ").Append(limit); // own line: the level may end in a -- comment
             return sb.ToString();
         }
     }

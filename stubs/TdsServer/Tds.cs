@@ -99,7 +99,7 @@ namespace TdsServer
         public byte[] Coll;
 
         public bool Plp => (Type == 0xE7 || Type == 0xA7 || Type == 0xA5) && MaxLen == 0xFFFF;
-        public bool IsString => Type is 0xE7 or 0xA7 or 0xEF or 0xAF or 0x23 or 0x63;
+        public bool IsString => Type is 0xE7 or 0xA7 or 0x23 or 0x63;
 
         public static TypeInfo Int(int len) => new TypeInfo { Type = 0x26, MaxLen = len };
         public static TypeInfo NVarChar(bool plp) => new TypeInfo { Type = 0xE7, MaxLen = plp ? 0xFFFF : 8000, Coll = Collation };
@@ -109,10 +109,10 @@ namespace TdsServer
             var t = new TypeInfo { Type = r.U8() };
             switch (t.Type)
             {
-                case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: case 0x24: t.MaxLen = r.U8(); break;
+                case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: t.MaxLen = r.U8(); break;
                 case 0x6A: case 0x6C: t.MaxLen = r.U8(); t.Prec = r.U8(); t.Scale = r.U8(); break;
-                case 0xE7: case 0xA7: case 0xEF: case 0xAF: t.MaxLen = r.U16(); t.Coll = r.Bytes(5); break;
-                case 0xA5: case 0xAD: t.MaxLen = r.U16(); break;
+                case 0xE7: case 0xA7: t.MaxLen = r.U16(); t.Coll = r.Bytes(5); break;
+                case 0xA5: t.MaxLen = r.U16(); break;
                 case 0x23: case 0x63: t.MaxLen = r.I32(); t.Coll = r.Bytes(5); break;
                 default: throw new NotSupportedException($"TDS parameter type 0x{t.Type:X2} is not supported by this stand-in");
             }
@@ -125,14 +125,12 @@ namespace TdsServer
             switch (Type)
             {
                 case 0x6A: case 0x6C: w.U8(MaxLen); w.U8(Prec); w.U8(Scale); break;
-                case 0xE7: case 0xA7: case 0xEF: case 0xAF: w.U16(MaxLen); w.Bytes(Coll ?? Collation); break;
-                case 0xA5: case 0xAD: w.U16(MaxLen); break;
+                case 0xE7: case 0xA7: w.U16(MaxLen); w.Bytes(Coll ?? Collation); break;
+                case 0xA5: w.U16(MaxLen); break;
                 case 0x23: case 0x63: w.I32(MaxLen); w.Bytes(Coll ?? Collation); break;
                 default: w.U8(MaxLen); break;
             }
         }
-
-        Encoding Narrow => Cp1252;
 
         public object ReadValue(Reader r)
         {
@@ -153,7 +151,6 @@ namespace TdsServer
                     {
                         int n = r.U8();
                         if (n == 0) return null;
-                        if (n == 4) return r.I32() / 10000m;
                         long hi = r.I32(); long lo = r.U32();
                         return ((hi << 32) | lo) / 10000m;
                     }
@@ -161,7 +158,6 @@ namespace TdsServer
                     {
                         int n = r.U8();
                         if (n == 0) return null;
-                        if (n == 4) { int d = r.U16(), min = r.U16(); return Epoch.AddDays(d).AddMinutes(min); }
                         int days = r.I32(); long ticks = r.U32();
                         return Epoch.AddDays(days).AddTicks((long)Math.Round(ticks * 100000.0 / 3));
                     }
@@ -174,23 +170,23 @@ namespace TdsServer
                         r.Bytes(n - 1).CopyTo(m, 0);
                         return new decimal(BitConverter.ToInt32(m, 0), BitConverter.ToInt32(m, 4), BitConverter.ToInt32(m, 8), neg, Scale);
                     }
-                case 0xE7: case 0xEF:
+                case 0xE7:
                     {
                         var bytes = Plp ? r.Plp() : ReadShort(r);
                         return bytes == null ? null : Encoding.Unicode.GetString(bytes);
                     }
-                case 0xA7: case 0xAF:
+                case 0xA7:
                     {
                         var bytes = Plp ? r.Plp() : ReadShort(r);
-                        return bytes == null ? null : Narrow.GetString(bytes);
+                        return bytes == null ? null : Cp1252.GetString(bytes);
                     }
-                case 0xA5: case 0xAD: return Plp ? r.Plp() : ReadShort(r);
+                case 0xA5: return Plp ? r.Plp() : ReadShort(r);
                 case 0x23: case 0x63:
                     {
                         int n = r.I32();
                         if (n < 0) return null;
                         var bytes = r.Bytes(n);
-                        return Type == 0x63 ? Encoding.Unicode.GetString(bytes) : Narrow.GetString(bytes);
+                        return Type == 0x63 ? Encoding.Unicode.GetString(bytes) : Cp1252.GetString(bytes);
                     }
                 default: throw new NotSupportedException($"TDS type 0x{Type:X2}");
             }
@@ -228,8 +224,7 @@ namespace TdsServer
                     {
                         if (v == null) { w.U8(0); break; }
                         long x = (long)Math.Round(Convert.ToDecimal(v) * 10000m);
-                        if (MaxLen == 4) { w.U8(4); w.I32((int)x); }
-                        else { w.U8(8); w.I32((int)(x >> 32)); w.I32((int)x); }
+                        w.U8(8); w.I32((int)(x >> 32)); w.I32((int)x);
                         break;
                     }
                 case 0x6F:
@@ -238,7 +233,6 @@ namespace TdsServer
                         var dt = v is DateTimeOffset o ? o.LocalDateTime : Convert.ToDateTime(v);
                         if (dt.Kind == DateTimeKind.Utc) dt = dt.ToLocalTime();
                         int days = (dt.Date - Epoch).Days;
-                        if (MaxLen == 4) { w.U8(4); w.U16(days); w.U16((int)dt.TimeOfDay.TotalMinutes); break; }
                         long t = (long)Math.Round(dt.TimeOfDay.Ticks * 3 / 100000.0);
                         if (t >= 300L * 86400) { days++; t -= 300L * 86400; }
                         w.U8(8); w.I32(days); w.I32((int)t);
@@ -256,13 +250,13 @@ namespace TdsServer
                         w.U8(17); w.U8(d < 0 ? 0 : 1); w.Bytes(m);
                         break;
                     }
-                case 0xE7: case 0xEF: case 0xA7: case 0xAF:
+                case 0xE7: case 0xA7:
                     {
-                        bool wide = Type == 0xE7 || Type == 0xEF;
+                        bool wide = Type == 0xE7;
                         if (v == null) { if (Plp) w.I64(-1); else w.U16(0xFFFF); break; }
                         string s = Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
                         if (!Plp && s.Length > (wide ? MaxLen / 2 : MaxLen)) s = s.Substring(0, wide ? MaxLen / 2 : MaxLen);
-                        var bytes = wide ? Encoding.Unicode.GetBytes(s) : Narrow.GetBytes(s);
+                        var bytes = wide ? Encoding.Unicode.GetBytes(s) : Cp1252.GetBytes(s);
                         if (!Plp) { w.U16(bytes.Length); w.Bytes(bytes); break; }
                         w.I64(bytes.Length);
                         if (bytes.Length > 0) { w.I32(bytes.Length); w.Bytes(bytes); }
