@@ -19,7 +19,7 @@ namespace TdsServer
                 return 2;
             }
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            TypeInfo.Cp1252 = Encoding.GetEncoding(1252);
+            TypeInfo.Narrow = Encoding.GetEncoding(936);
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             Console.WriteLine($"listening on 127.0.0.1:{port}");

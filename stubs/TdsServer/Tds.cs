@@ -89,8 +89,10 @@ namespace TdsServer
     /// <summary>A TDS TYPE_INFO with the value encoding for it (both directions).</summary>
     sealed class TypeInfo
     {
-        public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 }; // SQL_Latin1_General_CP1_CI_AS
-        public static Encoding Cp1252;
+        // Chinese_PRC_CI_AS (LCID 0x0804, cp936): the client encodes VarChar/Text parameters in this code page, so
+        // Chinese text survives them (with SQL_Latin1_General_CP1_CI_AS, 09 04 D0 00 34, it became "?").
+        public static readonly byte[] Collation = { 0x04, 0x08, 0xD0, 0x00, 0x00 };
+        public static Encoding Narrow; // code page of Collation
         static readonly DateTime Epoch = new DateTime(1900, 1, 1);
 
         public byte Type;
@@ -178,7 +180,7 @@ namespace TdsServer
                 case 0xA7:
                     {
                         var bytes = Plp ? r.Plp() : ReadShort(r);
-                        return bytes == null ? null : Cp1252.GetString(bytes);
+                        return bytes == null ? null : Narrow.GetString(bytes);
                     }
                 case 0xA5: return Plp ? r.Plp() : ReadShort(r);
                 case 0x23: case 0x63:
@@ -186,7 +188,7 @@ namespace TdsServer
                         int n = r.I32();
                         if (n < 0) return null;
                         var bytes = r.Bytes(n);
-                        return Type == 0x63 ? Encoding.Unicode.GetString(bytes) : Cp1252.GetString(bytes);
+                        return Type == 0x63 ? Encoding.Unicode.GetString(bytes) : Narrow.GetString(bytes);
                     }
                 default: throw new NotSupportedException($"TDS type 0x{Type:X2}");
             }
@@ -256,7 +258,7 @@ namespace TdsServer
                         if (v == null) { if (Plp) w.I64(-1); else w.U16(0xFFFF); break; }
                         string s = Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
                         if (!Plp && s.Length > (wide ? MaxLen / 2 : MaxLen)) s = s.Substring(0, wide ? MaxLen / 2 : MaxLen);
-                        var bytes = wide ? Encoding.Unicode.GetBytes(s) : Cp1252.GetBytes(s);
+                        var bytes = wide ? Encoding.Unicode.GetBytes(s) : Narrow.GetBytes(s);
                         if (!Plp) { w.U16(bytes.Length); w.Bytes(bytes); break; }
                         w.I64(bytes.Length);
                         if (bytes.Length > 0) { w.I32(bytes.Length); w.Bytes(bytes); }
