@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Web;
 using EVNOTRA.Dictionary;
@@ -17,10 +18,13 @@ namespace EVNOTRA.Tests
 		{
 			TestWeb.Request();
 			// The article page template ships with the main code; DocTemplatePhysicsFullPath names the file it is read from.
-			string dir = AppDomain.CurrentDomain.BaseDirectory;
-			while (!File.Exists(Path.Combine(dir, "001_EVNOTRA/template/doc.shtml"))) dir = Path.GetDirectoryName(dir.TrimEnd('/'));
 			Directory.CreateDirectory(Path.GetDirectoryName(WebConfig.DocTemplatePhysicsFullPath));
-			File.Copy(Path.Combine(dir, "001_EVNOTRA/template/doc.shtml"), WebConfig.DocTemplatePhysicsFullPath, true);
+			File.Copy(Template(), WebConfig.DocTemplatePhysicsFullPath, true);
+		}
+
+		static string Template([CallerFilePath] string self = "")
+		{
+			return Path.Combine(Path.GetDirectoryName(self), "../../001_EVNOTRA/template/doc.shtml");
 		}
 
 		internal static string U() { return Guid.NewGuid().ToString("N").Substring(0, 10); }
@@ -87,6 +91,7 @@ namespace EVNOTRA.Tests
 			string t = "文章" + U();
 			int c1 = AddClass("类1" + t), c2 = AddClass("类2" + t);
 			int id = AddDoc(t, c1, 0), orphan = AddDoc(t + "无类", 0, 0);
+			HttpContext.Current = null;   // Mono's HttpCookie reads the web config of the current request, which a test has not
 			HttpCookie user = new HttpCookie("User");
 			user.Values["UserId"] = "77";
 			TestWeb.Request(cookie: user);
