@@ -50,9 +50,10 @@ namespace EVNOTRA.Dictionary
                 string apppath = "";
                 try
                 {
-                    // If reading the runtime application path throws, the configured
-                    // WebSitePhysicsRootPath is used instead.
+                    // If reading the runtime application path throws, or gives null (Mono outside
+                    // ASP.NET), the configured WebSitePhysicsRootPath is used instead.
                     apppath = System.Web.HttpRuntime.AppDomainAppPath;
+                    if (apppath == null) apppath = ConfigHelper.GetConfigString("WebSitePhysicsRootPath");
 
                 }
                 catch
