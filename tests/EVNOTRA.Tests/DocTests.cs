@@ -45,6 +45,14 @@ namespace EVNOTRA.Tests
 			return NewId(DocModule.Add(new DocEntity { title = title, content = "正文" + title, author = "作者", keyword = "", comeurl = "", classid = classid, record_status = status }));
 		}
 
+		// PostgreSQL returns rows of a query without "order by" in no fixed order
+		static string[] Set(string list)
+		{
+			string[] a = list.Split(',');
+			Array.Sort(a, StringComparer.Ordinal);
+			return a;
+		}
+
 		static string Page(int id)
 		{
 			return File.ReadAllText(DocModule.GetFilePhysicsFullPath(id), GB);
@@ -129,7 +137,7 @@ namespace EVNOTRA.Tests
 			Assert.Null(DocModule.GetEntitys("无此类" + t, 2, "id", 0));
 			Assert.Single(DocModule.GetEntitys("select * from systb_doc where classid=" + child));
 
-			Assert.Equal(a + "," + b + "," + c, DocModule.GetDocIdsByClassId(parent));
+			Assert.Equal(Set(a + "," + b + "," + c), Set(DocModule.GetDocIdsByClassId(parent)));
 			Assert.Equal(a + "," + b + "," + c + "," + e, DocModule.GetDocIdsBySql("select id from systb_doc where classid in(" + parent + "," + child + ") order by id"));
 			Assert.Equal(4, DocModule.GetDocIdsByClassId(parent, true).Split(',').Length);
 			Assert.Equal(new[] { e.ToString() }, DocModule.GetDocIdArrayBySql("select id from systb_doc where classid=" + child));
@@ -205,10 +213,10 @@ namespace EVNOTRA.Tests
 			int stop = AddClass("停" + t, root, 0);
 			Assert.Equal("根" + t + "-子" + t + "-孙" + t, DocClassModule.GetPath(grand));
 			Assert.Equal("[顶级]", DocClassModule.GetPath(0));
-			Assert.Equal("根" + t + ",子" + t, DocClassModule.GetTitlesByIds(root + "," + child + ","));
+			Assert.Equal(Set("根" + t + ",子" + t), Set(DocClassModule.GetTitlesByIds(root + "," + child + ",")));
 			Assert.Equal(root + "," + child, DocClassModule.GetChildids(root, true, false));
-			Assert.Equal(child + "," + stop, DocClassModule.GetChildids(root, false, true));
-			Assert.Equal(root + "," + child + "," + grand + "," + stop, DocClassModule.GetAllChildids(root, true, true));
+			Assert.Equal(Set(child + "," + stop), Set(DocClassModule.GetChildids(root, false, true)));
+			Assert.Equal(Set(root + "," + child + "," + grand + "," + stop), Set(DocClassModule.GetAllChildids(root, true, true)));
 			Assert.True(DocClassModule.IsHaveChild(child, true));
 			Assert.False(DocClassModule.IsHaveChild(grand, true));
 			Assert.Equal(child, DocClassModule.GetEntity("子" + t).id);
