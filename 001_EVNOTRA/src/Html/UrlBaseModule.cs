@@ -77,7 +77,7 @@ namespace EVNOTRA.Html
         public static string update(UrlBaseEntity entity)
         {
             // Three input parameters plus @result, so the array holds 4 and counter reaches 3.
-            SqlParameter[] cmdParms = new SqlParameter[3];
+            SqlParameter[] cmdParms = new SqlParameter[4];
             int counter = 0;
 
             cmdParms[counter] = new SqlParameter("@id", SqlDbType.Int);
@@ -97,7 +97,7 @@ namespace EVNOTRA.Html
             cmdParms[counter] = new SqlParameter("@result", SqlDbType.NVarChar, 200);
             cmdParms[counter].Direction = ParameterDirection.Output;
 
-            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "_update", counter, cmdParms);
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "urlbase_update", counter, cmdParms);
         }
 
 
@@ -118,7 +118,7 @@ namespace EVNOTRA.Html
             // The count passed is 1 because @result follows the id.
             cmdParms[0].Value = id;
             cmdParms[1].Direction = ParameterDirection.Output;
-            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "_delete", 1, cmdParms);
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "urlbase_delete", 1, cmdParms);
         }
 
 

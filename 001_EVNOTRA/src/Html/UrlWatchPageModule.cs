@@ -66,7 +66,7 @@ namespace EVNOTRA.Html
 			para=para+1;			
 			parameters[para].Direction = ParameterDirection.Output;
 			
-			return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "_insert", para, parameters );
+			return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "UrlWatchPage_insert", para, parameters );
         }
 
         #endregion
@@ -99,7 +99,7 @@ namespace EVNOTRA.Html
 			para=para+1;			
 			parameters[para].Direction = ParameterDirection.Output;
 			
-			return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "_update", para, parameters );
+			return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "UrlWatchPage_update", para, parameters );
         }
 
         #endregion
@@ -115,7 +115,7 @@ namespace EVNOTRA.Html
 			parameters[0].Value = id;			
 			parameters[1].Direction = ParameterDirection.Output;
 			
-			return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "_delete", 1, parameters );
+			return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "UrlWatchPage_delete", 1, parameters );
         }
         #endregion
         

@@ -92,7 +92,7 @@ namespace EVNOTRA.KeyWord
 
 
             //执行更新记录
-            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "_update", ParametersCount, parameter);
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "KeyWord_update", ParametersCount, parameter);
         }
 
 
@@ -113,7 +113,7 @@ namespace EVNOTRA.KeyWord
             parameter[0].Value = id;
             parameter[1].Direction = ParameterDirection.Output;
             //执行删除记录
-            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "_delete", 1, parameter);
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "KeyWord_delete", 1, parameter);
         }
 
         /// <summary>

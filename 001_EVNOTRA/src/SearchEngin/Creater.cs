@@ -163,7 +163,14 @@ namespace EVNOTRA.SearchEngin
         /// <returns></returns>
         public static bool IsExistSingleParseDataEntityInIndex(ParseDataEntity entity)
         {
-            return false;
+            // Looks the id up in the index named by indexpath, the one CreateNewIndexFromdb builds.
+            Lucene.Net.Store.Directory dir = FSDirectory.Open(EVNOTRA.Dictionary.ConfigHelper.GetConfigString("indexpath"));
+            if (!DirectoryReader.IndexExists(dir))
+                return false;
+            using (DirectoryReader reader = DirectoryReader.Open(dir))
+            {
+                return new Lucene.Net.Search.IndexSearcher(reader).Search(new Lucene.Net.Search.TermQuery(new Term("id", entity.id.ToString())), 1).TotalHits > 0;
+            }
         }
         /// <summary>
         /// 从索引数据库中删除一个单条记录
@@ -171,7 +178,18 @@ namespace EVNOTRA.SearchEngin
         /// <param name="entity"></param>
         public static void DeleteSingleParseDataEntityFromIndex(ParseDataEntity entity)
         {
-
+            string strindexpath = EVNOTRA.Dictionary.ConfigHelper.GetConfigString("indexpath");
+            if (!IsExistIndexFolder(strindexpath))
+                return;
+            IndexWriter writer = new IndexWriter(FSDirectory.Open(strindexpath), new IndexWriterConfig(LuceneVersion.LUCENE_48, new StandardAnalyzer(LuceneVersion.LUCENE_48)) { OpenMode = OpenMode.APPEND });
+            try
+            {
+                writer.DeleteDocuments(new Term("id", entity.id.ToString()));
+            }
+            finally
+            {
+                writer.Dispose();
+            }
         }
 	}
 }

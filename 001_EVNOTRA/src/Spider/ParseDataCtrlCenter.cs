@@ -92,7 +92,7 @@ namespace EVNOTRA.Spider
 							tagvalue=System.DateTime.Now.ToString();
 						}
 						ConsoleInfo.showinfo.ShowInfo("[" + HtmlTagReferrenEnum.时间.ToString() + "]" + tagvalue);
-						entity.createdate=Convert.ToDateTime(tagvalue);
+						entity.contentdate=Convert.ToDateTime(tagvalue);
 						hanchu=true;
 					}
 					else if(TagReferLists[i].TagReferType==3)
@@ -104,8 +104,8 @@ namespace EVNOTRA.Spider
 					}
 				}
 
-				entity.content=ConvertHtml.ConvertHTML2Text(entity.content);
-				entity.title=ConvertHtml.ConvertHTML2Text(entity.title);
+				entity.content=ConvertHtml.ConvertHTML2Text(entity.content ?? "");
+				entity.title=ConvertHtml.ConvertHTML2Text(entity.title ?? "");
 
 
 				// When no content rule matched, the whole page converted to text is used.
