@@ -260,7 +260,7 @@ namespace TdsServer
             name = name.Replace("[", "").Replace("]", "").ToLowerInvariant();
             if (name.StartsWith("dbo.")) name = name.Substring(4);
             if (!Regex.IsMatch(name, "^[a-z_][a-z0-9_$.]*$")) throw new NotSupportedException($"procedure name '{name}' is not supported");
-            string sql = "CALL " + name + "(" + string.Join(", ", ps.Select(x => x.PgName + " => @" + x.PgName)) + ")";
+            string sql = "CALL " + name + "(" + string.Join(", ", ps.Select(x => "\"" + x.PgName + "\" => @" + x.PgName)) + ")";
             var cap = new Capture();
             if (!RunStatement(sql, 0, ps, 0xFF, cap)) { buf.Done(0xFE, 0x02, 0, 0); return; }
             object Out(string col)
