@@ -1,0 +1,59 @@
+using System;
+using System.Data.SqlClient;
+using EVNOTRA.KeyWord;
+using EVNOTRA.SearchEngin;
+using Xunit;
+
+namespace EVNOTRA.Tests
+{
+	/// <summary>E26 search log and hot words, E27 keyword dictionary and keyword extraction.</summary>
+	public class SearchTests
+	{
+		[Fact]
+		public void LogsSearchesAndCountsHotWords()
+		{
+			// No web request here: under Mono, AppSettings cannot be read while HttpContext.Current is set
+			// (the web configuration finds no application path), and Add reads the connection string.
+			// Web.GetIP then gives "", as the log's address.
+			string w = "词" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			Assert.StartsWith("保存成功,", SearchLogModule.Add(w));
+			SearchLogEntity log = new SearchLogEntity();
+			log.SearchWord = w.ToUpper();
+			int id = HtmlTests.NewId(SearchLogModule.Add(log));
+			Assert.Equal("SearchWord is empty", SearchLogModule.Add(" "));
+			Assert.Equal(2, SearchLogModule.GetRecordNumByCondition("SearchWord='" + w + "'"));
+			Assert.Equal(w.ToUpper(), SearchLogModule.GetEntity(id).SearchWord);
+			Assert.Equal("", SearchLogModule.GetEntity(id).SearchIp);
+
+			SearchSumEntity sum = SearchSumModule.GetEntityBySql("select * from SearchSum where SearchWord=@w", new SqlParameter("@w", w));
+			Assert.Equal(2, sum.Num);
+			Assert.Contains(SearchSumModule.GetAllEntitys(), e => e.id == sum.id && e.Num == 2);
+			Assert.Equal(1, SearchSumModule.GetRecordNumByCondition("SearchWord='" + w + "'"));
+		}
+
+		[Fact]
+		public void KeepsDictionaryWordsAndFindsKeywordsInText()
+		{
+			string g = Guid.NewGuid().ToString("N").Substring(0, 8);
+			DictionaryWordEntity a = new DictionaryWordEntity("alpha" + g, "syn" + g);
+			a.Id = HtmlTests.NewId(DictionaryWordModule.Add(a));
+			DictionaryWordEntity b = new DictionaryWordEntity("beta" + g, "");
+			b.Id = HtmlTests.NewId(DictionaryWordModule.Add(b));
+			b.OtherTokenWord = "gamma" + g; b.type = 2;
+			Assert.Equal("保存成功", DictionaryWordModule.update(b));
+			Assert.Equal(2, DictionaryWordModule.GetEntity(b.Id).type);
+
+			string text = "<p>beta" + g + " alpha" + g + "</p> syn" + g + " alpha" + g + " gamma" + g;
+			DictionaryWordList lib = DictionaryLib.StandardLib;
+			Assert.Equal("alpha" + g, KeyWordAnalyzer.GetKeyWordsInHtmlRetuenStrings(text, lib, 1));
+			Assert.Equal("alpha" + g + ",beta" + g, KeyWordAnalyzer.GetKeyWordsInHtmlRetuenStrings(text, lib, 3));
+			KeyWordEntity[] found = KeyWordAnalyzer.GetKeyWordsEntitysInHtml(text, lib);
+			Assert.Equal(new[] { 3, 2 }, Array.ConvertAll(found, k => k.Boost));
+
+			Assert.Equal("删除成功", DictionaryWordModule.Delete(a.Id));
+			Assert.Equal("删除成功", DictionaryWordModule.Delete(b.Id));
+			Assert.Null(DictionaryWordModule.GetEntity(a.Id));
+			Assert.Equal("", KeyWordAnalyzer.GetKeyWordsInHtmlRetuenStrings(text, DictionaryLib.StandardLib, 3));
+		}
+	}
+}
