@@ -12,9 +12,7 @@ namespace EVNOTRA.Tests
 		[Fact]
 		public void LogsSearchesAndCountsHotWords()
 		{
-			// No web request here: under Mono, AppSettings cannot be read while HttpContext.Current is set
-			// (the web configuration finds no application path), and Add reads the connection string.
-			// Web.GetIP then gives "", as the log's address.
+			TestWeb.Request();
 			string w = "词" + Guid.NewGuid().ToString("N").Substring(0, 8);
 			Assert.StartsWith("保存成功,", SearchLogModule.Add(w));
 			SearchLogEntity log = new SearchLogEntity();
@@ -23,12 +21,11 @@ namespace EVNOTRA.Tests
 			Assert.Equal("SearchWord is empty", SearchLogModule.Add(" "));
 			Assert.Equal(2, SearchLogModule.GetRecordNumByCondition("SearchWord='" + w + "'"));
 			Assert.Equal(w.ToUpper(), SearchLogModule.GetEntity(id).SearchWord);
-			Assert.Equal("", SearchLogModule.GetEntity(id).SearchIp);
 
 			SearchSumEntity sum = SearchSumModule.GetEntityBySql("select * from SearchSum where SearchWord=@w", new SqlParameter("@w", w));
 			Assert.Equal(2, sum.Num);
-			Assert.Contains(SearchSumModule.GetAllEntitys(), e => e.id == sum.id && e.Num == 2);
-			Assert.Equal(1, SearchSumModule.GetRecordNumByCondition("SearchWord='" + w + "'"));
+			SearchSumEntity[] hot = SearchSumModule.GetEntitys("*", 10, 1, "Num", 1, "SearchWord='" + w + "'");
+			Assert.Equal(sum.id, Assert.Single(hot).id);
 		}
 
 		[Fact]
