@@ -67,7 +67,7 @@ myEntity = new AdPosittionClassEntity();
 			cmdParms[9].Value =DataFormat.FormatDateTime(entity.record_createtime);
 			cmdParms[10].Value =DataFormat.FormatDateTime(entity.record_updatetime);
                cmdParms[11].Direction = ParameterDirection.Output;
-			return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"),"_insert",11, cmdParms);
+			return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"),"sysusp_AdPositionClass_insert",11, cmdParms);
         }
 		/// <summary>
 		/// 更新广告位类别
@@ -99,7 +99,7 @@ myEntity = new AdPosittionClassEntity();
 			cmdParms[9].Value =DataFormat.FormatDateTime(entity.record_createtime);
 			cmdParms[10].Value =DataFormat.FormatDateTime(entity.record_updatetime);
                cmdParms[11].Direction = ParameterDirection.Output;
-			return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"),"_update",11, cmdParms);
+			return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"),"sysusp_AdPositionClass_update",11, cmdParms);
 		}
 
 		/// <summary>
@@ -112,7 +112,7 @@ myEntity = new AdPosittionClassEntity();
 					new SqlParameter("@result",SqlDbType.NVarChar, 200) };
 			cmdParms[0].Value =id;
                cmdParms[1].Direction = ParameterDirection.Output;
-			return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"),"_delete",1, cmdParms);
+			return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"),"sysusp_AdPositionClass_delete",1, cmdParms);
 
 		}
 

@@ -73,7 +73,7 @@ namespace EVNOTRA.AD
             parameters[8].Value = DataFormat.FormatInt32(entity.record_status);
             parameters[9].Value = DataFormat.FormatInt32(entity.record_orgid);
             parameters[10].Direction = ParameterDirection.Output;
-            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "_insert", 10, parameters);
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "sysusp_AdPosition_insert", 10, parameters);
         }
         //修改
         public static string update(AdPositionEntity entity)
@@ -111,7 +111,7 @@ namespace EVNOTRA.AD
             parameters[12].Value = DataFormat.FormatInt32(entity.record_orgid);
             parameters[13].Value = DataFormat.FormatDateTime(entity.record_updatetime);
             parameters[14].Direction = ParameterDirection.Output;
-            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "_update", 14, parameters);
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "sysusp_AdPosition_update", 14, parameters);
         }
 
 
@@ -129,7 +129,7 @@ namespace EVNOTRA.AD
 											};
             parameters[0].Value = id;
             parameters[1].Direction = ParameterDirection.Output;
-            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "_delete", 1, parameters);
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "sysusp_AdPosition_delete", 1, parameters);
         }
 
         

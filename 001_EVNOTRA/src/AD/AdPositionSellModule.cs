@@ -64,7 +64,7 @@ namespace EVNOTRA.AD
         /// </param>
         public static string Add(AdPositionSelEntity entity)
         {
-            SqlParameter[] cmdParms = new SqlParameter[19];
+            SqlParameter[] cmdParms = new SqlParameter[20];
 
             int parmsIndex = 0;
             cmdParms[parmsIndex] = new SqlParameter("@id", SqlDbType.Int);
@@ -110,7 +110,7 @@ namespace EVNOTRA.AD
             cmdParms[parmsIndex] = new SqlParameter("@result", SqlDbType.NVarChar, 200);
             cmdParms[parmsIndex].Direction = ParameterDirection.Output;
 
-            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "_insert", parmsIndex, cmdParms);
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "sysusp_AdPositionSell_insert", parmsIndex, cmdParms);
         }
         #endregion
 
@@ -123,7 +123,7 @@ namespace EVNOTRA.AD
         /// </param>
         public static string update(AdPositionSelEntity entity)
         {
-            SqlParameter[] cmdParms = new SqlParameter[19];
+            SqlParameter[] cmdParms = new SqlParameter[20];
 
             int parmsIndex = 0;
             cmdParms[parmsIndex] = new SqlParameter("@id", SqlDbType.Int);
@@ -169,7 +169,7 @@ namespace EVNOTRA.AD
             cmdParms[parmsIndex] = new SqlParameter("@result", SqlDbType.NVarChar, 200);
             cmdParms[parmsIndex].Direction = ParameterDirection.Output;
 
-            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "_update", parmsIndex, cmdParms);
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "sysusp_AdPositionSell_update", parmsIndex, cmdParms);
         }
         #endregion
 
@@ -191,7 +191,7 @@ namespace EVNOTRA.AD
             parms[0].Value = id;
             parms[1].Direction = ParameterDirection.Output;
 
-            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "_delete", 1, parms);
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "sysusp_AdPositionSell_delete", 1, parms);
         }
 
         #endregion

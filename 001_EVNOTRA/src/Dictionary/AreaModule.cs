@@ -298,7 +298,7 @@ namespace EVNOTRA.Dictionary
 
             // Only one level of children is read, not deeper descendants. With isIncludeSelfId the
             // parent's code and a comma are put in front of the child list.
-            strsql = "select Codeid  from systb_docclass where  parentcodeid=" + ParentCodeId.ToString() + " ";
+            strsql = "select Codeid  from Area where  parentcodeid=" + ParentCodeId.ToString() + " ";
             strcodeids = EVNOTRA.DataAccess.CommonSql.ExecuteSqlReturnColumnStrings(ConfigHelper.GetConfigString("ConnectionString"), strsql, 0);
             if (isIncludeSelfId)
             {
@@ -316,8 +316,8 @@ namespace EVNOTRA.Dictionary
         /// <returns></returns>
         public static bool ChangeParentId(int entityid, int newparentid)
         {
-            string strsql = "update area set parentid=" + newparentid.ToString() + " where id=" + entityid.ToString() + "";
-            int count=EVNOTRA.DataAccess.CommonSql.ExecuteSqlReturnRowsAffected(ConfigHelper.GetConfigString("sysdb_dictionary"), strsql);
+            string strsql = "update area set ParentCodeID=" + newparentid.ToString() + " where id=" + entityid.ToString() + "";
+            int count=EVNOTRA.DataAccess.CommonSql.ExecuteSqlReturnRowsAffected(ConfigHelper.GetConfigString("ConnectionString"), strsql);
             if(count>0)
             {
                 return true;
@@ -389,7 +389,7 @@ namespace EVNOTRA.Dictionary
             }
             ids = string.Join(",", idparts);
             string strsql = "select NameCn from area where id in(" + ids + ")";
-            return EVNOTRA.DataAccess.CommonSql.ExecuteSqlReturnColumnStrings(ConfigHelper.GetConfigString("sysdb_dictionary"), strsql, 0);
+            return EVNOTRA.DataAccess.CommonSql.ExecuteSqlReturnColumnStrings(ConfigHelper.GetConfigString("ConnectionString"), strsql, 0);
         }
         public static void CreateJsFile()
         {
