@@ -16,6 +16,14 @@ namespace EVNOTRA.Tests
 		static string Key() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
 		static string Conn { get { return ConfigHelper.GetConfigString("ConnectionString"); } }
 
+		/// <summary>Title lists come back in the table's order.</summary>
+		static string[] Sorted(string csv)
+		{
+			string[] a = csv.Split(',');
+			Array.Sort(a, StringComparer.Ordinal);
+			return a;
+		}
+
 		static int NewId(string result)
 		{
 			Assert.StartsWith("保存成功,", result);
@@ -46,7 +54,7 @@ namespace EVNOTRA.Tests
 			Assert.Equal("Head" + k + "-East" + k, Org.Module.GetPath(branch));
 			Assert.True(Org.Module.IsRoot(head));
 			Assert.True(Org.Module.IsHaveChild(head));
-			Assert.Equal("Head" + k + ",East" + k, Org.Module.GetTitlesByIds(head + "," + branch));
+			Assert.Equal(Sorted("Head" + k + ",East" + k), Sorted(Org.Module.GetTitlesByIds(head + "," + branch)));
 			Assert.Equal("", Org.Module.GetTitlesByIds(head + ",x"));
 
 			TestWeb.Request();
@@ -78,7 +86,7 @@ namespace EVNOTRA.Tests
 			Assert.Equal("Users" + k + "-ChangeUser" + k, Right.Module.GetPath(edit));
 			Assert.Equal(edit, Assert.Single(Right.Module.GetChilds(users)).id);
 			Assert.False(Right.Module.IsRoot(edit));
-			Assert.Equal("Users" + k + ",ChangeUser" + k, Right.Module.GetTitlesByIds(users + "," + edit));
+			Assert.Equal(Sorted("Users" + k + ",ChangeUser" + k), Sorted(Right.Module.GetTitlesByIds(users + "," + edit)));
 			TestWeb.Request();
 			Assert.Equal(2, Right.Module.GetEntitys("*", 5, 1, "id", 0, "title like '%" + k + "'").Length);
 
@@ -119,7 +127,7 @@ namespace EVNOTRA.Tests
 			Assert.False(Role.Module.CheckIsHaveRight(editor.ToString(), "Read" + k));
 			Assert.Equal("", r.ForbiddenRightsIDS);
 			Assert.Equal("Admin" + k + "-Editor" + k, Role.Module.GetPath(editor));
-			Assert.Equal("Admin" + k + ",Editor" + k, Role.Module.GetTitlesByIds(admin + "," + editor));
+			Assert.Equal(Sorted("Admin" + k + ",Editor" + k), Sorted(Role.Module.GetTitlesByIds(admin + "," + editor + ",")));
 			Assert.Equal("删除成功", Role.Module.Delete(editor));
 			Assert.Null(Role.Module.GetEntity(editor));
 			Assert.Equal("", Right.Module.GetRightsIds("SYSTB_ROLE", editor, true));
