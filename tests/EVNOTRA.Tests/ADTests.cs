@@ -7,8 +7,6 @@ namespace EVNOTRA.Tests
 	/// <summary>E4-E6: ad position classes, ad positions and their sales through AD/*.</summary>
 	public class ADTests
 	{
-		public ADTests() { SiteWeb.Init(); }
-
 		static string Key() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
 
 		static int NewId(string result)

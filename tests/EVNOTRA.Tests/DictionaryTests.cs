@@ -8,8 +8,6 @@ namespace EVNOTRA.Tests
 	/// <summary>E8-E10: dictionary tree, area codes, site config variables and their tags.</summary>
 	public class DictionaryTests
 	{
-		public DictionaryTests() { SiteWeb.Init(); }
-
 		static string Key() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
 
 		static int NewId(string result)

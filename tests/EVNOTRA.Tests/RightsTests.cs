@@ -11,8 +11,6 @@ namespace EVNOTRA.Tests
 	/// <summary>E34 logs, E36 organisations, E37 rights, E38 roles, E39 current user and user look-ups.</summary>
 	public class RightsTests
 	{
-		public RightsTests() { SiteWeb.Init(); }
-
 		static string Key() { return Guid.NewGuid().ToString("N").Substring(0, 8); }
 		static string Conn { get { return ConfigHelper.GetConfigString("ConnectionString"); } }
 
@@ -211,29 +209,5 @@ namespace EVNOTRA.Tests
 		}
 
 		static int DataFormatInt(object o) { return EVNOTRA.Common.DataFormat.FormatInt32(o); }
-	}
-
-	/// <summary>The first HttpContext makes Mono route AppSettings through System.Web's configuration, which outside a
-	/// hosted application finds no web.config and gives "" (or throws) for every key, the connection string too.
-	/// Init makes that first context once, before this area's tests run, and puts the client configuration back.</summary>
-	static class SiteWeb
-	{
-		static readonly object gate = new object();
-		static bool ready;
-
-		public static void Init()
-		{
-			lock (gate)
-			{
-				if (ready) return;
-				TestWeb.Request();
-				HttpContext.Current = null;
-				System.Reflection.FieldInfo f = typeof(System.Configuration.ConfigurationManager).GetField("configSystem",
-					System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
-				if (f.GetValue(null).GetType().Name == "HttpConfigurationSystem")
-					f.SetValue(null, Activator.CreateInstance(f.DeclaringType.Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
-				ready = true;
-			}
-		}
 	}
 }
