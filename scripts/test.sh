@@ -50,4 +50,10 @@ if [ -f stubs/TdsServer/TdsServer.csproj ]; then
   for i in $(seq 50); do grep -q listening .run/tds.log && break; sleep 0.2; done
 fi
 
-MONO_IOMAP=all dotnet test EVNOTRA.slnx --no-build
+mkdir -p .run
+set +e
+MONO_IOMAP=all dotnet test EVNOTRA.slnx --no-build 2>&1 | tee .run/test.log
+rc=${PIPESTATUS[0]}
+awk '/(Passed|Failed)! +-/ { gsub(",", ""); for (i = 1; i < NF; i++) { if ($i == "Passed:") p += $(i+1); if ($i == "Failed:") f += $(i+1) } }
+  END { print "tests: " p+0 " passed, " f+0 " failed" }' .run/test.log
+exit $rc
