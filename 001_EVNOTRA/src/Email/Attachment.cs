@@ -362,7 +362,7 @@ namespace EVNOTRA.Email
 
 			if(this.contentId!=null && this.contentId!=string.Empty)
 			{
-				mime.Append("Content-ID: <" + this.contentId + ">\r\n");
+				mime.Append("Content-ID: <" + this.contentId + ">\r\n\r\n");
 			}
 			else
 			{

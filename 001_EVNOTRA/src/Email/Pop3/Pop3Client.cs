@@ -49,16 +49,18 @@ namespace EVNOTRA.Email.Pop3
 		/// 连接POP3服务器
 		/// </summary>
 		/// <param name="strServer">POP3服务器地址，如：pop.163.com</param>
+		/// <param name="intPort">端口，默认 110</param>
 		/// <returns>true -- 成功/false</returns>
-		public bool ConnectToServer(string strServer)
+		public bool ConnectToServer(string strServer, int intPort = 110)
 		{
 			TcpClient tc = new TcpClient();
 			try
 			{
-				tc.Connect(strServer,110);
+				tc.Connect(strServer,intPort);
 				ns = tc.GetStream();
 				sr = new StreamReader(ns,System.Text.Encoding.GetEncoding(strDefaultCharset));
 				sw = new StreamWriter(ns);
+				sr.ReadLine();	//服务器的问候行，之后每个应答都按命令的顺序读取
 				return true;
 			}
 			catch
@@ -127,19 +129,7 @@ namespace EVNOTRA.Email.Pop3
 			}
 			catch
 			{
-				try
-				{
-					string strRead = sr.ReadLine();
-					if(strRead.Substring(0,3)=="+OK")
-					{
-						string[] strCount = strRead.Split(' ');
-						intCount = Convert.ToInt32(strCount[1]);
-					}
-				}
-				catch
-				{
-					intCount=-1;
-				}
+				intCount=-1;
 			}
 		}
 
@@ -450,7 +440,8 @@ namespace EVNOTRA.Email.Pop3
 					while (true)						//取消息头信息
 					{
 						int num3 = -1;						//指示器，判断用。
-						strRead = sr.ReadLine();	
+						//没有边界的单部分邮件，正文或附件已读到结束行“.”
+						strRead = (num1 == 0 && strarrBoundary[0] == null && strarrBoundary[1] == null) ? "." : sr.ReadLine();	
 						if(strRead=="." || strRead==null)	//只有信息头
 						{
 							arrReturn.Add(strMessageHtml);
