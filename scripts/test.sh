@@ -11,7 +11,8 @@ SUDO=; [ "$(id -u)" = 0 ] || SUDO=sudo
 
 need=
 command -v mono >/dev/null || need="$need mono-complete"
-command -v xsp4 >/dev/null || need="$need mono-xsp4"
+command -v fastcgi-mono-server4 >/dev/null || need="$need mono-fastcgi-server4"
+command -v nginx >/dev/null || need="$need nginx-light"
 [ -x /usr/lib/postgresql/15/bin/postgres ] || need="$need postgresql"
 [ -e /usr/share/postgresql/15/extension/citext.control ] || need="$need postgresql-contrib"
 if [ -n "$need" ]; then
@@ -23,9 +24,11 @@ started_pg=
 if ! pg_lsclusters -h | awk '$1==15 && $2=="main" && $4=="online"' | grep -q .; then
   $SUDO pg_ctlcluster 15 main start; started_pg=1
 fi
-tds_pid=
+tds_pid=; site_pid=; nginx_pid=
 cleanup() {
   [ -n "$tds_pid" ] && kill "$tds_pid" 2>/dev/null || true
+  [ -n "$nginx_pid" ] && kill "$nginx_pid" 2>/dev/null || true
+  [ -n "$site_pid" ] && kill "$site_pid" 2>/dev/null || true
   [ -n "$started_pg" ] && $SUDO pg_ctlcluster 15 main stop || true
 }
 trap cleanup EXIT
@@ -49,6 +52,10 @@ if [ -f stubs/TdsServer/TdsServer.csproj ]; then
   tds_pid=$!
   for i in $(seq 50); do grep -q listening .run/tds.log && break; sleep 0.2; done
 fi
+
+# the example site on 127.0.0.1:8088 (ExampleSiteUrl in the tests' App.config)
+. scripts/site.sh
+start_site "${EVNOTRA_SITE_PORT:-8088}"
 
 mkdir -p .run
 set +e
