@@ -33,6 +33,7 @@ cleanup() {
   [ -n "$started_pg" ] && $SUDO pg_ctlcluster 15 main stop || true
 }
 trap cleanup EXIT
+trap "exit 130" INT TERM
 
 AS_PG="runuser -u postgres --"; [ -z "$SUDO" ] || AS_PG="sudo -u postgres"
 psql_pg() { $AS_PG psql -v ON_ERROR_STOP=1 -q "$@"; }
