@@ -2,7 +2,7 @@
 # with Debian's Mono ASP.NET server (fastcgi-mono-server4, on port $1+1000) behind nginx, in the background.
 # Needs the built 001_EVNOTRA (copied into the site's bin/) and a .run folder; sets site_pid and nginx_pid.
 start_site() {
-  local port=$1 site="$ROOT/001_EVNOTRA/site"
+  local port=$1 site="$ROOT/001_EVNOTRA/site" p i
   mkdir -p "$site/bin" "$ROOT/.run"
   cp 001_EVNOTRA/bin/Debug/net48/*.dll "$site/bin/"
   cat > "$ROOT/.run/nginx.conf" <<CONF
@@ -29,5 +29,7 @@ CONF
   site_pid=$!
   nginx -c "$ROOT/.run/nginx.conf" > "$ROOT/.run/nginx.log" 2>&1 &
   nginx_pid=$!
-  for i in $(seq 50); do (echo > /dev/tcp/127.0.0.1/$port) 2>/dev/null && break; sleep 0.2; done
+  for p in $port $((port + 1000)); do
+    for i in $(seq 50); do (echo > /dev/tcp/127.0.0.1/$p) 2>/dev/null && break; sleep 0.2; done
+  done
 }
