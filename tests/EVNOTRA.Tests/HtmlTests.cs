@@ -56,23 +56,26 @@ namespace EVNOTRA.Tests
 		{
 			string prefix;
 			HttpListener l = Serve("<html><head><title>新闻页</title></head><body><p>正文 text</p>"
-				+ "<a href=\"sub/b.htm\">B</a>\n<img src=\"i.gif\"></body></html>", out prefix);
+				+ "<a href=\"sub/b.htm\">B</a> <a HREF=\"Docs/C.htm\">C</a> <link href=\"s.css\">\n"
+				+ "<img src=\"i.gif\"><img src=\"/p/Two.jpg\" alt=\"two\"></body></html>", out prefix);
 			try
 			{
 				HtmlPageEntity page = HtmlPageModule.GetHtmlPageEntityFromUrl(prefix + "dir/a.htm");
-				Assert.Contains("<p>正文 text</p>", page.WebClientHtml);
 				Assert.Equal("新闻页", page.Title);
+				Assert.Contains("<p>正文 text</p>", page.WebClientHtml);
 				Assert.Contains("正文 text", page.Txt);
 				Assert.DoesNotContain("<", page.Txt);
 				UrlAddressList links = page.AllPageHref;
-				Assert.Equal(1, links.Count);
+				Assert.Equal(2, links.Count);
 				UrlAddressEntity link = (UrlAddressEntity)links.List[0];
 				Assert.Equal(prefix + "dir/sub/b.htm", link.Url_AbS);
+				Assert.Equal(prefix + "dir/Docs/C.htm", ((UrlAddressEntity)links.List[1]).Url_AbS);
 				Assert.True(link.IsAvaliablePageLink(link.Url_HREF));
 				Assert.False(link.IsAvaliablePageLink("http://elsewhere.example/x.htm"));
 				ImgUrlList imgs = page.AllPageImgSrc;
-				Assert.Equal(1, imgs.Count);
+				Assert.Equal(2, imgs.Count);
 				Assert.Equal(prefix + "dir/i.gif", ((ImgUrlEntity)imgs.List[0]).Url_AbS);
+				Assert.Equal(prefix + "p/Two.jpg", ((ImgUrlEntity)imgs.List[1]).Url_AbS);
 			}
 			finally { l.Close(); }
 			// A page that cannot be fetched gives an empty text, and a malformed address no page at all.
@@ -90,7 +93,12 @@ namespace EVNOTRA.Tests
 			Assert.Equal("Hello\u00a0World", ConvertHtml.ConvertHTML2TextMs(html));
 			Assert.Equal("Hello World", ConvertHtml.ConvertHTML2TextRegex2(html).Trim());
 			Assert.Equal("see link. ok", ConvertHtml.FilterDocContent("see <a href=\"x.htm\">link</a>.<script>bad()</script> ok<iframe src=\"f\"></iframe>"));
+			Assert.Equal("<p>Article</p>", ConvertHtml.ClearHtmlGetRidOfScript("<script>a()</script><p>Article</p><script>b()</script>"));
+			Assert.Equal("a bc", ConvertHtml.ClearHtmlGetRidOfFrame("<iframe>1</iframe>a<iframe>2</iframe> b<frame>3</frame>c<frame>4</frame>"));
+			Assert.Equal("ab", ConvertHtml.ClearHtmlGetRidOfObject("<object>1</object>a<object>2</object>b"));
 			Assert.Equal("<p>a</p>", HtmlPageModule.WipeHtml("<p>a</p><script>alert(1)</script><iframe src=\"x\"></iframe>"));
+			Assert.Equal("<p>Click on the link</p><a _disibledevent=\"f()\" href=\"a.htm\">A</a>",
+				HtmlPageModule.WipeHtml("<p>Click on the link</p><a onclick=\"f()\" href=\"a.htm\">A</a>"));
 
 			string root = Path.Combine(Path.GetTempPath(), "evnotra-mirror-" + Guid.NewGuid().ToString("N"));
 			string file = ConvertPath.convertFilename(new Uri("http://h.example/a/b/c.htm?x=1"), root);

@@ -46,6 +46,12 @@ namespace EVNOTRA.Tests
 			Assert.Equal("alpha" + g + ",beta" + g, KeyWordAnalyzer.GetKeyWordsInHtmlRetuenStrings(text, lib, 3));
 			KeyWordEntity[] found = KeyWordAnalyzer.GetKeyWordsEntitysInHtml(text, lib);
 			Assert.Equal(new[] { 3, 2 }, Array.ConvertAll(found, k => k.Boost));
+			// A word's second Set gives its synonyms; the word is found whatever its case.
+			DictionaryWordList own = new DictionaryWordList();
+			own.Set("Java" + g, "");
+			own.Set("Java" + g, "jvm" + g);
+			KeyWordEntity java = Assert.Single(KeyWordAnalyzer.GetKeyWordsEntitysInHtml("I like Java" + g + " on jvm" + g, own));
+			Assert.Equal("java" + g + ":2", java.TokenWord + ":" + java.Boost);
 
 			Assert.Equal("删除成功", DictionaryWordModule.Delete(a.Id));
 			Assert.Equal("删除成功", DictionaryWordModule.Delete(b.Id));

@@ -97,17 +97,17 @@ namespace EVNOTRA.Common
 		}
 
 		/// <summary>
-		/// 统计 token 在 html 中出现的次数（区分大小写，不重叠；token 为空得 0）
+		/// 统计 token 在 html 中出现的次数（不区分大小写，不重叠；token 为空得 0）
 		/// </summary>
 		public static int stringCountInHtml(string html, string token)
 		{
 			if (string.IsNullOrEmpty(html) || string.IsNullOrEmpty(token)) return 0;
 			int count = 0;
-			int pos = html.IndexOf(token, 0, StringComparison.Ordinal);
+			int pos = html.IndexOf(token, 0, StringComparison.OrdinalIgnoreCase);
 			while (pos >= 0)
 			{
 				count++;
-				pos = html.IndexOf(token, pos + token.Length, StringComparison.Ordinal);
+				pos = html.IndexOf(token, pos + token.Length, StringComparison.OrdinalIgnoreCase);
 			}
 			return count;
 		}

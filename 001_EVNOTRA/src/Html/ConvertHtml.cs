@@ -274,9 +274,7 @@ namespace EVNOTRA.Html
 		/// </summary>
 		public static string ClearHtmlGetRidOfScript(string html)
 		{
-			// (\w|\W)* is greedy, so one match runs from the first opening script tag to the last
-			// closing one, taking any text between separate blocks.
-			string script = @"(?i)<script([^>])*>(\w|\W)*</script([^>])*>";
+			string script = @"(?i)<script([^>])*>(\w|\W)*?</script([^>])*>";
 			return Regex.Replace(html, script, string.Empty, RegexOptions.IgnoreCase);
 		}
 
@@ -287,10 +285,10 @@ namespace EVNOTRA.Html
 		/// </summary>
 		public static string ClearHtmlGetRidOfFrame(string html)
 		{
-			string script = @"(?i)<iframe([^>])*>(\w|\W)*</iframe([^>])*>";
+			string script = @"(?i)<iframe([^>])*>(\w|\W)*?</iframe([^>])*>";
 			html = Regex.Replace(html, script, string.Empty, RegexOptions.IgnoreCase);
 
-			script = @"(?i)<frame([^>])*>(\w|\W)*</frame([^>])*>";
+			script = @"(?i)<frame([^>])*>(\w|\W)*?</frame([^>])*>";
 			html = Regex.Replace(html, script, string.Empty, RegexOptions.IgnoreCase);
 
 			return html;
@@ -301,7 +299,7 @@ namespace EVNOTRA.Html
 		/// </summary>
 		public static string ClearHtmlGetRidOfObject(string html)
 		{
-			string script = @"(?i)<object([^>])*>(\w|\W)*</object([^>])*>";
+			string script = @"(?i)<object([^>])*>(\w|\W)*?</object([^>])*>";
 			return Regex.Replace(html, script, string.Empty, RegexOptions.IgnoreCase);
 		}
 

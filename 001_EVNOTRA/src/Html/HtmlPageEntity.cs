@@ -87,9 +87,7 @@ namespace EVNOTRA.Html
 		{
 			get
 			{
-				// Reads the cache field directly, so the title is empty unless WebClientHtml or
-				// Txt was read first.
-				return StringLib.GetHtmlTitle(m_WebClientHtml);
+				return StringLib.GetHtmlTitle(WebClientHtml);
 			}
 		}
 

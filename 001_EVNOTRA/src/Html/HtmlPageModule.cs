@@ -12,9 +12,7 @@ namespace EVNOTRA.Html
 		{
 			Regex script = new Regex(@"<script[\s\S]+</script *>", RegexOptions.IgnoreCase);
 			Regex hhref = new Regex(@" href *= *[\s\S]*script *:", RegexOptions.IgnoreCase);
-			// Matches from a space followed by "on" up to the last "=" and puts a fixed attribute
-			// name in its place.
-			Regex hstyle = new Regex(@" on[\s\S]*=", RegexOptions.IgnoreCase);
+			Regex hstyle = new Regex(@" on[a-z]+=", RegexOptions.IgnoreCase);
 			Regex hiframe = new Regex(@"<iframe[\s\S]+</iframe *>", RegexOptions.IgnoreCase);
 			Regex hframeset = new Regex(@"<frameset[\s\S]+</frameset *>", RegexOptions.IgnoreCase);
 			Regex hbody = new Regex(@"<body[\s\S]+</body *>", RegexOptions.IgnoreCase);

@@ -10,14 +10,14 @@ namespace EVNOTRA.Html
         {
 			ImgUrlList list = new ImgUrlList();
             string Pattern="";
-            Pattern="<img.*src=[\"](.*?)[\"].*?>";
+            Pattern="<img[^>]*?src=[\"](.*?)[\"].*?>";
 			Regex r = new Regex(Pattern);
 			MatchCollection mc = r.Matches(strHtml);
 			System.Collections.IEnumerator rm = mc.GetEnumerator ();
 			while (rm.MoveNext() && rm.Current!=null)
 			{
 				Match m=(Match)rm.Current;
-                string t = WashHref(m.Value);
+                string t = m.Groups[1].Value;
 				if (t.Length>0)
 				{
 					list.Add(new ImgUrlEntity(baseurl.ToString(),t));

@@ -20,13 +20,9 @@ namespace EVNOTRA.Html
 				return false;
 			}
 		}
-		/// <summary>
-		/// The result is lowercased, so a path on a case-sensitive server may no longer match.
-		/// </summary>
 		public static string  WashHref(string HrefValue)
 		{
-			HrefValue=HrefValue.ToLower();
-			HrefValue=HrefValue.Replace("href=","");
+			HrefValue=Regex.Replace(HrefValue,"href=","",RegexOptions.IgnoreCase);
 			HrefValue=HrefValue.Replace(">","");
 			HrefValue=HrefValue.Replace("\"","");
 			HrefValue=HrefValue.Replace("'","");
@@ -39,10 +35,10 @@ namespace EVNOTRA.Html
 			 
 			string _linkOneRegexPattern="";
 			// The lookahead drops fragment, mailto, javascript and location links, and any link
-			// whose text contains css or "this.".
+			// whose own address contains css or "this.".
 			_linkOneRegexPattern = @"(?:[hH][rR][eE][fF]\s*=)" // find start of URL tag
 				+@"(?:[\s""']*)" // optional whitespace and optional single or double quote
-				+@"(?!#|[Mm]ailto|[lL]ocation.|[jJ]avascript|.*css|.*this\.)" // don't want will just result in index.html
+				+@"(?!#|[Mm]ailto|[lL]ocation.|[jJ]avascript|[^\s>""']*css|[^\s>""']*this\.)" // don't want will just result in index.html
 				+@"(?<url>.*?)(?:[\s>""'])"; // url is here
 
 			Regex _hrefMatch=new Regex(_linkOneRegexPattern);

@@ -46,7 +46,7 @@ namespace EVNOTRA.KeyWord
                 Add(entity);
             }
             else
-                entity.TokenWord = value;
+                entity.OtherTokenWord = value;
         }
         public int Count
         {

@@ -103,9 +103,7 @@ namespace EVNOTRA.SearchEngin
             EVNOTRA.ConsoleInfo.showinfo.ShowInfo("打开索引");
             IndexWriter writer = new IndexWriter(FSDirectory.Open(strindexpath), new IndexWriterConfig(LuceneVersion.LUCENE_48, new StandardAnalyzer(LuceneVersion.LUCENE_48)) { OpenMode = OpenMode.APPEND });
             string strAddgIds = EVNOTRA.Spider.ParseDataModule.GetAddIds();
-            // GetAddIds must return a comma-separated list of integers; an empty or non-numeric
-            // part makes Convert.ToInt32 throw.
-            string[] strids = strAddgIds.Split(',');
+            string[] strids = strAddgIds.Split(new char[]{','}, StringSplitOptions.RemoveEmptyEntries);
             for(int index = 0; index < strids.Length; index++)
             {
                 int id=Convert.ToInt32(strids[index].ToString());
