@@ -25,7 +25,7 @@ create or replace procedure sysusp_singletxt_update(id int default null, title c
 	inout result citext default null, inout return_value int default null)
 language plpgsql as $$
 begin
-	update systb_singletxt t set title = sysusp_singletxt_update.title, content = sysusp_singletxt_update.content
+	update systb_singletxt t set title = sysusp_singletxt_update.title, content = coalesce(sysusp_singletxt_update.content, '')
 		where t.id = sysusp_singletxt_update.id;
 	result := '保存成功';
 	return_value := 0;

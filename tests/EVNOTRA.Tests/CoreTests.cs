@@ -49,10 +49,10 @@ namespace EVNOTRA.Tests
 				new SqlParameter("@result", SqlDbType.NVarChar, 200) };
 			parms[3].Direction = ParameterDirection.Output;
 			Assert.Equal("保存成功", CommonSql.RunProReturnString(Conn, "sysusp_SingleTxt_update", 3, parms));
+			Assert.Equal("x", CommonSql.GetObject(Conn, "select content from systb_SingleTxt where id=" + pid));
 			int rows;
-			Assert.Equal(0, CommonSql.RunProReturnRowsAffected(Conn, "sysusp_SingleTxt_update",
-				new IDataParameter[] { P("@id", SqlDbType.Int, pid), P("@title", SqlDbType.NVarChar, t), P("@content", SqlDbType.Text, "y") }, out rows));
-			Assert.Equal("y", CommonSql.GetObject(Conn, "select content from systb_SingleTxt where id=" + pid));
+			int site = CommonSql.RunProReturnRowsAffected(Conn, "UrlWatchSite_insert", new IDataParameter[] { P("@title", SqlDbType.NVarChar, t) }, out rows);
+			Assert.Equal(site, CommonSql.GetObject(Conn, "select id from UrlWatchSite where title='" + t + "'"));
 		}
 
 		[Fact]
@@ -114,6 +114,9 @@ namespace EVNOTRA.Tests
 			e.content = "新内容";
 			Assert.StartsWith("保存成功", SingleTxtModule.update(e));
 			Assert.Equal("新内容", SingleTxtModule.GetContent(id));
+			e.content = null;
+			Assert.Equal("保存成功", SingleTxtModule.update(e));
+			Assert.Equal("", SingleTxtModule.GetContent(id));
 			Assert.Equal("", SingleTxtModule.GetContent(-1));
 		}
 	}

@@ -172,9 +172,9 @@ namespace EVNOTRA.Tests
 			Assert.Contains("href=\"" + d.href + "\">" + t + "</a>", html);
 			Assert.Contains("<div class=\"recordtime\">" + ct.ToString("yyyy-MM-dd") + "</div>", html);
 			Assert.Contains("<div class=\"allhits\">0</div>", html);
-			Assert.Contains("更多", html);
+			Assert.Contains("<div class=\"listmore\"><a href=\"http://localhost/doc/list/" + cid + "/1.htm\">更多", html);
 			Assert.DoesNotContain("草稿", html);
-			Assert.Contains(t + "</a>", DocModule.GetDocListHtml(1, parent, 1, 10, 0, "id", 1, 0, 0, 0, 0, "n", 0));
+			Assert.Contains("<a  href=\"" + d.href + "\">" + t + "</a>", DocModule.GetDocListHtml(1, parent, 1, 10, 0, "id", 1, 0, 0, 0, 0, "n", 0));
 			Assert.Equal("", DocModule.GetDocListHtml(1, parent, 0, 10, 0, "id", 1, 0, 0, 0, 0, "n", 1));
 		}
 
@@ -184,18 +184,18 @@ namespace EVNOTRA.Tests
 			string t = "标签" + U();
 			int cid = AddClass("类" + t);
 			int id = AddDoc(t, cid);
-			string template = "<div>{%doclist(" + cid + ",0,5,0,id,1,0,1,0,0,lst)%}</div>";
+			string template = "<div>{%doclist(" + cid + ",0,5,0,id,1,0,1,0,0,NewsList)%}</div>";
 			string core = TagCommonModule.GetTagCores(template)[0];
 			DocListTagEntity tag = DocListTagModule.GetEntityByDocListCore(core);
 			Assert.Equal(cid, tag.classid);
 			Assert.Equal(5, tag.linenumber);
-			Assert.Equal("lst", tag.cssname);
+			Assert.Equal("NewsList", tag.cssname);
 
 			string html = DocListTagModule.GetHtmlByDocListTagCoreString(1, 0, core, 0);
-			Assert.Contains("<ul class=\"lst\"><li><div class=\"doctitle\">", html);
+			Assert.Contains("<ul class=\"NewsList\"><li><div class=\"doctitle\">", html);
 			Assert.Contains(t + "</a>", html);
 			// class 0 in the tag lists the caller's class; too few fields or another tag give nothing
-			Assert.Equal(html, DocListTagModule.GetHtmlByDocListTagCoreString(1, cid, "doclist(0,0,5,0,id,1,0,1,0,0,lst)", 0));
+			Assert.Equal(html, DocListTagModule.GetHtmlByDocListTagCoreString(1, cid, "DocList(0,0,5,0,id,1,0,1,0,0,NewsList)", 0));
 			Assert.Equal("", DocListTagModule.GetHtmlByDocListTagCoreString(1, cid, "doclist(0,0,5)", 0));
 			Assert.Equal("", DocListTagModule.GetHtmlByDocListTagCoreString(1, cid, "config.a.b", 0));
 			// doclistcake tags in a class template are replaced by the list
@@ -217,6 +217,7 @@ namespace EVNOTRA.Tests
 			Assert.Equal(root + "," + child, DocClassModule.GetChildids(root, true, false));
 			Assert.Equal(Set(child + "," + stop), Set(DocClassModule.GetChildids(root, false, true)));
 			Assert.Equal(Set(root + "," + child + "," + grand + "," + stop), Set(DocClassModule.GetAllChildids(root, true, true)));
+			Assert.Equal(Set(child + "," + grand + "," + stop), Set(DocClassModule.GetAllChildids(root, false, true)));
 			Assert.True(DocClassModule.IsHaveChild(child, true));
 			Assert.False(DocClassModule.IsHaveChild(grand, true));
 			Assert.Equal(child, DocClassModule.GetEntity("子" + t).id);
@@ -234,9 +235,9 @@ namespace EVNOTRA.Tests
 			Assert.Equal(2, DocClassModule.GetDocNumByClassId(root, true, true));
 
 			string href = DocClassModule.GetIndexPageHref(child);
-			Assert.EndsWith("doc/index/" + child + ".htm", href);
+			Assert.Equal("http://localhost/doc/index/" + child + ".htm", href);
 			Assert.Equal("<a  target=\"_blank\"  href=\"" + href + "\">子" + t + "</a>", DocClassModule.GetIndexPageLink(child, true));
-			Assert.EndsWith("doc/list/" + child + "/2.htm", DocClassModule.GetListPageHref(child, 2));
+			Assert.Equal("http://localhost/doc/list/" + child + "/2.htm", DocClassModule.GetListPageHref(child, 2));
 			string tpl = DocClassModule.TransDocClassTag("{%docclass.id%}|{%docclass.title%}|{%docclass.intro%}|{%docclass.link%}", child);
 			Assert.Equal(child + "|子" + t + "|简介|" + DocClassModule.GetIndexPageLink(child, true), tpl);
 			string menu = DocClassModule.TransMenuTag("<div>{%ChildLevelMenu%}</div>", root);

@@ -198,7 +198,8 @@ namespace EVNOTRA.Tests
 		public void Smtp_SendsATextMail()
 		{
 			Peer peer = Smtp();
-			new SmtpMail(new SmtpServer("127.0.0.1", peer.Port)).Send("ann@example.com", "bob@example.com", "Hello", "Line one\r\nLine two");
+			SmtpMail smtp = new SmtpMail(new SmtpServer("127.0.0.1", peer.Port));
+			smtp.Send("ann@example.com", "bob@example.com", "Hello", "Line one\r\nLine two");
 			peer.Finish();
 			Assert.Equal(new[] { "HELO 127.0.0.1", "MAIL FROM: <ann@example.com>", "RCPT TO:<bob@example.com>", "DATA", "QUIT" }, peer.Log);
 			Part m = new Part(Assert.Single(peer.Mail));
@@ -208,17 +209,26 @@ namespace EVNOTRA.Tests
 			Assert.Equal("1.0", m.H["mime-version"]);
 			Assert.StartsWith("text/plain;", m.Type);
 			Assert.Equal("Line one\r\nLine two\r\n", m.Text());
+			// the same SmtpMail sends again
+			Peer again = Smtp();
+			smtp.SmtpServer = new SmtpServer("127.0.0.1", again.Port);
+			smtp.Send("ann@example.com", "bob@example.com", "Again", "x");
+			again.Finish();
+			Assert.Equal("Again", new Part(Assert.Single(again.Mail)).H["subject"]);
 		}
 
 		[Fact]
 		public void Smtp_HtmlMailWithAttachmentAndInlineImage_LogsOnAndArrivesWellFormed()
 		{
 			Peer peer = Smtp("s3cret");
-			new SmtpMail(new SmtpServer("127.0.0.1", peer.Port, "ann", "s3cret")).Send(HtmlMail());
+			MailMessage mail = HtmlMail();
+			mail.BccAddresses.Add(new EmailAddress("dee@example.com", "Dee"));
+			new SmtpMail(new SmtpServer("127.0.0.1", peer.Port, "ann", "s3cret")).Send(mail);
 			peer.Finish();
 			Assert.Equal(new[] { "EHLO 127.0.0.1", "AUTH LOGIN", B64("ann"), B64("s3cret"), "MAIL FROM: <ann@example.com>",
-				"RCPT TO:<bob@example.com>", "RCPT TO:<cy@example.com>", "DATA", "QUIT" }, peer.Log);
+				"RCPT TO:<bob@example.com>", "RCPT TO:<cy@example.com>", "RCPT TO:<dee@example.com>", "DATA", "QUIT" }, peer.Log);
 			string text = Assert.Single(peer.Mail);
+			Assert.DoesNotContain("dee@example.com", text);
 			Assert.DoesNotMatch("[^\\x00-\\x7f]", text);
 			Part m = new Part(text);
 			Assert.Matches("^=\\?[-\\w]+\\?B\\?[A-Za-z0-9+/=]+\\?=$", m.H["subject"]);

@@ -17,12 +17,11 @@ namespace EVNOTRA.Dictionary
 		/// </summary>
 		public static string GetFormulaByDocListCore(string DocListCore)
 		{
-			// Trimmed and lowercased, so the prefix check ignores case; the returned formula is
-			// lowercase too, including orderfield and cssname.
-			DocListCore = DocListCore.Trim().ToLower();
+			// Trimmed; the prefix check ignores case, and the formula keeps the case it was written in.
+			DocListCore = DocListCore.Trim();
 			// Text not starting with "doclist" yields an empty formula, which GetEntityByFormula
 			// turns into null.
-			if (!DocListCore.StartsWith("doclist") && !DocListCore.StartsWith("doclistcake"))
+			if (!DocListCore.ToLower().StartsWith("doclist") && !DocListCore.ToLower().StartsWith("doclistcake"))
 			{
 				return "";
 			}

@@ -284,7 +284,7 @@ namespace EVNOTRA.Doc
 		/// <returns></returns>
 		public static string GetIndexPageHref(int id)
 		{
-            return WebConfig.WebSitePhysicsRootPath + "doc/index/" + id.ToString() + ".htm";
+            return WebConfig.WebSiteUrlRootPath + "doc/index/" + id.ToString() + ".htm";
 		}
 			
 		/// <summary>
@@ -318,7 +318,7 @@ namespace EVNOTRA.Doc
 		/// <returns></returns>
 		public static string GetFirstListPageHref(int id)
 		{
-            return WebConfig.WebSitePhysicsRootPath + "doc/list/" + id.ToString() + "/1.htm";
+            return WebConfig.WebSiteUrlRootPath + "doc/list/" + id.ToString() + "/1.htm";
 		}
 
 		/// <summary>
@@ -353,7 +353,7 @@ namespace EVNOTRA.Doc
 		/// <returns></returns>
 		public static string GetListPageHref(int classid,int pageid)
 		{
-            return WebConfig.WebSitePhysicsRootPath + "doc/list/" + classid + "/" + pageid + ".htm";
+            return WebConfig.WebSiteUrlRootPath + "doc/list/" + classid + "/" + pageid + ".htm";
 		}
 
 		/// <summary>
@@ -1003,7 +1003,7 @@ namespace EVNOTRA.Doc
 			{
 				for (int i=0;i<ds.Tables[0].Rows.Count;i++)
 				{
-					parentids=parentids+GetAllChildids(System.Convert.ToInt32(ds.Tables[0].Rows[i][0].ToString()),isIncludeSelfParentClassId,IncludeAllStatus)+",";			
+					parentids=parentids+GetAllChildids(System.Convert.ToInt32(ds.Tables[0].Rows[i][0].ToString()),true,IncludeAllStatus)+",";			
 				}
 			}
 			if (isIncludeSelfParentClassId)

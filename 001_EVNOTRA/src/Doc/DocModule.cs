@@ -893,7 +893,7 @@ namespace EVNOTRA.Doc
                     }
 
                     htmlresult += "<div class=\"doctitle\">";
-                    htmlresult += Doc.DocModule.GetSinglePageLink(li[i].id,showLineWidth,true);
+                    htmlresult += Doc.DocModule.GetSinglePageLink(li[i].id,showLineWidth,isWindowOpenBlank == 1);
                     htmlresult += "</div>";
 
 

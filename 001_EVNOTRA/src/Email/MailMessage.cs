@@ -308,10 +308,6 @@ namespace EVNOTRA.Email
 
 			if( CcAddresses.Count > 0 )			mail.Append( "Cc: "  + CcAddresses.ToString() + "\r\n" );
 
-			// The Bcc header is written into the message text, so every recipient who receives
-			// this text can read it.
-			if( BccAddresses.Count > 0 )		mail.Append( "BCC: " + BccAddresses.ToString() + "\r\n" );
-
 			if( Notification == true )		{		mail.Append( "Disposition-Notification-To: " + ReturnAddress.ToString() + "\r\n" );}
 		 
 			if( Subject != String.Empty ) 

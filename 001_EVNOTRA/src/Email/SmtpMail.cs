@@ -11,10 +11,6 @@ namespace EVNOTRA.Email
 	/// </summary>
 	public class SmtpMail
 	{
-		/// <summary>
-		/// The TCP client is created with the instance; Disconnect closes it and sets the field to
-		/// null, and nothing in this class creates a new one.
-		/// </summary>
 		private SmtpServer smtpServer;
 		private TcpClient tcpClient = new TcpClient();
 		private NetworkStream netStream;
@@ -106,6 +102,7 @@ namespace EVNOTRA.Email
 		/// </summary>
 		private void Connect()
 		{
+			if(tcpClient==null) tcpClient = new TcpClient();
 			tcpClient.ReceiveTimeout = MailHelper.recieveTimeout;
 			tcpClient.SendTimeout = MailHelper.sendTimeout;
 			tcpClient.ReceiveBufferSize = MailHelper.receiveBufferSize;
