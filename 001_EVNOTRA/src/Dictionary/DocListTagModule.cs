@@ -21,7 +21,7 @@ namespace EVNOTRA.Dictionary
 			DocListCore = DocListCore.Trim();
 			// Text not starting with "doclist" yields an empty formula, which GetEntityByFormula
 			// turns into null.
-			if (!DocListCore.ToLower().StartsWith("doclist") && !DocListCore.ToLower().StartsWith("doclistcake"))
+			if (!DocListCore.StartsWith("doclist", StringComparison.OrdinalIgnoreCase) && !DocListCore.StartsWith("doclistcake", StringComparison.OrdinalIgnoreCase))
 			{
 				return "";
 			}
