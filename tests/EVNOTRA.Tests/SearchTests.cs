@@ -49,9 +49,11 @@ namespace EVNOTRA.Tests
 			// A word's second Set gives its synonyms; the word is found whatever its case.
 			DictionaryWordList own = new DictionaryWordList();
 			own.Set("Java" + g, "");
-			own.Set("Java" + g, "jvm" + g);
+			own.Set("Java" + g, "jvm" + g + ",java" + g + "script");
 			KeyWordEntity java = Assert.Single(KeyWordAnalyzer.GetKeyWordsEntitysInHtml("I like Java" + g + " on jvm" + g, own));
 			Assert.Equal("java" + g + ":2", java.TokenWord + ":" + java.Boost);
+			// Text counted for the word, in any case, is not counted again for a synonym holding it.
+			Assert.Equal(1, Assert.Single(KeyWordAnalyzer.GetKeyWordsEntitysInHtml("I write Java" + g + "Script daily.", own)).Boost);
 
 			Assert.Equal("删除成功", DictionaryWordModule.Delete(a.Id));
 			Assert.Equal("删除成功", DictionaryWordModule.Delete(b.Id));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections; 
+using System.Text.RegularExpressions;
 using EVNOTRA.Common;
 
 namespace EVNOTRA.KeyWord
@@ -70,7 +71,7 @@ namespace EVNOTRA.KeyWord
 				boot=boot+StringLib.stringCountInHtml(html,token);
 				// The removal only affects the local copy; every dictionary word starts again from
 				// the full Html.
-				html=html.Replace(token,"");
+				html=Regex.Replace(html,Regex.Escape(token),"",RegexOptions.IgnoreCase);
 				//处理相似词
 				for(int j=0;j<(w.OtherTokenWord.Split(',')).Length;j++)
 				{
@@ -78,7 +79,7 @@ namespace EVNOTRA.KeyWord
 					if(token.Trim().Length>0 && html.Length>0)
 					{
 						boot=boot + StringLib.stringCountInHtml(html,token);
-						html=html.Replace(token,"");
+						html=Regex.Replace(html,Regex.Escape(token),"",RegexOptions.IgnoreCase);
 					}
 				}
 				if(boot>0)
