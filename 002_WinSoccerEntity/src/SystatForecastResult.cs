@@ -103,7 +103,7 @@ namespace WinSoccer.Entity
             Result1 = (decimal)dr["R1"];
             Result0 = (decimal)dr["R0"];
             // A null SaveTime becomes DateTime.MinValue and does not throw.
-            SaveTime = Convert.ToDateTime(dr["SaveTime"]);
+            SaveTime = dr["SaveTime"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(dr["SaveTime"]);
             return this;
         }
     }

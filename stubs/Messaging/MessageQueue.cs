@@ -15,7 +15,7 @@ namespace System.Messaging
 {
 	public enum MessageQueueAccessRights
 	{
-		FullControl = 983103
+		WriteMessage = 4
 	}
 
 	public class XmlMessageFormatter

@@ -54,6 +54,7 @@ namespace EVNOTRA.Tests
 			Assert.True(Org.Module.IsHaveChild(head));
 			Assert.Equal(Sorted("Head" + k + ",East" + k), Sorted(Org.Module.GetTitlesByIds(head + "," + branch)));
 			Assert.Equal("", Org.Module.GetTitlesByIds(head + ",x"));
+			Assert.EndsWith(k + "Orphan", Org.Module.GetPath(AddOrg(k + "Orphan", int.MaxValue)));
 
 			TestWeb.Request();
 			Org.Entity[] page = Org.Module.GetEntitys("*", 10, 1, "id", 1, "org_name_cn like '%" + k + "'");
@@ -85,6 +86,8 @@ namespace EVNOTRA.Tests
 			Assert.Equal(edit, Assert.Single(Right.Module.GetChilds(users)).id);
 			Assert.False(Right.Module.IsRoot(edit));
 			Assert.Equal(Sorted("Users" + k + ",ChangeUser" + k), Sorted(Right.Module.GetTitlesByIds(users + "," + edit)));
+			Assert.Equal("", Right.Module.GetTitlesByIds(users + ",x"));
+			Assert.EndsWith(k + "Orphan", Right.Module.GetPath(AddRight(k + "Orphan", int.MaxValue)));
 			TestWeb.Request();
 			Assert.Equal(2, Right.Module.GetEntitys("*", 5, 1, "id", 0, "title like '%" + k + "'").Length);
 
@@ -113,6 +116,7 @@ namespace EVNOTRA.Tests
 			Assert.Equal("Drop" + k, r.ForbiddenRights);
 			Assert.Equal(drop.ToString(), Right.Module.GetRightsIds("systb_role", admin, true));
 			Assert.True(Right.Module.CheckIsHaveRight("SYSTB_ROLE", editor + "," + admin, "Drop" + k, false));
+			Assert.False(Right.Module.CheckIsHaveRight("SYSTB_ROLE", editor + ",x", "Drop" + k, false));
 
 			Assert.True(Role.Module.CheckIsHaveRight(editor.ToString(), "Write" + k));
 			Assert.False(Role.Module.CheckIsHaveRight(editor.ToString(), "Drop" + k));
@@ -125,6 +129,9 @@ namespace EVNOTRA.Tests
 			Assert.False(Role.Module.CheckIsHaveRight(editor.ToString(), "Read" + k));
 			Assert.Equal("", r.ForbiddenRightsIDS);
 			Assert.Equal("Admin" + k + "-Editor" + k, Role.Module.GetPath(editor));
+			Role.Entity orphan = new Role.Entity();
+			orphan.title = "Orphan" + k; orphan.content = "c"; orphan.parentid = int.MaxValue;
+			Assert.EndsWith("Orphan" + k, Role.Module.GetPath(NewId(Role.Module.Add(orphan, "", ""))));
 			Assert.Equal(Sorted("Admin" + k + ",Editor" + k), Sorted(Role.Module.GetTitlesByIds(admin + "," + editor + ",")));
 			Assert.Equal("删除成功", Role.Module.Delete(editor));
 			Assert.Null(Role.Module.GetEntity(editor));

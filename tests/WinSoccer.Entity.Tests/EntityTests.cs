@@ -71,6 +71,8 @@ public class EntityTests
         var a = new OneSoccerAsiaHandicap().FromDataReader(R("AsiaHandicapId GameId", typeof(int), "CompanyName AsiaHandicapText", typeof(string),
             "HomeWaterLevel AwayWaterLevel AsiaHandicapValue", typeof(decimal), "UpdateTime", typeof(DateTime), "IsEarliest", typeof(bool)));
         Eq(A(0, 0, "", 0m, 0m, D82, false), a.AsiaHandicapId, a.GameId, a.CompanyName, a.HomeWaterLevel, a.AsiaHandicapValue, a.UpdateTime, a.IsEarliest);
+        var f = new SystatForecastResult().FromDataReader(R("SystatForecastResultId Model3Id Model1Id Model0Id GameId", 1, "R3 R1 R0", 0.5m, "SaveTime", typeof(DateTime)));
+        Assert.Equal(DateTime.MinValue, f.SaveTime);
     }
 
     [Fact]

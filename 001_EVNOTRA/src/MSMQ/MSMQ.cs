@@ -59,7 +59,7 @@ namespace EVNOTRA.MSMQ
                     MessageQueue.Create(MSMQPath);
                     MessageQueue mq = new MessageQueue(MSMQPath);
 
-                    mq.SetPermissions("Everyone", MessageQueueAccessRights.FullControl);
+                    mq.SetPermissions("Everyone", MessageQueueAccessRights.WriteMessage);
                 }
             }
         }

@@ -380,9 +380,8 @@ namespace EVNOTRA.Org
 			// root A with child B gives "A-B" for B's id.
 			if(entity.parentid!=0)
 			{
-				// Every ancestor must exist and be undeleted. Otherwise GetEntity returns null and
-				// reading id throws.
-				return GetPath(Module.GetEntity(entity.parentid).id)+"-"+entity.org_name_cn;
+				// A missing or deleted ancestor gives an empty part of the path.
+				return GetPath(entity.parentid)+"-"+entity.org_name_cn;
 			}
 			return entity.org_name_cn;
 

@@ -245,7 +245,7 @@ namespace EVNOTRA.Right
 				if(entity==null) {return "";}
 				if(entity.parentid!=0)
 				{
-					return GetPath(GetEntity(entity.parentid).id)+"-"+entity.title;	//递归
+					return GetPath(entity.parentid)+"-"+entity.title;	//递归
 				}
 				else
 				{
@@ -271,6 +271,10 @@ namespace EVNOTRA.Right
 				return "";
 			}
 			ids=EVNOTRA.Common.StringLib.TrimRightDot(ids);
+			foreach(char c in ids)
+			{
+				if(!char.IsDigit(c) && c!=',' && c!=' ') {return "";}
+			}
 			string strsql="select title from systb_right where id in("+ids+")";
 			return EVNOTRA.DataAccess.CommonSql.ExecuteSqlReturnColumnStrings(EVNOTRA.Dictionary.ConfigHelper.GetConfigString("ConnectionString"),strsql,0);
 		}
@@ -324,6 +328,10 @@ namespace EVNOTRA.Right
 		public static bool CheckIsHaveRight(string tablename,string TableRecordIds,string rightname,bool TypeIsAllow)
 		{							
 			if(TableRecordIds.Trim().Length==0) return false;
+			foreach(char c in TableRecordIds)
+			{
+				if(!char.IsDigit(c) && c!=',' && c!=' ') return false;
+			}
 			int RightType=TypeIsAllow==true?1:0;//1 allow 0 forbidden
 			string strsql="select systb_right.title from  ";
 				strsql+=" systb_rightdata inner join systb_right on  systb_right.id=systb_rightdata.RightID";

@@ -365,7 +365,7 @@ namespace EVNOTRA.Role
                 if (entity == null) return "";
                 if (entity.parentid != 0)
                 {
-                    return GetPath(GetEntity(entity.parentid).id) + "-" + entity.title;
+                    return GetPath(entity.parentid) + "-" + entity.title;
                 }
                 else
                 {
