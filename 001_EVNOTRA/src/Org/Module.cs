@@ -284,7 +284,6 @@ namespace EVNOTRA.Org
 			}
 			else
 			{
-				dataset.Dispose();
 				return null;
 			}
 		}
