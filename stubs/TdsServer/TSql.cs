@@ -202,6 +202,13 @@ namespace TdsServer
                     i = NextSig(t, nx + 1) + 1;
                     continue;
                 }
+                else if (lw == "scope_identity" && call && Is(t, NextSig(t, nx + 1), K.Punct, ")"))
+                {
+                    // the schema has no triggers, so the session's last sequence value is this scope's identity
+                    sb.Append("CAST(lastval() AS numeric(38,0))");
+                    i = NextSig(t, nx + 1) + 1;
+                    continue;
+                }
                 else if (lw == "isnull" && call) sb.Append("coalesce");
                 else if (lw == "count" && call)
                 {

@@ -386,7 +386,7 @@ namespace EVNOTRA.DataAccess
         /// <returns>新添加记录的id</returns>
         public static int ExecuteInsertSqlReturnNewId(string _ConnectionString, string SQLString, params SqlParameter[] cmdParms)//执行插入命令带返回新记录ID 
         {
-            SQLString += ";select @@identity";
+            SQLString += ";select SCOPE_IDENTITY()";
             object obj = GetObject(_ConnectionString, SQLString, cmdParms);
             if (obj == null)
             {
