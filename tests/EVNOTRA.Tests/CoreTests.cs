@@ -50,6 +50,14 @@ namespace EVNOTRA.Tests
 			parms[3].Direction = ParameterDirection.Output;
 			Assert.Equal("保存成功", CommonSql.RunProReturnString(Conn, "sysusp_SingleTxt_update", 3, parms));
 			Assert.Equal("x", CommonSql.GetObject(Conn, "select content from systb_SingleTxt where id=" + pid));
+			string one = Conn + ";Max Pool Size=1;Connect Timeout=2";
+			for (int i = 0; i < 2; i++)
+			{
+				using (SqlDataReader dr = CommonSql.ExecuteSqlReturnSqlDataReader(one, "select id from Advice where id=" + id)) Assert.True(dr.Read());
+				using (SqlDataReader dr = CommonSql.ExecuteSqlReturnSqlDataReader(one, "select id from Advice where id=@id", P("@id", SqlDbType.Int, id))) Assert.True(dr.Read());
+				using (SqlDataReader dr = CommonSql.RunProReturnSqlDataReader(one, "sysusp_SingleTxt_update", new IDataParameter[] { P("@id", SqlDbType.Int, pid), P("@title", SqlDbType.NVarChar, t) })) Assert.False(dr.Read());
+				Assert.ThrowsAny<Exception>(() => CommonSql.RunProReturnSqlDataReader(one, "sysusp_SingleTxt_update", new IDataParameter[] { P("@id", SqlDbType.Int, pid), P("@title", SqlDbType.NVarChar, DBNull.Value) }));
+			}
 			int rows;
 			int site = CommonSql.RunProReturnRowsAffected(Conn, "UrlWatchSite_insert", new IDataParameter[] { P("@title", SqlDbType.NVarChar, t) }, out rows);
 			Assert.Equal(site, CommonSql.GetObject(Conn, "select id from UrlWatchSite where title='" + t + "'"));

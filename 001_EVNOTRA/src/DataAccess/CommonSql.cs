@@ -333,12 +333,13 @@ namespace EVNOTRA.DataAccess
             try
             {
                 PrepareCommand(cmd, conn, null, SQLString, cmdParms);
-                SqlDataReader myReader = cmd.ExecuteReader();
+                SqlDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 cmd.Parameters.Clear();//消除参数
                 return myReader;
             }
             catch (SqlException e)
             {
+                conn.Close();
                 throw new Exception(e.Message);
             }
 
@@ -357,11 +358,12 @@ namespace EVNOTRA.DataAccess
             try
             {
                 conn.Open();
-                SqlDataReader myReader = cmd.ExecuteReader();
+                SqlDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 return myReader;
             }
             catch (SqlException e)
             {
+                conn.Close();
 
                 throw new Exception(e.Message);
             }
@@ -538,7 +540,15 @@ namespace EVNOTRA.DataAccess
             SqlCommand command = BuildQueryCommand(conn, storedProcName, parameters);
             command.CommandType = CommandType.StoredProcedure;
 
-            ds = command.ExecuteReader();
+            try
+            {
+                ds = command.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                conn.Close();
+                throw;
+            }
             return ds;
         }
 
