@@ -50,6 +50,9 @@ namespace EVNOTRA.Tests
 			parms[3].Direction = ParameterDirection.Output;
 			Assert.Equal("保存成功", CommonSql.RunProReturnString(Conn, "sysusp_SingleTxt_update", 3, parms));
 			Assert.Equal("x", CommonSql.GetObject(Conn, "select content from systb_SingleTxt where id=" + pid));
+			parms[1].Value = DBNull.Value;
+			Assert.ThrowsAny<Exception>(() => CommonSql.RunProReturnString(Conn, "sysusp_SingleTxt_update", 3, parms));
+			Assert.ThrowsAny<Exception>(() => CommonSql.RunPro(Conn, "sysusp_SingleTxt_update", parms));
 			string one = Conn + ";Max Pool Size=1;Connect Timeout=2";
 			for (int i = 0; i < 2; i++)
 			{

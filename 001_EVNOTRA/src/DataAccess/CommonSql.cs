@@ -525,8 +525,9 @@ namespace EVNOTRA.DataAccess
                 {
                     SqlHelper.ExecuteNonQuery(conn, CommandType.StoredProcedure, ProName, cmdParms);
                 }
-                catch
+                catch (SqlException e)
                 {
+                    throw new Exception(e.Message);
                 }
             }
         }
@@ -578,9 +579,9 @@ namespace EVNOTRA.DataAccess
                     SqlHelper.ExecuteNonQuery(conn, CommandType.StoredProcedure, ProName, cmdParms);
                     val = cmdParms[pmReturnPosition].Value.ToString();
                 }
-                catch (Exception e)
+                catch (SqlException e)
                 {
-                    val = e.ToString();
+                    throw new Exception(e.Message);
                 }
             }
             return val;
