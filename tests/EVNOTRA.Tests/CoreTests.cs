@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Specialized;
 using System.Data;
 using System.Data.SqlClient;
 using EVNOTRA.Advice;
@@ -80,6 +81,11 @@ namespace EVNOTRA.Tests
 			list.Add("update Advice set content='done' where id=" + id);
 			CommonSql.ExecuteSqlTran(Conn, list);
 			Assert.Equal(2, CommonSql.GetObject(Conn, "select userid from Advice where id=" + id));
+			OrderedDictionary steps = new OrderedDictionary();
+			steps.Add("update Advice set userid=3 where id=@id", new SqlParameter[] { P("@id", SqlDbType.Int, id) });
+			steps.Add("update Advice set userid=userid*10 where id=@id", new SqlParameter[] { P("@id", SqlDbType.Int, id) });
+			CommonSql.ExecuteSqlTran(Conn, steps);
+			Assert.Equal(30, CommonSql.GetObject(Conn, "select userid from Advice where id=" + id));
 		}
 
 		[Fact]

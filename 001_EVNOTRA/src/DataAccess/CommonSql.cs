@@ -479,8 +479,8 @@ namespace EVNOTRA.DataAccess
         /// <summary>
         /// 执行多条SQL语句，事务实现
         /// </summary>
-        /// <param name="SQLStringList">多条SQL语句及其参数</param>		
-        public static void ExecuteSqlTran(string _ConnectionString, Hashtable SQLStringList)//执行多条SQL语句，实现数据库事务。
+        /// <param name="SQLStringList">多条SQL语句及其参数，按字典的枚举顺序执行（有先后时用 OrderedDictionary）</param>		
+        public static void ExecuteSqlTran(string _ConnectionString, IDictionary SQLStringList)//执行多条SQL语句，实现数据库事务。
         {
             using (SqlConnection conn = new SqlConnection(_ConnectionString))
             {
