@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Specialized;
 using System.Data;
 using System.Data.SqlClient;
 using EVNOTRA.Advice;
@@ -50,6 +51,17 @@ namespace EVNOTRA.Tests
 			parms[3].Direction = ParameterDirection.Output;
 			Assert.Equal("保存成功", CommonSql.RunProReturnString(Conn, "sysusp_SingleTxt_update", 3, parms));
 			Assert.Equal("x", CommonSql.GetObject(Conn, "select content from systb_SingleTxt where id=" + pid));
+			parms[1].Value = DBNull.Value;
+			Assert.ThrowsAny<Exception>(() => CommonSql.RunProReturnString(Conn, "sysusp_SingleTxt_update", 3, parms));
+			Assert.ThrowsAny<Exception>(() => CommonSql.RunPro(Conn, "sysusp_SingleTxt_update", parms));
+			string one = Conn + ";Max Pool Size=1;Connect Timeout=2";
+			for (int i = 0; i < 2; i++)
+			{
+				using (SqlDataReader dr = CommonSql.ExecuteSqlReturnSqlDataReader(one, "select id from Advice where id=" + id)) Assert.True(dr.Read());
+				using (SqlDataReader dr = CommonSql.ExecuteSqlReturnSqlDataReader(one, "select id from Advice where id=@id", P("@id", SqlDbType.Int, id))) Assert.True(dr.Read());
+				using (SqlDataReader dr = CommonSql.RunProReturnSqlDataReader(one, "sysusp_SingleTxt_update", new IDataParameter[] { P("@id", SqlDbType.Int, pid), P("@title", SqlDbType.NVarChar, t) })) Assert.False(dr.Read());
+				Assert.ThrowsAny<Exception>(() => CommonSql.RunProReturnSqlDataReader(one, "sysusp_SingleTxt_update", new IDataParameter[] { P("@id", SqlDbType.Int, pid), P("@title", SqlDbType.NVarChar, DBNull.Value) }));
+			}
 			int rows;
 			int site = CommonSql.RunProReturnRowsAffected(Conn, "UrlWatchSite_insert", new IDataParameter[] { P("@title", SqlDbType.NVarChar, t) }, out rows);
 			Assert.Equal(site, CommonSql.GetObject(Conn, "select id from UrlWatchSite where title='" + t + "'"));
@@ -69,6 +81,11 @@ namespace EVNOTRA.Tests
 			list.Add("update Advice set content='done' where id=" + id);
 			CommonSql.ExecuteSqlTran(Conn, list);
 			Assert.Equal(2, CommonSql.GetObject(Conn, "select userid from Advice where id=" + id));
+			OrderedDictionary steps = new OrderedDictionary();
+			steps.Add("update Advice set userid=3 where id=@id", new SqlParameter[] { P("@id", SqlDbType.Int, id) });
+			steps.Add("update Advice set userid=userid*10 where id=@id", new SqlParameter[] { P("@id", SqlDbType.Int, id) });
+			CommonSql.ExecuteSqlTran(Conn, steps);
+			Assert.Equal(30, CommonSql.GetObject(Conn, "select userid from Advice where id=" + id));
 		}
 
 		[Fact]

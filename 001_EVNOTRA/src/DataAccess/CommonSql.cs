@@ -333,12 +333,13 @@ namespace EVNOTRA.DataAccess
             try
             {
                 PrepareCommand(cmd, conn, null, SQLString, cmdParms);
-                SqlDataReader myReader = cmd.ExecuteReader();
+                SqlDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 cmd.Parameters.Clear();//消除参数
                 return myReader;
             }
             catch (SqlException e)
             {
+                conn.Close();
                 throw new Exception(e.Message);
             }
 
@@ -357,11 +358,12 @@ namespace EVNOTRA.DataAccess
             try
             {
                 conn.Open();
-                SqlDataReader myReader = cmd.ExecuteReader();
+                SqlDataReader myReader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 return myReader;
             }
             catch (SqlException e)
             {
+                conn.Close();
 
                 throw new Exception(e.Message);
             }
@@ -386,7 +388,7 @@ namespace EVNOTRA.DataAccess
         /// <returns>新添加记录的id</returns>
         public static int ExecuteInsertSqlReturnNewId(string _ConnectionString, string SQLString, params SqlParameter[] cmdParms)//执行插入命令带返回新记录ID 
         {
-            SQLString += ";select @@identity";
+            SQLString += ";select SCOPE_IDENTITY()";
             object obj = GetObject(_ConnectionString, SQLString, cmdParms);
             if (obj == null)
             {
@@ -477,8 +479,8 @@ namespace EVNOTRA.DataAccess
         /// <summary>
         /// 执行多条SQL语句，事务实现
         /// </summary>
-        /// <param name="SQLStringList">多条SQL语句及其参数</param>		
-        public static void ExecuteSqlTran(string _ConnectionString, Hashtable SQLStringList)//执行多条SQL语句，实现数据库事务。
+        /// <param name="SQLStringList">多条SQL语句及其参数，按字典的枚举顺序执行（有先后时用 OrderedDictionary）</param>		
+        public static void ExecuteSqlTran(string _ConnectionString, IDictionary SQLStringList)//执行多条SQL语句，实现数据库事务。
         {
             using (SqlConnection conn = new SqlConnection(_ConnectionString))
             {
@@ -523,8 +525,9 @@ namespace EVNOTRA.DataAccess
                 {
                     SqlHelper.ExecuteNonQuery(conn, CommandType.StoredProcedure, ProName, cmdParms);
                 }
-                catch
+                catch (SqlException e)
                 {
+                    throw new Exception(e.Message);
                 }
             }
         }
@@ -538,7 +541,15 @@ namespace EVNOTRA.DataAccess
             SqlCommand command = BuildQueryCommand(conn, storedProcName, parameters);
             command.CommandType = CommandType.StoredProcedure;
 
-            ds = command.ExecuteReader();
+            try
+            {
+                ds = command.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                conn.Close();
+                throw;
+            }
             return ds;
         }
 
@@ -568,9 +579,9 @@ namespace EVNOTRA.DataAccess
                     SqlHelper.ExecuteNonQuery(conn, CommandType.StoredProcedure, ProName, cmdParms);
                     val = cmdParms[pmReturnPosition].Value.ToString();
                 }
-                catch (Exception e)
+                catch (SqlException e)
                 {
-                    val = e.ToString();
+                    throw new Exception(e.Message);
                 }
             }
             return val;
