@@ -83,6 +83,7 @@ namespace EVNOTRA.Tests
 				{
 					case "EHLO": return "250-peer\r\n250 AUTH LOGIN";
 					case "AUTH": auth = 1; return "334 VXNlcm5hbWU6";
+					case "RCPT": return line.Contains("<nobody@") ? "550 5.1.1 no such user" : "250 2.0.0 ok";
 					case "DATA": data = new StringBuilder(); return "354 end data with <CR><LF>.<CR><LF>";
 					case "QUIT": return "221 2.0.0 bye";
 					default: return "250 2.0.0 ok";
@@ -212,9 +213,11 @@ namespace EVNOTRA.Tests
 			// the same SmtpMail sends again
 			Peer again = Smtp();
 			smtp.SmtpServer = new SmtpServer("127.0.0.1", again.Port);
-			smtp.Send("ann@example.com", "bob@example.com", "Again", "x");
+			smtp.Send("ann@example.com", "bob@example.com", "Again", "x\r\n.\r\n.y");
 			again.Finish();
-			Assert.Equal("Again", new Part(Assert.Single(again.Mail)).H["subject"]);
+			Part a = new Part(Assert.Single(again.Mail));
+			Assert.Equal("Again", a.H["subject"]);
+			Assert.Equal("x\r\n.\r\n.y\r\n", a.Text());
 		}
 
 		[Fact]
@@ -223,6 +226,7 @@ namespace EVNOTRA.Tests
 			Peer peer = Smtp("s3cret");
 			MailMessage mail = HtmlMail();
 			mail.BccAddresses.Add(new EmailAddress("dee@example.com", "Dee"));
+			mail.Headers["X-Campaign"] = "spring";
 			new SmtpMail(new SmtpServer("127.0.0.1", peer.Port, "ann", "s3cret")).Send(mail);
 			peer.Finish();
 			Assert.Equal(new[] { "EHLO 127.0.0.1", "AUTH LOGIN", B64("ann"), B64("s3cret"), "MAIL FROM: <ann@example.com>",
@@ -234,6 +238,7 @@ namespace EVNOTRA.Tests
 			Assert.Matches("^=\\?[-\\w]+\\?B\\?[A-Za-z0-9+/=]+\\?=$", m.H["subject"]);
 			Assert.Equal("Grüße 测试", Words(m.H["subject"]));
 			Assert.Equal("\"Cy\" <cy@example.com>", m.H["cc"]);
+			Assert.Equal("spring", m.H["x-campaign"]);
 			Assert.StartsWith("multipart/mixed;", m.Type);
 			Part related = m.Parts[0], alt = related.Parts[0], image = related.Parts[1], doc = m.Parts[1];
 			Assert.Equal(2, m.Parts.Count);
@@ -256,6 +261,10 @@ namespace EVNOTRA.Tests
 			Peer peer = Smtp("s3cret");
 			Assert.ThrowsAny<Exception>(() => new SmtpMail(new SmtpServer("127.0.0.1", peer.Port, "ann", "wrong")).Send("ann@example.com", "bob@example.com", "Hi", "x"));
 			Assert.Equal(new[] { "EHLO 127.0.0.1", "AUTH LOGIN", B64("ann"), B64("wrong") }, peer.Log);
+			// a refused recipient: no DATA, no mail
+			Peer rcpt = Smtp();
+			Assert.ThrowsAny<Exception>(() => new SmtpMail(new SmtpServer("127.0.0.1", rcpt.Port)).Send("ann@example.com", "nobody@example.com", "Hi", "x"));
+			Assert.Equal(new[] { "HELO 127.0.0.1", "MAIL FROM: <ann@example.com>", "RCPT TO:<nobody@example.com>" }, rcpt.Log);
 		}
 
 		[Fact]

@@ -66,6 +66,9 @@ namespace EVNOTRA.Email
 			}
 			//傳送發送者的email address
 			this.SendData("MAIL FROM: <" + message.FromAddress.Email + ">");
+			string response = Receive();
+			if(!response.Substring(0, 3).Equals("250"))
+				throw new Exception(response);
 			//傳送收件者(To:)的email address
 			this.SendRecipients(message.ToAddresses);
 			//傳送副本收件者(CC:)的email address
@@ -74,10 +77,16 @@ namespace EVNOTRA.Email
 			this.SendRecipients(message.BccAddresses);
 			//傳送mail訊息
 			this.SendData("DATA");
-			//傳送Message
-			this.SendData(message.ToString());
+			response = Receive();
+			if(!response.Substring(0, 3).Equals("354"))
+				throw new Exception(response);
+			//傳送Message，以"."開頭的行前再加一個"."
+			this.SendData(message.ToString().Replace("\r\n.", "\r\n.."));
 			//傳送結束符
 			this.SendData(".");
+			response = Receive();
+			if(!response.Substring(0, 3).Equals("250"))
+				throw new Exception(response);
 			//傳送結束連線
 			this.SendData("QUIT");
 			// 結束網站連線
@@ -254,7 +263,10 @@ namespace EVNOTRA.Email
 					netStream.Write(date, 0, date.Length);
 				}
 			}
-			catch{}
+			catch
+			{
+				throw;
+			}
 		}
 		/// <summary>
 		/// Receive data from server
@@ -280,15 +292,17 @@ namespace EVNOTRA.Email
 		private void SendRecipients(IList addresses)
 		{
 			string response = null;
-			// Sends one RCPT TO per address, in list order; an empty list sends nothing.
+			// Sends one RCPT TO per address, in list order; an empty list sends nothing. A reply
+			// other than 250 or 251 (not local, will forward) refuses the address and is thrown.
 			foreach(EmailAddress address in addresses)
 			{
 				SendData("RCPT TO:<" + address.Email + ">");
 				response = Receive();
 				if(response != string.Empty)
 				{
-					if(!response.Substring(0, 3).Equals("250"))
+					if(!response.Substring(0, 3).Equals("250") && !response.Substring(0, 3).Equals("251"))
 					{
+						throw new Exception(response);
 					}
 				}
 			}
