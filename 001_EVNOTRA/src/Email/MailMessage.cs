@@ -327,6 +327,8 @@ namespace EVNOTRA.Email
 			mail.Append("X-Priority: "		+ Priority.GetHashCode()	+"\r\n");
 			mail.Append("X-MSMail-Priority: : " + Priority			+"\r\n");
 			mail.Append("X-Mailer: "		+ MailHelper.productVersionInfo +"\r\n");  
+			// Headers the caller added to the Headers table, one "name: value" line each.
+			foreach( DictionaryEntry header in Headers )	mail.Append( header.Key + ": " + header.Value + "\r\n" );
 			mail.Append("MIME-Version: 1.0\r\n");
 			mail.Append(GetMessageBody());
 			return mail.ToString();
