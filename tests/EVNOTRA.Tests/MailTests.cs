@@ -181,6 +181,14 @@ namespace EVNOTRA.Tests
 		static readonly byte[] Png = { 0x89, 0x50, 0x4E, 0x47, 13, 10, 26, 10, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52 };
 		const string Html = "<p>Grüße, Bob <img src=\"cid:logo\"></p>";
 
+		/// <summary>A mail from another mailer: Q-encoded subject, German date, an HTML part with no transfer encoding, an attachment
+		/// whose transfer encoding follows its disposition, and an attachment with no file name.</summary>
+		static readonly string Other = "From: Ann <ann@example.com>\r\nTo: bob@example.com\r\nSubject: =?utf-8?Q?=C3=9Cbersicht?=\r\n"
+			+ "Date: Mo, 14 Dez 2026 10:57:05 +0100\r\nMIME-Version: 1.0\r\nContent-Type: multipart/mixed; boundary=\"b1\"\r\n\r\n"
+			+ "--b1\r\nContent-Type: text/html; charset=utf-8\r\n\r\n<p>Hi</p>\r\n--b1\r\nContent-Type: application/pdf; name=\"a.pdf\"\r\n"
+			+ "Content-Disposition: attachment; filename=\"a.pdf\"\r\nContent-Transfer-Encoding: base64\r\nX-Attachment-Id: f_1\r\n\r\n"
+			+ Regex.Replace(Convert.ToBase64String(Doc), ".{76}", "$0\r\n") + "\r\n--b1\r\nContent-Type: application/octet-stream\r\n\r\nraw\r\n--b1--\r\n";
+
 		/// <summary>An HTML mail, its subject not ASCII, with the file doc.bin attached and the inline image logo.png.</summary>
 		static MailMessage HtmlMail()
 		{
@@ -270,19 +278,23 @@ namespace EVNOTRA.Tests
 		[Fact]
 		public void Pop3_LogsOn_CountsListsAndReadsMails()
 		{
-			Peer peer = Pop3("bob", "pw", new MailMessage("ann@example.com", "bob@example.com", "Hello", "Hello Bob").ToString(), HtmlMail().ToString());
+			Peer peer = Pop3("bob", "pw", new MailMessage("ann@example.com", "bob@example.com", "Hello", "Hello Bob").ToString(), HtmlMail().ToString(), Other);
 			Pop3Client pop = new Pop3Client();
 			Assert.True(pop.ConnectToServer("127.0.0.1", peer.Port));
 			((NetworkStream)pop.sr.BaseStream).ReadTimeout = 5000;
 			Assert.True(pop.LogonServer("bob", "pw"));
 			int count;
 			pop.GetMailCount(out count);
-			Assert.Equal(2, count);
+			Assert.Equal(3, count);
 			DataRow row = Assert.Single(pop.GetMailList(2, 1, count).Rows.Cast<DataRow>());
 			Assert.Equal("2", row["ID"]);
 			Assert.Equal("Grüße 测试", ((string)row["Subject"]).Trim());
 			Assert.Equal("\"ann@example.com\" <ann@example.com>", ((string)row["From"]).Trim());
 			Assert.IsType<DateTime>(row["Date"]);
+			DataTable all = pop.GetMailList(1, 3, count);
+			Assert.Equal(3, all.Rows.Count);
+			Assert.Equal("Übersicht", ((string)all.Rows[2]["Subject"]).Trim());
+			Assert.Equal(DBNull.Value, all.Rows[2]["Date"]);
 			ArrayList plain = pop.GetMailContent(1);
 			Assert.Equal(new object[] { "", "Hello Bob", new ArrayList() }, plain.ToArray());
 			ArrayList rich = pop.GetMailContent(2);
@@ -290,9 +302,17 @@ namespace EVNOTRA.Tests
 			Assert.Equal("Grüße, Bob", ((string)rich[1]).Trim());
 			ArrayList doc = (ArrayList)Assert.Single((ArrayList)rich[2]);
 			Assert.Equal(new object[] { "doc.bin", "BASE64", "application/octet-stream", Doc }, doc.ToArray());
+			Assert.Equal(Html, pop.GetMailHtml(2));
+			Assert.Equal("", pop.GetMailHtml(1));
+			ArrayList other = pop.GetMailContent(3);
+			Assert.Equal("<p>Hi</p>", other[0]);
+			Assert.Equal(2, ((ArrayList)other[2]).Count);
+			Assert.Equal(new object[] { "a.pdf", "BASE64", "application/pdf", Doc }, ((ArrayList)((ArrayList)other[2])[0]).ToArray());
+			Assert.Equal("<p>Hi</p>", pop.GetMailHtml(3));
 			pop.CloseConnect();
 			peer.Finish();
-			Assert.Equal(new[] { "USER bob", "PASS pw", "stat", "top 2 0", "retr 1", "retr 2" }, peer.Log);
+			Assert.Equal(new[] { "USER bob", "PASS pw", "stat", "top 2 0", "top 1 0", "top 2 0", "top 3 0", "retr 1", "retr 2",
+				"retr 2", "retr 1", "retr 3", "retr 3" }, peer.Log);
 		}
 
 		[Fact]

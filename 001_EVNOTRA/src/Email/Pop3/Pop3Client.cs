@@ -183,7 +183,11 @@ namespace EVNOTRA.Email.Pop3
 											intAdd1Date = strRead.IndexOf(":");
 										}
 										strRead = strRead.Substring(intAdd1Date + 1,intAdd2Date+2-intAdd1Date);
-										drMailTitle[3] = Convert.ToDateTime(strRead);
+										DateTime dtDate;
+										if(DateTime.TryParse(strRead, out dtDate))	//认不出的日期留空
+										{
+											drMailTitle[3] = dtDate;
+										}
 										break;
 									case "To":	//收件人
 										drMailTitle[4] = GetMessage(strRead.Substring(intAdd1 + 1));
@@ -375,7 +379,8 @@ namespace EVNOTRA.Email.Pop3
 				string strContent = null;
 				int num1,num2;
 				num1 = strSource.IndexOf("=?");
-				num2 = strSource.IndexOf("?=");
+				//结束符在字符集和编码方式之后找，编码内容可能以“=”开头
+				num2 = num1 == -1 ? -1 : strSource.IndexOf("?=", strSource.IndexOf("?", strSource.IndexOf("?", num1 + 2) + 1) + 1);
 
 				if(num1!=-1 && num2!=-1 && num1+1<num2)
 				{
@@ -674,6 +679,10 @@ namespace EVNOTRA.Email.Pop3
 				while (true)
 				{
 					strRead = sr.ReadLine();
+					if(strRead == ".")	//没有Html部分
+					{
+						return string.Empty;
+					}
 					//寻找Html部分
 					int intAdd = strRead.ToLower().IndexOf("content-type: text/html");
 					if(intAdd == 0)
@@ -713,6 +722,10 @@ namespace EVNOTRA.Email.Pop3
 						for(int i = 0; i< 2 ; i++)
 						{
 							strRead=sr.ReadLine();
+							if(strRead == "")	//信息头已结束
+							{
+								break;
+							}
 							if(strRead.ToUpper().IndexOf("BASE64")!=-1)
 							{
 								strCTE = "BASE64";
@@ -731,7 +744,7 @@ namespace EVNOTRA.Email.Pop3
 						break;
 					}
 				}
-				while (true)
+				while (strRead != "")
 				{
 					strRead = sr.ReadLine();
 					if(strRead =="")
@@ -755,6 +768,7 @@ namespace EVNOTRA.Email.Pop3
 								break;
 							}
 						}
+						while(strRead != "." && strRead != null) strRead = sr.ReadLine();	//读到结束行“.”，邮件其余部分不留给下一个命令
 						return System.Text.Encoding.GetEncoding(strCharset).GetString(this.ReplaceBase64(strbMessage.ToString()));
 						#endregion
 					case "QP":
@@ -775,6 +789,7 @@ namespace EVNOTRA.Email.Pop3
 								break;
 							}
 						}
+						while(strRead != "." && strRead != null) strRead = sr.ReadLine();	//读到结束行“.”，邮件其余部分不留给下一个命令
 						return System.Text.Encoding.GetEncoding(strCharset).GetString(this.ReplaceQP(strbMessage.ToString()));						
 						#endregion
 				}
@@ -791,6 +806,7 @@ namespace EVNOTRA.Email.Pop3
 						break;
 					}
 				}
+				while(strRead != "." && strRead != null) strRead = sr.ReadLine();	//读到结束行“.”，邮件其余部分不留给下一个命令
 				return System.Text.Encoding.GetEncoding(strCharset).GetString(System.Text.Encoding.Default.GetBytes(strbMessage.ToString()));	
 				#endregion
 			}
@@ -838,6 +854,10 @@ namespace EVNOTRA.Email.Pop3
 				while (true)
 				{
 					strMessage=sr.ReadLine();
+					if(strMessage=="")	//信息头已结束，没有文件名
+					{
+						break;
+					}
 					if(strMessage.ToLower().IndexOf("content-transfer-encoding") == 0)
 					{//编码方式
 						if(strMessage.ToUpper().IndexOf("BASE64") !=-1)
@@ -869,6 +889,14 @@ namespace EVNOTRA.Email.Pop3
 									AccessorieName = this.GetMessage(strTemp.Substring(intAdd+9));
 								}
 								break;
+							}
+							if(strMessage[0] != ' ' && strMessage[0] != '\t')
+							{//文件名之后的其他信息头不并入文件名，编码方式也可能在其中
+								if(strMessage.ToLower().IndexOf("content-transfer-encoding") == 0)
+								{
+									AccessorieCTE = strMessage.ToUpper().IndexOf("BASE64") != -1 ? "BASE64" : (strMessage.ToUpper().IndexOf("QUOTED-PRINTABLE") != -1 ? "QP" : AccessorieCTE);
+								}
+								strMessage = string.Empty;
 							}
 						}
 						break;
