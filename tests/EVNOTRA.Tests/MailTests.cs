@@ -271,8 +271,15 @@ namespace EVNOTRA.Tests
 			Assert.Equal(new[] { "EHLO 127.0.0.1", "AUTH LOGIN", B64("ann"), B64("wrong") }, peer.Log);
 			// a refused recipient: no DATA, no mail
 			Peer rcpt = Smtp();
-			Assert.ThrowsAny<Exception>(() => new SmtpMail(new SmtpServer("127.0.0.1", rcpt.Port)).Send("ann@example.com", "nobody@example.com", "Hi", "x"));
+			SmtpMail smtp = new SmtpMail(new SmtpServer("127.0.0.1", rcpt.Port));
+			Assert.ThrowsAny<Exception>(() => smtp.Send("ann@example.com", "nobody@example.com", "Hi", "x"));
 			Assert.Equal(new[] { "HELO 127.0.0.1", "MAIL FROM: <ann@example.com>", "RCPT TO:<nobody@example.com>" }, rcpt.Log);
+			// the same SmtpMail sends on afterwards
+			Peer next = Smtp();
+			smtp.SmtpServer = new SmtpServer("127.0.0.1", next.Port);
+			smtp.Send("ann@example.com", "bob@example.com", "Hi", "x");
+			next.Finish();
+			Assert.Single(next.Mail);
 		}
 
 		[Fact]

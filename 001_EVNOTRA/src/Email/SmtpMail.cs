@@ -111,7 +111,9 @@ namespace EVNOTRA.Email
 		/// </summary>
 		private void Connect()
 		{
-			if(tcpClient==null) tcpClient = new TcpClient();
+			// 上次傳送失敗時留下的連線先關閉，每次傳送都用新的連線
+			this.Disconnect();
+			tcpClient = new TcpClient();
 			tcpClient.ReceiveTimeout = MailHelper.recieveTimeout;
 			tcpClient.SendTimeout = MailHelper.sendTimeout;
 			tcpClient.ReceiveBufferSize = MailHelper.receiveBufferSize;
