@@ -721,11 +721,11 @@ namespace EVNOTRA.Email.Pop3
 						//编码方式
 						for(int i = 0; i< 2 ; i++)
 						{
-							strRead=sr.ReadLine();
 							if(strRead == "")	//信息头已结束
 							{
 								break;
 							}
+							strRead=sr.ReadLine();
 							if(strRead.ToUpper().IndexOf("BASE64")!=-1)
 							{
 								strCTE = "BASE64";
