@@ -245,7 +245,6 @@ namespace EVNOTRA.Html
             }
             else
             {
-                ds.Dispose();
                 return null;
             }
         }

@@ -175,7 +175,6 @@ namespace EVNOTRA.Html
             }
             else
             {
-                ds.Dispose();
                 return null;
             }
         }

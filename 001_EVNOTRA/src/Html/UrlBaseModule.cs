@@ -251,7 +251,6 @@ namespace EVNOTRA.Html
             }
             else
             {
-                ds.Dispose();
                 return null;
             }
         }

@@ -214,9 +214,6 @@ namespace EVNOTRA.Html
 		 }
 		 else
 		 {
-				// This branch only runs when ds is null, so the Dispose call throws before null is
-				// returned.
-				ds.Dispose();
 		 return null;
 		 }
 		}

@@ -259,7 +259,6 @@ namespace EVNOTRA.Html
             }
             else
             {
-                ds.Dispose();
                 return null;
             }
         }

@@ -185,7 +185,6 @@ namespace EVNOTRA.Html
             }
             else
             {
-                ds.Dispose();
                 return null;
             }
 

@@ -144,7 +144,6 @@ namespace EVNOTRA.SearchEngin
             }
             else
             {
-                ds.Dispose();
                 return null;
             }
         }

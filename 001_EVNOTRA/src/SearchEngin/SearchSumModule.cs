@@ -108,9 +108,6 @@ namespace EVNOTRA.SearchEngin
 		 }
 		 else
 		 {
-				// This branch only runs when ds is null, so the Dispose call throws
-				// NullReferenceException and the null return is never reached.
-				ds.Dispose();
 		 return null;
 		 }
 		}
