@@ -46,6 +46,7 @@ namespace EVNOTRA.Tests
 			Assert.Equal("alpha" + g + ",beta" + g, KeyWordAnalyzer.GetKeyWordsInHtmlRetuenStrings(text, lib, 3));
 			KeyWordEntity[] found = KeyWordAnalyzer.GetKeyWordsEntitysInHtml(text, lib);
 			Assert.Equal(new[] { 3, 2 }, Array.ConvertAll(found, k => k.Boost));
+			Assert.Same(DictionaryLib.StandardLibInCache, DictionaryLib.StandardLibInCache);
 			// A word's second Set gives its synonyms; the word is found whatever its case.
 			DictionaryWordList own = new DictionaryWordList();
 			own.Set("Java" + g, "");

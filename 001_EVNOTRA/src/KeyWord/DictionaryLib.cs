@@ -32,7 +32,7 @@ namespace EVNOTRA.KeyWord
                 }
 
                 list =(DictionaryWordList) htDictionaryWordList["StandardLibWordList"];
-                return DictionaryWordModule.GetDictionaryWordList();
+                return list;
             }
         }
         /// <summary>
