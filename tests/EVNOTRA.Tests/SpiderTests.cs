@@ -117,6 +117,8 @@ namespace EVNOTRA.Tests
 			ParseDataModule.Add(Page("http://i.example/2-" + g, "two", "second page"));
 			ParseDataEntity two = ByUrl("http://i.example/2-" + g);
 			Assert.False(Creater.IsExistSingleParseDataEntityInIndex(two));
+			// A page that cannot be indexed does not keep the index locked for the next one.
+			Assert.Throws<ArgumentNullException>(() => Creater.AddSingleParseDataEntityIntoIndex(new ParseDataEntity(), path));
 			Creater.AddSingleParseDataEntityIntoIndex(two, path);
 			Assert.True(Creater.IsExistSingleParseDataEntityInIndex(two));
 

@@ -102,27 +102,33 @@ namespace EVNOTRA.SearchEngin
             CreateNewIndex(strindexpath);
             EVNOTRA.ConsoleInfo.showinfo.ShowInfo("打开索引");
             IndexWriter writer = new IndexWriter(FSDirectory.Open(strindexpath), new IndexWriterConfig(LuceneVersion.LUCENE_48, new StandardAnalyzer(LuceneVersion.LUCENE_48)) { OpenMode = OpenMode.APPEND });
-            string strAddgIds = EVNOTRA.Spider.ParseDataModule.GetAddIds();
-            string[] strids = strAddgIds.Split(new char[]{','}, StringSplitOptions.RemoveEmptyEntries);
-            for(int index = 0; index < strids.Length; index++)
-            {
-                int id=Convert.ToInt32(strids[index].ToString());
-                ParseDataEntity entity = ParseDataModule.GetEntity(id);
-                Lucene.Net.Documents.Document doc = GetDocuement(entity);
-                writer.AddDocument(doc);
-                EVNOTRA.ConsoleInfo.showinfo.ShowInfo(index.ToString() + entity.url + "   ok");
-            }
-          
             try
             {
-                // Optimize merges all segments into one before Close, and its cost grows with the
-                // size of the index.
-                writer.ForceMerge(1);
-                writer.Dispose();
+                string strAddgIds = EVNOTRA.Spider.ParseDataModule.GetAddIds();
+                string[] strids = strAddgIds.Split(new char[]{','}, StringSplitOptions.RemoveEmptyEntries);
+                for(int index = 0; index < strids.Length; index++)
+                {
+                    int id=Convert.ToInt32(strids[index].ToString());
+                    ParseDataEntity entity = ParseDataModule.GetEntity(id);
+                    Lucene.Net.Documents.Document doc = GetDocuement(entity);
+                    writer.AddDocument(doc);
+                    EVNOTRA.ConsoleInfo.showinfo.ShowInfo(index.ToString() + entity.url + "   ok");
+                }
+
+                try
+                {
+                    // Optimize merges all segments into one before Close, and its cost grows with the
+                    // size of the index.
+                    writer.ForceMerge(1);
+                }
+                catch(System.Exception e)
+                {
+                    Console.WriteLine(e.StackTrace);
+                }
             }
-            catch(System.Exception e)
+            finally
             {
-                Console.WriteLine(e.StackTrace);
+                writer.Dispose();
             }
             EVNOTRA.ConsoleInfo.showinfo.ShowInfo("重建索引完毕");
         }
@@ -141,17 +147,23 @@ namespace EVNOTRA.SearchEngin
             }
             IndexWriter writer = null;
             writer = new IndexWriter(FSDirectory.Open(IndexFolderPath), new IndexWriterConfig(LuceneVersion.LUCENE_48, new StandardAnalyzer(LuceneVersion.LUCENE_48)) { OpenMode = OpenMode.APPEND });
-            Lucene.Net.Documents.Document doc = GetDocuement(entity);
-            writer.AddDocument(doc);
             try
             {
-                // Optimize runs after every single add, so each call rewrites the whole index.
-                writer.ForceMerge(1);
-                writer.Dispose();
+                Lucene.Net.Documents.Document doc = GetDocuement(entity);
+                writer.AddDocument(doc);
+                try
+                {
+                    // Optimize runs after every single add, so each call rewrites the whole index.
+                    writer.ForceMerge(1);
+                }
+                catch (System.Exception e)
+                {
+                    Console.WriteLine(e.StackTrace);
+                }
             }
-            catch (System.Exception e)
+            finally
             {
-                Console.WriteLine(e.StackTrace);
+                writer.Dispose();
             }
         }
         /// <summary>
