@@ -82,6 +82,7 @@ namespace EVNOTRA.Tests
 			Assert.Equal("", HtmlPageModule.GetHtmlPageEntityFromUrl(prefix + "gone.htm").WebClientHtml);
 			Assert.Equal("", new HtmlPageEntity("not a url").WebClientHtml);
 			Assert.False(UrlAddressModule.CheckUrlIsRight("a.htm"));
+			Assert.Equal(" /p/Two.jpg", ImgUrlModule.WashHref("<IMG src=\"/p/Two.jpg\">"));
 		}
 
 		[Fact]
@@ -92,6 +93,7 @@ namespace EVNOTRA.Tests
 			Assert.Equal("Hello World", ConvertHtml.ConvertHTML2Text(html));
 			Assert.Equal("Hello\u00a0World", ConvertHtml.ConvertHTML2TextMs(html));
 			Assert.Equal("Hello World", ConvertHtml.ConvertHTML2TextRegex2(html).Trim());
+			Assert.Equal("A B", ConvertHtml.ConvertHTML2TextRegex2("<script>a()</script>A<script>b()</script> <style>p{}</style>B<style>b{}</style>"));
 			Assert.Equal("see link. ok", ConvertHtml.FilterDocContent("see <a href=\"x.htm\">link</a>.<script>bad()</script> ok<iframe src=\"f\"></iframe>"));
 			Assert.Equal("<p>Article</p>", ConvertHtml.ClearHtmlGetRidOfScript("<script>a()</script><p>Article</p><script>b()</script>"));
 			Assert.Equal("a bc", ConvertHtml.ClearHtmlGetRidOfFrame("<iframe>1</iframe>a<iframe>2</iframe> b<frame>3</frame>c<frame>4</frame>"));
@@ -99,6 +101,8 @@ namespace EVNOTRA.Tests
 			Assert.Equal("<p>a</p>", HtmlPageModule.WipeHtml("<p>a</p><script>alert(1)</script><iframe src=\"x\"></iframe>"));
 			Assert.Equal("<p>Click on the link</p><a _disibledevent=\"f()\" href=\"a.htm\">A</a>",
 				HtmlPageModule.WipeHtml("<p>Click on the link</p><a onclick=\"f()\" href=\"a.htm\">A</a>"));
+			Assert.Equal("<p>A</p>B<p>C</p>", HtmlPageModule.WipeHtml("<body><script>a()</script><p>A</p><script>b()</script>B<iframe>1</iframe><p>C</p><iframe>2</iframe></body>"));
+			Assert.StartsWith("<a href=\"a.htm\">A</a>", HtmlPageModule.WipeHtml("<a href=\"a.htm\">A</a> <a href=\"javascript:f()\">B</a>"));
 
 			string root = Path.Combine(Path.GetTempPath(), "evnotra-mirror-" + Guid.NewGuid().ToString("N"));
 			string file = ConvertPath.convertFilename(new Uri("http://h.example/a/b/c.htm?x=1"), root);
@@ -166,10 +170,11 @@ namespace EVNOTRA.Tests
 		{
 			string g = Guid.NewGuid().ToString("N");
 			UrlRegionEntity region = new UrlRegionEntity();
-			region.Title = "r" + g; region.UrlRegexExpressions = "/news-" + g + "/"; region.Record_Status = 1; region.Desc = "d";
+			region.Title = "r" + g; region.UrlRegexExpressions = "/news-" + g + "/\\d+\\.htm$"; region.Record_Status = 1; region.Desc = "d";
 			region.Id = NewId(UrlRegionModule.Add(region));
 			Assert.Equal(region.Id, UrlRegionModule.GetUrlRegionEntityByUrl("http://x.example/news-" + g + "/1.htm").Id);
 			Assert.Null(UrlRegionModule.GetUrlRegionEntityByUrl("http://x.example/other-" + g + "/1.htm"));
+			Assert.Null(UrlRegionModule.GetUrlRegionEntityByUrl("http://x.example/news-" + g + "/list.htm"));
 			region.Record_Status = 0;
 			Assert.Equal("保存成功", UrlRegionModule.update(region));
 			Assert.Null(UrlRegionModule.GetUrlRegionEntityByUrl("http://x.example/news-" + g + "/1.htm"));

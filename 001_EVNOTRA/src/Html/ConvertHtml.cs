@@ -153,12 +153,12 @@ namespace EVNOTRA.Html
 				//删除script  
 				strOutput = Regex.Replace(strOutput, "<( )*script([^>])*>", "<script>", RegexOptions.IgnoreCase);
 				strOutput = Regex.Replace(strOutput, "(<( )*(/)( )*script( )*>)", "</script>", RegexOptions.IgnoreCase);
-				strOutput = Regex.Replace(strOutput, "(<script>).*(</script>)", string.Empty, RegexOptions.IgnoreCase);
+				strOutput = Regex.Replace(strOutput, "(<script>).*?(</script>)", string.Empty, RegexOptions.IgnoreCase);
 
 				//删除style  
 				strOutput = Regex.Replace(strOutput, "<( )*style([^>])*>", "<style>", RegexOptions.IgnoreCase);
 				strOutput = Regex.Replace(strOutput, "(<( )*(/)( )*style( )*>)", "</style>", RegexOptions.IgnoreCase);
-				strOutput = Regex.Replace(strOutput, "(<style>).*(</style>)", string.Empty, RegexOptions.IgnoreCase);
+				strOutput = Regex.Replace(strOutput, "(<style>).*?(</style>)", string.Empty, RegexOptions.IgnoreCase);
 
 				//删除 td  
 				strOutput = Regex.Replace(strOutput, "<( )*td([^>])*>", "\t", RegexOptions.IgnoreCase);

@@ -10,12 +10,12 @@ namespace EVNOTRA.Html
 		/// </summary>
 		public static string WipeHtml(string html)
 		{
-			Regex script = new Regex(@"<script[\s\S]+</script *>", RegexOptions.IgnoreCase);
-			Regex hhref = new Regex(@" href *= *[\s\S]*script *:", RegexOptions.IgnoreCase);
+			Regex script = new Regex(@"<script[\s\S]+?</script *>", RegexOptions.IgnoreCase);
+			Regex hhref = new Regex(@" href *= *[^\s>]*script *:", RegexOptions.IgnoreCase);
 			Regex hstyle = new Regex(@" on[a-z]+=", RegexOptions.IgnoreCase);
-			Regex hiframe = new Regex(@"<iframe[\s\S]+</iframe *>", RegexOptions.IgnoreCase);
-			Regex hframeset = new Regex(@"<frameset[\s\S]+</frameset *>", RegexOptions.IgnoreCase);
-			Regex hbody = new Regex(@"<body[\s\S]+</body *>", RegexOptions.IgnoreCase);
+			Regex hiframe = new Regex(@"<iframe[\s\S]+?</iframe *>", RegexOptions.IgnoreCase);
+			Regex hframeset = new Regex(@"<frameset[\s\S]+?</frameset *>", RegexOptions.IgnoreCase);
+			Regex hbody = new Regex(@"</?body[^>]*>", RegexOptions.IgnoreCase);
 
 			html = script.Replace(html, "");
 			html = hhref.Replace(html, "");

@@ -31,9 +31,8 @@ namespace EVNOTRA.Html
        }
         public static string WashHref(string HrefValue)
         {
-         HrefValue=HrefValue.ToLower();
-		 HrefValue=HrefValue.Replace("<img","");
-		 HrefValue=HrefValue.Replace("src=","");		
+		 HrefValue=Regex.Replace(HrefValue,"<img","",RegexOptions.IgnoreCase);
+		 HrefValue=Regex.Replace(HrefValue,"src=","",RegexOptions.IgnoreCase);
 		 HrefValue=HrefValue.Replace(">","");
 		 HrefValue=HrefValue.Replace("\"","");
 		 HrefValue=HrefValue.Replace("'","");

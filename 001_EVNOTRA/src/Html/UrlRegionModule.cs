@@ -274,7 +274,7 @@ namespace EVNOTRA.Html
             UrlRegionEntity[] entitys = GetAllEntitys();
             for (int i = 0; i < entitys.Length; i++)
             {
-                if (url.IndexOf(entitys[i].UrlRegexExpressions) > -1)
+                if (System.Text.RegularExpressions.Regex.IsMatch(url, entitys[i].UrlRegexExpressions))
                 {
                     return entitys[i];
                 }
