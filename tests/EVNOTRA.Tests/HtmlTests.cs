@@ -101,6 +101,7 @@ namespace EVNOTRA.Tests
 			Assert.Equal("<p>a</p>", HtmlPageModule.WipeHtml("<p>a</p><script>alert(1)</script><iframe src=\"x\"></iframe>"));
 			Assert.Equal("<p>Click on the link</p><a _disibledevent=\"f()\" href=\"a.htm\">A</a>",
 				HtmlPageModule.WipeHtml("<p>Click on the link</p><a onclick=\"f()\" href=\"a.htm\">A</a>"));
+			Assert.Equal("<a _disibledevent=\"f()\">A</a>", HtmlPageModule.WipeHtml("<a onclick =\"f()\">A</a>"));
 			Assert.Equal("<p>A</p>B<p>C</p>", HtmlPageModule.WipeHtml("<body><script>a()</script><p>A</p><script>b()</script>B<iframe>1</iframe><p>C</p><iframe>2</iframe></body>"));
 			Assert.StartsWith("<a href=\"a.htm\">A</a>", HtmlPageModule.WipeHtml("<a href=\"a.htm\">A</a> <a href=\"javascript:f()\">B</a>"));
 

@@ -12,7 +12,7 @@ namespace EVNOTRA.Html
 		{
 			Regex script = new Regex(@"<script[\s\S]+?</script *>", RegexOptions.IgnoreCase);
 			Regex hhref = new Regex(@" href *= *[^\s>]*script *:", RegexOptions.IgnoreCase);
-			Regex hstyle = new Regex(@" on[a-z]+=", RegexOptions.IgnoreCase);
+			Regex hstyle = new Regex(@" on[a-z]+ *=", RegexOptions.IgnoreCase);
 			Regex hiframe = new Regex(@"<iframe[\s\S]+?</iframe *>", RegexOptions.IgnoreCase);
 			Regex hframeset = new Regex(@"<frameset[\s\S]+?</frameset *>", RegexOptions.IgnoreCase);
 			Regex hbody = new Regex(@"</?body[^>]*>", RegexOptions.IgnoreCase);
