@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using System.Web;
 using EVNOTRA.Dictionary;
 using EVNOTRA.FileLib;
 using EVNOTRA.Pic;
@@ -27,6 +28,13 @@ namespace EVNOTRA.Tests
 			Directory.CreateDirectory(Path.GetDirectoryName(full));
 			File.WriteAllText(full, new string('x', size));
 			return NewId(FileBaseModule.Add(FileBaseModule.GetEntityByPeoper(Path.GetFileName(relPath), Path.GetFileName(relPath), size, ".txt", relPath, table, recordId)));
+		}
+
+		// a posted file of one byte, made the way Mono's request parser makes it
+		static HttpPostedFile Upload(string name)
+		{
+			return (HttpPostedFile)Activator.CreateInstance(typeof(HttpPostedFile), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null,
+				new object[] { name, "application/octet-stream", new MemoryStream(new byte[1]), 0L, 1L }, null);
 		}
 
 		[Fact]
@@ -159,6 +167,9 @@ namespace EVNOTRA.Tests
 			Assert.True(FSO.FindExtInExtList(".JPG", "gif; jpg,png"));
 			Assert.False(FSO.FindExtInExtList(".exe", "gif;jpg"));
 			Assert.Equal("c.aspx", FSO.GetLastFolderName("\\a/b\\c.aspx"));
+			int total = 0;
+			Assert.Equal(Path.Combine(dir, "a.doc"), FSO.VerifyUpFile(Upload("a.doc"), dir, ref total));
+			Assert.Throws<Exception>(() => FSO.VerifyUpFile(Upload("a.aspx"), dir, ref total));
 			Assert.Matches(@"^\d{4}\\\d{1,2}\\\d{1,2}\\\d{1,3}\\myfile_\d{18}\.txt$", FSO.BuildUploadFilePath("my file", ".txt"));
 		}
 	}

@@ -281,16 +281,16 @@ namespace EVNOTRA.FileLib
 			string strFileName=System.IO.Path.GetFileName(hpFile.FileName);
 
 			//获取文件扩展名
-			string strFileExt=System.IO.Path.GetExtension(hpFile.FileName).ToUpper();
+			string strFileExt=System.IO.Path.GetExtension(hpFile.FileName.TrimEnd('.',' ')).ToUpper();
 
 			//如果文件名无效，则不接受此文件
 			if(strFileName.Equals(String.Empty))
 				return null;
 
 			//判断上传文件格式是否正确
-			if(strFileExt.Equals(".EXE") || strFileExt.Equals(".DLL") || strFileExt.Equals(".ASP"))
+			if(FindExtInExtList(strFileExt,".EXE,.DLL,.ASP,.ASPX,.ASMX,.ASHX,.ASAX,.ASCX,.AXD,.SVC,.REM,.SOAP,.CSHTML,.VBHTML,.CONFIG"))
 			{
-				throw(new Exception("不能上传类型为EXE、DLL或ASP的数据文件！"));
+				throw(new Exception("不能上传类型为EXE、DLL、ASP或ASPX等可在服务器上执行的文件！"));
 			}
 
 			//判断上传文件的总大小
