@@ -148,7 +148,8 @@ namespace EVNOTRA.Tests
 		{
 			string dir = WebConfig.WritUploadFolderPhysicsFullPath + "fso/" + U() + "/";
 			string path = dir + "sub/a.txt";
-			FSO.WriteStringFile(path, "中文");
+			Assert.True(FSO.WriteStringFile(path, "中文"));
+			Assert.False(FSO.WriteStringFile(dir + "sub", "x"));   // a folder cannot be written as a file
 			FSO.WriteLine(path, "第二行");
 			Assert.Equal("中文\r\n第二行\r\n", FSO.GetString(path));
 			Assert.Equal("中文\n第二行\n", File.ReadAllText(path, Encoding.GetEncoding("GB2312")));

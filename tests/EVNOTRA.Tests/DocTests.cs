@@ -294,6 +294,10 @@ namespace EVNOTRA.Tests
 			Assert.Equal("<ul><li>甲" + t + "</li><li>乙" + t + "</li></ul><p>" + a + ";" + b + ";</p>", html);
 			cake.FileName = "../out" + t;
 			Assert.Equal("保存文件名无效", DocCakeModule.GreatDocCakeHtml(cake));
+			cake.FileName = "home" + t;
+			File.Delete(file);
+			Directory.CreateDirectory(file);   // a folder in the way: the page cannot be written
+			Assert.Equal("生成失败" + file, DocCakeModule.GreatDocCakeHtml(cake));
 			Assert.False(DocCakeModule.GreatDocCakeHtmlById(-1));
 
 			Assert.Equal("删除成功", DocCakeModule.Delete(id));

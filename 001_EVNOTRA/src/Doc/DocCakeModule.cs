@@ -569,7 +569,10 @@ namespace EVNOTRA.Doc
             {
                 return "保存文件名无效";
             }
-            EVNOTRA.FileLib.FSO.WriteStringFile(savefilename,GetHtmlFromCode(DocCake));
+            if (!EVNOTRA.FileLib.FSO.WriteStringFile(savefilename,GetHtmlFromCode(DocCake)))
+            {
+                return "生成失败" + savefilename;
+            }
             // GreatDocCakeHtmlById finds success by searching for this prefix. Changing the
             // wording here makes every call there return false.
             return "生成成功" + savefilename;

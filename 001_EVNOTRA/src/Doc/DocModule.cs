@@ -527,8 +527,7 @@ namespace EVNOTRA.Doc
             style.LineWidth = 0;
             string sdata = TransTemplate(template, id,style);
 
-            FileLib.FSO.WriteStringFile(spath, sdata);
-            return true;
+            return FileLib.FSO.WriteStringFile(spath, sdata);
         }
 
 

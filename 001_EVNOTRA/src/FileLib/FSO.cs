@@ -91,13 +91,14 @@ namespace EVNOTRA.FileLib
         /// <param name="path">文件名称 详细路径</param>
         /// <param name="content">内容</param>
         /// <param name="isAppendLine">是否增加换行</param>
-        public static void WriteStringFile(string path, string content, bool isAppendLine)
+        /// <returns>写入成功返回真，否则返回假</returns>
+        public static bool WriteStringFile(string path, string content, bool isAppendLine)
         {
             try
             {
                 if (path.Length == 0)
                 {
-                    return;
+                    return false;
                 }
 
                 path = path.Replace("/", "\\");	//替换/为\
@@ -109,9 +110,11 @@ namespace EVNOTRA.FileLib
                     sw.Flush();
                     sw.Close();
                 }
+                return true;
             }
             catch
             {
+                return false;
             }
         }
         /// <summary>
@@ -137,9 +140,10 @@ namespace EVNOTRA.FileLib
         /// </summary>
         /// <param name="path">文件名称 详细路径</param>
         /// <param name="content">内容</param>
-        public static void WriteStringFile(string path, string content)
+        /// <returns>写入成功返回真，否则返回假</returns>
+        public static bool WriteStringFile(string path, string content)
         {
-            WriteStringFile(path, content, false);
+            return WriteStringFile(path, content, false);
         } 
 
         #endregion
