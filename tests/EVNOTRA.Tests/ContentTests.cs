@@ -116,6 +116,9 @@ namespace EVNOTRA.Tests
 			Assert.StartsWith("<a target=_blank href=\"pic_view.aspx?id=" + id + "\"><img ", html);
 			Assert.Contains("src='../Images_Upload/small\\123\\20240101123.jpg'alt='峰" + t + "'", html);
 			Assert.DoesNotContain("<a ", Module.GetPicHTML(id, true, false));
+			p.pictitle = "It's <b>";
+			Assert.Equal("保存成功", Module.updatepicinfo(p));
+			Assert.Contains("alt='It&#39;s &lt;b&gt;'", Module.GetPicHTML(id, true, false));
 
 			Assert.Equal("删除成功", Module.Delete(id));
 			Assert.Null(Module.GetEntity(id));

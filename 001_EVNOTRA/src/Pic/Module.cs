@@ -219,7 +219,7 @@ namespace EVNOTRA.Pic
                 html += "<a target=_blank href=\"pic_view.aspx?id=" + entity.id.ToString() + "\">";
             html += "<img  border=0 ";
             html+= "src='"+GetUploadPicWebPath(id,isBig,isOUTWEB)+"'";
-            html += "alt='" + entity.pictitle.ToString() + "'";
+            html += "alt='" + System.Web.HttpUtility.HtmlEncode(entity.pictitle.ToString()) + "'";
             html += "onmouseover=''";
            html+="/>";
            if(!isBig)
