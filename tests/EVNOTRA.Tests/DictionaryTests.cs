@@ -41,6 +41,7 @@ namespace EVNOTRA.Tests
 
 			Assert.Equal("Colors" + k + "-Blue" + k + "-Navy" + k, DicModule.GetPath(navy));
 			Assert.Equal("Blue" + k + "-Navy" + k, DicModule.GetPathWithoutRootName(navy));
+			Assert.Equal("Colors" + k + "-Blue" + k, DicModule.GetParentPath(navy));
 			Assert.Equal(2, DicModule.GetSelectedLevel(navy));
 			Assert.Equal(root, DicModule.GetRootEntity(navy).id);
 			Assert.Equal(2, DicModule.Getlevellimit(navy));

@@ -447,7 +447,7 @@ namespace EVNOTRA.Dictionary
             }
             else
             {
-                return GetPath(selid);
+                return GetPath(GetEntity(selid).parentid);
             }
         }
 
