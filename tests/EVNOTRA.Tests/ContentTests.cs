@@ -89,6 +89,12 @@ namespace EVNOTRA.Tests
 			int root = NewId(PicClassModule.Add(new PicClassEntity { title = "图库" + t, content = "", record_status = 1 }));
 			int sub = NewId(PicClassModule.Add(new PicClassEntity { title = "风景" + t, content = "", parentid = root }));
 			Assert.Equal("图库" + t + "-风景" + t, PicClassModule.GetPath(sub));
+			// a class cannot be put under itself or its own child
+			Assert.False(PicClassModule.ChangeParentId(root, sub));
+			PicClassEntity pr = PicClassModule.GetEntity(root);
+			pr.parentid = root;
+			Assert.NotEqual("保存成功", PicClassModule.update(pr));
+			Assert.Equal("图库" + t, PicClassModule.GetPath(root));
 			Assert.False(PicClassModule.IsRoot(sub));
 			Assert.True(PicClassModule.IsHaveChild(root));
 			Assert.Equal("风景" + t, PicClassModule.GetTitlesByIds(sub + ","));

@@ -56,6 +56,9 @@ namespace EVNOTRA.Pic
 		}
 		public static string update(PicClassEntity entity)
 		{
+			//上级不能是本类别或其下级，否则 GetPath 沿环递归不止
+			for (PicClassEntity p = GetEntity(entity.parentid); p != null; p = GetEntity(p.parentid))
+				if (p.id == entity.id) return "上级类别不能是本类别或其下级类别";
 			SqlParameter[] parameters={
 										new SqlParameter("@id", SqlDbType.Int),
 										new SqlParameter("@parentid", SqlDbType.Int),
@@ -155,6 +158,9 @@ namespace EVNOTRA.Pic
 
         public static bool ChangeParentId(int entityid,int newparentid)
         {
+            //上级不能是本类别或其下级，否则 GetPath 沿环递归不止
+            for (PicClassEntity p = GetEntity(newparentid); p != null; p = GetEntity(p.parentid))
+                if (p.id == entityid) return false;
             string strsql="update systb_picclass set parentid="+newparentid.ToString()+" where id="+entityid.ToString();
             int i= CommonSql.ExecuteSqlReturnRowsAffected(ConfigHelper.GetConfigString("ConnectionString"),strsql);
             if(i>0)
