@@ -240,8 +240,10 @@ namespace EVNOTRA.Tests
 			Assert.Equal("http://localhost/doc/list/" + child + "/2.htm", DocClassModule.GetListPageHref(child, 2));
 			string tpl = DocClassModule.TransDocClassTag("{%docclass.id%}|{%docclass.title%}|{%docclass.intro%}|{%docclass.link%}", child);
 			Assert.Equal(child + "|子" + t + "|简介|" + DocClassModule.GetIndexPageLink(child, true), tpl);
-			string menu = DocClassModule.TransMenuTag("<div>{%ChildLevelMenu%}</div>", root);
-			Assert.Equal("<div><ul><li>" + DocClassModule.GetIndexPageLink(child, false) + "</li></ul></div>", menu);
+			string menu = DocClassModule.TransMenuTag("<div id=\"Nav\">{%ChildLevelMenu%}</div>", root);
+			Assert.Equal("<div id=\"Nav\"><ul><li>" + DocClassModule.GetIndexPageLink(child, false) + "</li></ul></div>", menu);
+			int news = AddClass("News" + t);
+			Assert.Contains("<li>" + DocClassModule.GetIndexPageLink(news, false) + "</li>", DocClassModule.TransMenuTag("{%RootLevelMenu%}", root));
 		}
 
 		[Fact]

@@ -831,7 +831,7 @@ namespace EVNOTRA.Doc
 			DocClassEntity[] entitys=GetRootLevelEntitys();
 			string menuhtml=TransDocClassEntitysToMenuHtml(entitys);
 			string tempstag="{%RootLevelMenu%}";
-			template=template.Replace(tempstag.ToLower(),menuhtml.ToLower());
+			template=template.Replace(tempstag.ToLower(),menuhtml);
 			return template;
 
 		}
@@ -876,7 +876,7 @@ namespace EVNOTRA.Doc
 		/// <returns></returns>
 		public static string TransMenuTag(string template,int docclassid)
 		{
-			template=template.ToLower();
+			template=System.Text.RegularExpressions.Regex.Replace(template,@"\{%(RootLevelMenu|ParentLevelMenu|SameLevelMenu|ChildLevelMenu)%\}",m=>m.Value.ToLower(),System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 			
 			template=TransRootLevelMenuTag(template);
 			template=TransParentLevelMenuTag(template,docclassid);
