@@ -168,6 +168,11 @@ namespace EVNOTRA.Tests
 				ConfigModule.TransUserDefineTag(tpl));
 			Assert.True(ConfigModule.CheckTagReturnRefer("site" + k, "{%config.foot" + k + ".content%}"));
 			Assert.False(ConfigModule.CheckTagReturnRefer("foot" + k, "{%config.site" + k + ".content%}"));
+			// two entries that refer to each other
+			Assert.True(ConfigModule.Add(Config("a" + k, "A", "{%config.b" + k + ".content%}")));
+			Assert.True(ConfigModule.Add(Config("b" + k, "B", "{%config.a" + k + ".content%}")));
+			Assert.False(ConfigModule.CheckTagReturnRefer("site" + k, "{%config.a" + k + ".content%}"));
+			Assert.Equal("{%config.b" + k + ".content%}", ConfigModule.TransUserDefineTag("{%config.a" + k + ".content%}"));
 		}
 	}
 }

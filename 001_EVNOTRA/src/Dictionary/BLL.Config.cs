@@ -468,17 +468,19 @@ namespace EVNOTRA.Dictionary
             {
                 strRetrun = ConfigCoreString;
             }
-            //迭加解释
-            if (TagCommonModule.CheckContentHaveTag(strRetrun))
+            //迭加解释，内容又引用回本配置变量的不再解释，免得无穷递归
+            if (TagCommonModule.CheckContentHaveTag(strRetrun) && !(tempArraySpilt.Length == 3 && CheckTagReturnRefer(tempArraySpilt[1], strRetrun)))
             {
                 strRetrun = TransUserDefineTag(strRetrun);
             }
             return strRetrun;
         }
 
-        public static bool CheckTagReturnRefer(string TagKey, string TagContent)
+        public static bool CheckTagReturnRefer(string TagKey, string TagContent, System.Collections.Generic.List<int> checkedIds = null)
         {
             string strIFParams = "config." + TagKey.ToLower() + ".content";
+            //已查过的配置不再查，其他配置间互相引用时也能结束
+            if (checkedIds == null) checkedIds = new System.Collections.Generic.List<int>();
             //统一小写
             TagContent = TagCommonModule.AllTagToLower(TagContent);
             string[] strArrayParams = TagCommonModule.GetTagCores(TagContent);
@@ -496,11 +498,12 @@ namespace EVNOTRA.Dictionary
                     {
                         //看看该标签对应的内容是否也是引用了本配置变量，如果这样，直接退出
                         ConfigEntity configentity = ConfigModule.GetEntityByConfigCore(strParams);
-                        if (configentity != null)
+                        if (configentity != null && !checkedIds.Contains(configentity.id))
                         {
+                            checkedIds.Add(configentity.id);
                             string strConfigContent = configentity.content;
                             //循环中防止循环引用,如果任意一层标签出现循环引用，直接退出
-                            if (CheckTagReturnRefer(TagKey, strConfigContent))
+                            if (CheckTagReturnRefer(TagKey, strConfigContent, checkedIds))
                             {
                                 return true;
                             }
