@@ -207,7 +207,6 @@ myEntity = new AdPosittionClassEntity();
 			}
 			else
 			{
-				ds.Dispose();
 				return  null;
 			}
 		}

@@ -251,7 +251,6 @@ namespace EVNOTRA.Dictionary
             }
             else
             {
-                ds.Dispose();
                 return null;
             }
         }

@@ -269,7 +269,6 @@ namespace EVNOTRA.Dictionary
             }
             else
             {
-                ds.Dispose();
                 return null;
             }
         }

@@ -431,7 +431,6 @@ namespace EVNOTRA.Doc
 			}
 			else
 			{
-				ds.Dispose();
 				return null;
 			}
 		}
@@ -470,7 +469,6 @@ namespace EVNOTRA.Doc
 			}
 			else
 			{
-				ds.Dispose();
 				return null;
 			}
 		}

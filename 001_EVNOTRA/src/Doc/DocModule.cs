@@ -463,7 +463,6 @@ namespace EVNOTRA.Doc
             }
             else
             {
-                ds.Dispose();
                 return null;
             }
         }
@@ -489,7 +488,6 @@ namespace EVNOTRA.Doc
             }
             else
             {
-                ds.Dispose();
                 return null;
             }
         }

@@ -190,7 +190,6 @@ namespace EVNOTRA.FileLib
             }
             else
             {
-                ds.Dispose();
                 return null;
             }
         }

@@ -136,7 +136,6 @@ namespace EVNOTRA.Pic
 				ds.Dispose();
 				return Arrays;
 			}
-            ds.Dispose();
 			return null;
 		}
 

@@ -130,7 +130,6 @@ namespace EVNOTRA.Pic
 				ds.Dispose();
 				return Arrays;
 			}
-            ds.Dispose();
 			return null;
 		}
       

@@ -293,7 +293,6 @@ namespace EVNOTRA.Writ
 			}
 			else
 			{
-				ds.Dispose();
 				return null;
 			}
         }
