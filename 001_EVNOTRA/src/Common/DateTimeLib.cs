@@ -93,7 +93,7 @@ namespace EVNOTRA.Common
 
         public static string GetNowString()
         {
-            return DateTime.Now.Year.ToString() + DateTime.Now.Month.ToString() + DateTime.Now.Day.ToString() + DateTime.Now.Hour.ToString() + DateTime.Now.Minute.ToString() + DateTime.Now.Second.ToString() + DateTime.Now.Millisecond.ToString();
+            return DateTime.Now.ToString("yyyyMMddHHmmssfff");
         }
 
     }
