@@ -39,6 +39,9 @@ namespace EVNOTRA.Tests
 			Assert.Equal("Top" + k + ",Side" + k, AdPosittionClassModule.GetTitlesByIds(root + "," + other + ","));
 
 			Assert.True(AdPosittionClassModule.ChangeParentId(child, other));
+			Assert.False(AdPosittionClassModule.ChangeParentId(other, child));   // not under its own child
+			c.parentid = child;
+			Assert.NotEqual("保存成功", AdPosittionClassModule.update(c));
 			Assert.False(AdPosittionClassModule.IsHaveChild(root));
 			Assert.Equal("Side" + k + "-Banner" + k, AdPosittionClassModule.GetPath(child));
 

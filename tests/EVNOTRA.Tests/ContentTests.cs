@@ -48,6 +48,10 @@ namespace EVNOTRA.Tests
 			Assert.True(WritClassModule.IsHaveChild(root));
 			Assert.Equal("Sub" + t, WritClassModule.GetTitlesByIds(sub + ", x,"));
 			WritClassEntity c = WritClassModule.GetEntity(sub);
+			Assert.False(WritClassModule.ChangeParentId(root, sub));   // not under its own child
+			c.parentid = sub;
+			Assert.NotEqual("保存成功", WritClassModule.update(c));
+			c.parentid = root;
 			c.content = "notes";
 			Assert.Equal("保存成功", WritClassModule.update(c));
 			Assert.Equal("notes", WritClassModule.GetEntity(sub).content);

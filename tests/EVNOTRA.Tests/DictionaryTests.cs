@@ -55,6 +55,7 @@ namespace EVNOTRA.Tests
 			r.title = "Crimson" + k;
 			Assert.Equal("保存成功", DicModule.update(r));
 			Assert.Equal("Crimson" + k, DicModule.GetTitle(red));
+			Assert.False(DicModule.ChangeParentId(blue, navy));   // not under its own child
 			Assert.True(DicModule.ChangeParentId(navy, red));
 			Assert.Equal("Colors" + k + "-Crimson" + k + "-Navy" + k, DicModule.GetPathByTitle("Navy" + k));
 		}
@@ -102,6 +103,10 @@ namespace EVNOTRA.Tests
 			Assert.True(AreaModule.ChangeParentId(idC, c + 1));
 			Assert.Equal("Prov" + k + "-City" + k + "-Town" + k, AreaModule.GetPath(c + 2));
 			AreaEntity t = AreaModule.GetEntity(idC);
+			Assert.False(AreaModule.ChangeParentId(idA, c + 2));   // not under its own child
+			t.ParentCodeID = c + 2;
+			Assert.NotEqual("保存成功", AreaModule.update(t));
+			t.ParentCodeID = c + 1;
 			t.NameCn = "Village" + k;
 			Assert.Equal("保存成功", AreaModule.update(t));
 			Assert.Equal(idC, AreaModule.GetChildEntitys(c + 1)[0].id);

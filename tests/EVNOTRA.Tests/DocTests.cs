@@ -227,6 +227,9 @@ namespace EVNOTRA.Tests
 			Assert.Equal(2, DocClassModule.GetSameLevelEntitys(child).Length);
 
 			DocClassEntity e = DocClassModule.GetEntity(child);
+			e.parentid = grand;
+			Assert.NotEqual("保存成功", DocClassModule.update(e));   // not under its own child
+			e.parentid = root;
 			e.intro = "简介";
 			Assert.Equal("保存成功", DocClassModule.update(e));
 			AddDoc("文" + t, child);
@@ -273,6 +276,9 @@ namespace EVNOTRA.Tests
 			Assert.True(DocCakeClassModule.IsHaveChild(cc));
 			Assert.Equal("子块类" + t, DocCakeClassModule.GetTitlesByIds(cc2 + ","));
 			DocCakeClassEntity ce = DocCakeClassModule.GetEntity(cc2);
+			ce.parentid = cc2;
+			Assert.NotEqual("保存成功", DocCakeClassModule.update(ce));   // not under itself
+			ce.parentid = cc;
 			ce.intro = "说明";
 			Assert.Equal("保存成功", DocCakeClassModule.update(ce));
 			Assert.Equal("说明", DocCakeClassModule.GetEntity(cc2).intro);

@@ -74,6 +74,9 @@ myEntity = new AdPosittionClassEntity();
 		/// </summary>
 		public static string update(AdPosittionClassEntity entity)
 		{
+			//上级不能是本类别或其下级，否则 GetPath 沿环递归不止
+			for (AdPosittionClassEntity p = GetEntity(entity.parentid); p != null; p = GetEntity(p.parentid))
+				if (p.id == entity.id) return "上级类别不能是本类别或其下级类别";
             SqlParameter[] cmdParms = new SqlParameter[]{
 					new SqlParameter("@id", SqlDbType.Int),
 					new SqlParameter("@parentid", SqlDbType.Int),
@@ -256,6 +259,9 @@ myEntity = new AdPosittionClassEntity();
 		/// <returns></returns>
 		public static Boolean ChangeParentId(int entityid,int newparentid)
 		{
+			//上级不能是本类别或其下级，否则 GetPath 沿环递归不止
+			for (AdPosittionClassEntity p = GetEntity(newparentid); p != null; p = GetEntity(p.parentid))
+				if (p.id == entityid) return false;
 			string strsql="update systb_AdPositionClass set parentid="+newparentid.ToString()+" where id="+entityid.ToString()+"";
 			int rows=EVNOTRA.DataAccess.CommonSql.ExecuteSqlReturnRowsAffected(ConfigHelper.GetConfigString("ConnectionString"),strsql);
 			if(rows>0)

@@ -82,6 +82,9 @@ namespace EVNOTRA.Dictionary
         /// <returns></returns>
         public static string update(AreaEntity entity)
         {
+            //上级不能是本地区或其下级，否则 GetPath 沿环递归不止
+            for (AreaEntity p = GetEntityByCodeID(entity.ParentCodeID); p != null; p = GetEntityByCodeID(p.ParentCodeID))
+                if (p.CodeID == entity.CodeID) return "上级地区不能是本地区或其下级地区";
 
             // Same layout as Add with @id in front, so i ends at 6 for @result.
             SqlParameter[] Parameters ={
@@ -316,6 +319,10 @@ namespace EVNOTRA.Dictionary
         /// <returns></returns>
         public static bool ChangeParentId(int entityid, int newparentid)
         {
+            //上级不能是本地区或其下级，否则 GetPath 沿环递归不止
+            AreaEntity self = GetEntity(entityid);
+            for (AreaEntity p = GetEntityByCodeID(newparentid); p != null && self != null; p = GetEntityByCodeID(p.ParentCodeID))
+                if (p.CodeID == self.CodeID) return false;
             string strsql = "update area set ParentCodeID=" + newparentid.ToString() + " where id=" + entityid.ToString() + "";
             int count=EVNOTRA.DataAccess.CommonSql.ExecuteSqlReturnRowsAffected(ConfigHelper.GetConfigString("ConnectionString"), strsql);
             if(count>0)

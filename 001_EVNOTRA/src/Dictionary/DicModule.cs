@@ -375,6 +375,9 @@ namespace EVNOTRA.Dictionary
         //指派新父级
         public static bool ChangeParentId(int entityid, int newparentid)
         {           
+            //新父级不能是本项或其下级，否则 GetPath 沿环递归不止
+            for (DicEntity p = GetEntity(newparentid); p != null; p = GetEntity(p.parentid))
+                if (p.id == entityid) return false;
             string sql = "update systb_dic set parentid=" + newparentid.ToString() + " where id=" + entityid.ToString();
             int result = CommonSql.ExecuteSqlReturnRowsAffected(ConfigHelper.GetConfigString("ConnectionString"), sql);
             if (result > 0)

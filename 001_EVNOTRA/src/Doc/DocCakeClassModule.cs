@@ -88,6 +88,9 @@ namespace EVNOTRA.Doc
         ///</summary>
         public static string update(DocCakeClassEntity entity) 
         {
+            //上级不能是本类别或其下级，否则 GetPath 沿环递归不止
+            for (DocCakeClassEntity p = GetEntity(entity.parentid); p != null; p = GetEntity(p.parentid))
+                if (p.id == entity.id) return "上级类别不能是本类别或其下级类别";
             SqlParameter[] prams = new SqlParameter[9];
             int i=0;
             prams[i]=new SqlParameter("@id",SqlDbType.Int);

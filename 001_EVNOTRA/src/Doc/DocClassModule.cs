@@ -114,6 +114,9 @@ namespace EVNOTRA.Doc
 		{
 			if (entity.title=="")
                 return "名称不能为空";
+			//上级不能是本类别或其下级，否则 GetPath 沿环递归不止
+			for (DocClassEntity p = GetEntity(entity.parentid); p != null; p = GetEntity(p.parentid))
+				if (p.id == entity.id) return "上级类别不能是本类别或其下级类别";
 			SqlParameter[] arParms=new SqlParameter[9];
 			int m=0;
 			arParms[m]=new SqlParameter("@id",SqlDbType.Int);

@@ -119,6 +119,9 @@ namespace EVNOTRA.Writ
         /// <returns></returns>
         public static string update(WritClassEntity entity)
         {
+            //上级不能是本类别或其下级，否则 GetPath 沿环递归不止
+            for (WritClassEntity p = GetEntity(entity.parentid); p != null; p = GetEntity(p.parentid))
+                if (p.id == entity.id) return "上级类别不能是本类别或其下级类别";
 		   // Five input parameters plus @result. Owner and creator fields are not sent, so an
 		   // update never changes them.
 		   SqlParameter[] cmdParms = new SqlParameter[6]; 
@@ -338,6 +341,9 @@ namespace EVNOTRA.Writ
 
         public static bool ChangeParentId(int entityid, int newparentid)
         {
+            //上级不能是本类别或其下级，否则 GetPath 沿环递归不止
+            for (WritClassEntity p = GetEntity(newparentid); p != null; p = GetEntity(p.parentid))
+                if (p.id == entityid) return false;
             // Only the parentid column is changed. The method returns true when at least one row
             // was updated.
             string strsql = "update systb_WritClass set parentid=" + newparentid + " where id=" + entityid;
