@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Text;
+using System.Web;
 using EVNOTRA.Dictionary;
 using EVNOTRA.FileLib;
 using EVNOTRA.Pic;
@@ -29,6 +30,13 @@ namespace EVNOTRA.Tests
 			return NewId(FileBaseModule.Add(FileBaseModule.GetEntityByPeoper(Path.GetFileName(relPath), Path.GetFileName(relPath), size, ".txt", relPath, table, recordId)));
 		}
 
+		// a posted file of one byte, made the way Mono's request parser makes it
+		static HttpPostedFile Upload(string name)
+		{
+			return (HttpPostedFile)Activator.CreateInstance(typeof(HttpPostedFile), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null,
+				new object[] { name, "application/octet-stream", new MemoryStream(new byte[1]), 0L, 1L }, null);
+		}
+
 		[Fact]
 		public void Writ_ClassesDocumentsAndAttachments()
 		{
@@ -40,6 +48,10 @@ namespace EVNOTRA.Tests
 			Assert.True(WritClassModule.IsHaveChild(root));
 			Assert.Equal("Sub" + t, WritClassModule.GetTitlesByIds(sub + ", x,"));
 			WritClassEntity c = WritClassModule.GetEntity(sub);
+			Assert.False(WritClassModule.ChangeParentId(root, sub));   // not under its own child
+			c.parentid = sub;
+			Assert.NotEqual("保存成功", WritClassModule.update(c));
+			c.parentid = root;
 			c.content = "notes";
 			Assert.Equal("保存成功", WritClassModule.update(c));
 			Assert.Equal("notes", WritClassModule.GetEntity(sub).content);
@@ -81,6 +93,12 @@ namespace EVNOTRA.Tests
 			int root = NewId(PicClassModule.Add(new PicClassEntity { title = "图库" + t, content = "", record_status = 1 }));
 			int sub = NewId(PicClassModule.Add(new PicClassEntity { title = "风景" + t, content = "", parentid = root }));
 			Assert.Equal("图库" + t + "-风景" + t, PicClassModule.GetPath(sub));
+			// a class cannot be put under itself or its own child
+			Assert.False(PicClassModule.ChangeParentId(root, sub));
+			PicClassEntity pr = PicClassModule.GetEntity(root);
+			pr.parentid = root;
+			Assert.NotEqual("保存成功", PicClassModule.update(pr));
+			Assert.Equal("图库" + t, PicClassModule.GetPath(root));
 			Assert.False(PicClassModule.IsRoot(sub));
 			Assert.True(PicClassModule.IsHaveChild(root));
 			Assert.Equal("风景" + t, PicClassModule.GetTitlesByIds(sub + ","));
@@ -108,6 +126,9 @@ namespace EVNOTRA.Tests
 			Assert.StartsWith("<a target=_blank href=\"pic_view.aspx?id=" + id + "\"><img ", html);
 			Assert.Contains("src='../Images_Upload/small\\123\\20240101123.jpg'alt='峰" + t + "'", html);
 			Assert.DoesNotContain("<a ", Module.GetPicHTML(id, true, false));
+			p.pictitle = "It's <b>";
+			Assert.Equal("保存成功", Module.updatepicinfo(p));
+			Assert.Contains("alt='It&#39;s &lt;b&gt;'", Module.GetPicHTML(id, true, false));
 
 			Assert.Equal("删除成功", Module.Delete(id));
 			Assert.Null(Module.GetEntity(id));
@@ -140,7 +161,8 @@ namespace EVNOTRA.Tests
 		{
 			string dir = WebConfig.WritUploadFolderPhysicsFullPath + "fso/" + U() + "/";
 			string path = dir + "sub/a.txt";
-			FSO.WriteStringFile(path, "中文");
+			Assert.True(FSO.WriteStringFile(path, "中文"));
+			Assert.False(FSO.WriteStringFile(dir + "sub", "x"));   // a folder cannot be written as a file
 			FSO.WriteLine(path, "第二行");
 			Assert.Equal("中文\r\n第二行\r\n", FSO.GetString(path));
 			Assert.Equal("中文\n第二行\n", File.ReadAllText(path, Encoding.GetEncoding("GB2312")));
@@ -159,6 +181,9 @@ namespace EVNOTRA.Tests
 			Assert.True(FSO.FindExtInExtList(".JPG", "gif; jpg,png"));
 			Assert.False(FSO.FindExtInExtList(".exe", "gif;jpg"));
 			Assert.Equal("c.aspx", FSO.GetLastFolderName("\\a/b\\c.aspx"));
+			int total = 0;
+			Assert.Equal(Path.Combine(dir, "a.doc"), FSO.VerifyUpFile(Upload("a.doc"), dir, ref total));
+			Assert.Throws<Exception>(() => FSO.VerifyUpFile(Upload("a.aspx"), dir, ref total));
 			Assert.Matches(@"^\d{4}\\\d{1,2}\\\d{1,2}\\\d{1,3}\\myfile_\d{18}\.txt$", FSO.BuildUploadFilePath("my file", ".txt"));
 		}
 	}

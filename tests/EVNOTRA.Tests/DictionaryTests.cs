@@ -41,6 +41,7 @@ namespace EVNOTRA.Tests
 
 			Assert.Equal("Colors" + k + "-Blue" + k + "-Navy" + k, DicModule.GetPath(navy));
 			Assert.Equal("Blue" + k + "-Navy" + k, DicModule.GetPathWithoutRootName(navy));
+			Assert.Equal("Colors" + k + "-Blue" + k, DicModule.GetParentPath(navy));
 			Assert.Equal(2, DicModule.GetSelectedLevel(navy));
 			Assert.Equal(root, DicModule.GetRootEntity(navy).id);
 			Assert.Equal(2, DicModule.Getlevellimit(navy));
@@ -54,6 +55,7 @@ namespace EVNOTRA.Tests
 			r.title = "Crimson" + k;
 			Assert.Equal("保存成功", DicModule.update(r));
 			Assert.Equal("Crimson" + k, DicModule.GetTitle(red));
+			Assert.False(DicModule.ChangeParentId(blue, navy));   // not under its own child
 			Assert.True(DicModule.ChangeParentId(navy, red));
 			Assert.Equal("Colors" + k + "-Crimson" + k + "-Navy" + k, DicModule.GetPathByTitle("Navy" + k));
 		}
@@ -101,6 +103,10 @@ namespace EVNOTRA.Tests
 			Assert.True(AreaModule.ChangeParentId(idC, c + 1));
 			Assert.Equal("Prov" + k + "-City" + k + "-Town" + k, AreaModule.GetPath(c + 2));
 			AreaEntity t = AreaModule.GetEntity(idC);
+			Assert.False(AreaModule.ChangeParentId(idA, c + 2));   // not under its own child
+			t.ParentCodeID = c + 2;
+			Assert.NotEqual("保存成功", AreaModule.update(t));
+			t.ParentCodeID = c + 1;
 			t.NameCn = "Village" + k;
 			Assert.Equal("保存成功", AreaModule.update(t));
 			Assert.Equal(idC, AreaModule.GetChildEntitys(c + 1)[0].id);
@@ -167,6 +173,11 @@ namespace EVNOTRA.Tests
 				ConfigModule.TransUserDefineTag(tpl));
 			Assert.True(ConfigModule.CheckTagReturnRefer("site" + k, "{%config.foot" + k + ".content%}"));
 			Assert.False(ConfigModule.CheckTagReturnRefer("foot" + k, "{%config.site" + k + ".content%}"));
+			// two entries that refer to each other
+			Assert.True(ConfigModule.Add(Config("a" + k, "A", "{%config.b" + k + ".content%}")));
+			Assert.True(ConfigModule.Add(Config("b" + k, "B", "{%config.a" + k + ".content%}")));
+			Assert.False(ConfigModule.CheckTagReturnRefer("site" + k, "{%config.a" + k + ".content%}"));
+			Assert.Equal("{%config.b" + k + ".content%}", ConfigModule.TransUserDefineTag("{%config.a" + k + ".content%}"));
 		}
 	}
 }

@@ -227,6 +227,9 @@ namespace EVNOTRA.Tests
 			Assert.Equal(2, DocClassModule.GetSameLevelEntitys(child).Length);
 
 			DocClassEntity e = DocClassModule.GetEntity(child);
+			e.parentid = grand;
+			Assert.NotEqual("保存成功", DocClassModule.update(e));   // not under its own child
+			e.parentid = root;
 			e.intro = "简介";
 			Assert.Equal("保存成功", DocClassModule.update(e));
 			AddDoc("文" + t, child);
@@ -240,8 +243,10 @@ namespace EVNOTRA.Tests
 			Assert.Equal("http://localhost/doc/list/" + child + "/2.htm", DocClassModule.GetListPageHref(child, 2));
 			string tpl = DocClassModule.TransDocClassTag("{%docclass.id%}|{%docclass.title%}|{%docclass.intro%}|{%docclass.link%}", child);
 			Assert.Equal(child + "|子" + t + "|简介|" + DocClassModule.GetIndexPageLink(child, true), tpl);
-			string menu = DocClassModule.TransMenuTag("<div>{%ChildLevelMenu%}</div>", root);
-			Assert.Equal("<div><ul><li>" + DocClassModule.GetIndexPageLink(child, false) + "</li></ul></div>", menu);
+			string menu = DocClassModule.TransMenuTag("<div id=\"Nav\">{%ChildLevelMenu%}</div>", root);
+			Assert.Equal("<div id=\"Nav\"><ul><li>" + DocClassModule.GetIndexPageLink(child, false) + "</li></ul></div>", menu);
+			int news = AddClass("News" + t);
+			Assert.Contains("<li>" + DocClassModule.GetIndexPageLink(news, false) + "</li>", DocClassModule.TransMenuTag("{%RootLevelMenu%}", root));
 		}
 
 		[Fact]
@@ -271,6 +276,9 @@ namespace EVNOTRA.Tests
 			Assert.True(DocCakeClassModule.IsHaveChild(cc));
 			Assert.Equal("子块类" + t, DocCakeClassModule.GetTitlesByIds(cc2 + ","));
 			DocCakeClassEntity ce = DocCakeClassModule.GetEntity(cc2);
+			ce.parentid = cc2;
+			Assert.NotEqual("保存成功", DocCakeClassModule.update(ce));   // not under itself
+			ce.parentid = cc;
 			ce.intro = "说明";
 			Assert.Equal("保存成功", DocCakeClassModule.update(ce));
 			Assert.Equal("说明", DocCakeClassModule.GetEntity(cc2).intro);
@@ -294,6 +302,10 @@ namespace EVNOTRA.Tests
 			Assert.Equal("<ul><li>甲" + t + "</li><li>乙" + t + "</li></ul><p>" + a + ";" + b + ";</p>", html);
 			cake.FileName = "../out" + t;
 			Assert.Equal("保存文件名无效", DocCakeModule.GreatDocCakeHtml(cake));
+			cake.FileName = "home" + t;
+			File.Delete(file);
+			Directory.CreateDirectory(file);   // a folder in the way: the page cannot be written
+			Assert.Equal("生成失败" + file, DocCakeModule.GreatDocCakeHtml(cake));
 			Assert.False(DocCakeModule.GreatDocCakeHtmlById(-1));
 
 			Assert.Equal("删除成功", DocCakeModule.Delete(id));

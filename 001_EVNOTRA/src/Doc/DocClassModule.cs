@@ -114,6 +114,9 @@ namespace EVNOTRA.Doc
 		{
 			if (entity.title=="")
                 return "名称不能为空";
+			//上级不能是本类别或其下级，否则 GetPath 沿环递归不止
+			for (DocClassEntity p = GetEntity(entity.parentid); p != null; p = GetEntity(p.parentid))
+				if (p.id == entity.id) return "上级类别不能是本类别或其下级类别";
 			SqlParameter[] arParms=new SqlParameter[9];
 			int m=0;
 			arParms[m]=new SqlParameter("@id",SqlDbType.Int);
@@ -431,7 +434,6 @@ namespace EVNOTRA.Doc
 			}
 			else
 			{
-				ds.Dispose();
 				return null;
 			}
 		}
@@ -470,7 +472,6 @@ namespace EVNOTRA.Doc
 			}
 			else
 			{
-				ds.Dispose();
 				return null;
 			}
 		}
@@ -831,7 +832,7 @@ namespace EVNOTRA.Doc
 			DocClassEntity[] entitys=GetRootLevelEntitys();
 			string menuhtml=TransDocClassEntitysToMenuHtml(entitys);
 			string tempstag="{%RootLevelMenu%}";
-			template=template.Replace(tempstag.ToLower(),menuhtml.ToLower());
+			template=template.Replace(tempstag.ToLower(),menuhtml);
 			return template;
 
 		}
@@ -876,7 +877,7 @@ namespace EVNOTRA.Doc
 		/// <returns></returns>
 		public static string TransMenuTag(string template,int docclassid)
 		{
-			template=template.ToLower();
+			template=System.Text.RegularExpressions.Regex.Replace(template,@"\{%(RootLevelMenu|ParentLevelMenu|SameLevelMenu|ChildLevelMenu)%\}",m=>m.Value.ToLower(),System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 			
 			template=TransRootLevelMenuTag(template);
 			template=TransParentLevelMenuTag(template,docclassid);

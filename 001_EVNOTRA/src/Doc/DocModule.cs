@@ -463,7 +463,6 @@ namespace EVNOTRA.Doc
             }
             else
             {
-                ds.Dispose();
                 return null;
             }
         }
@@ -489,7 +488,6 @@ namespace EVNOTRA.Doc
             }
             else
             {
-                ds.Dispose();
                 return null;
             }
         }
@@ -527,8 +525,7 @@ namespace EVNOTRA.Doc
             style.LineWidth = 0;
             string sdata = TransTemplate(template, id,style);
 
-            FileLib.FSO.WriteStringFile(spath, sdata);
-            return true;
+            return FileLib.FSO.WriteStringFile(spath, sdata);
         }
 
 

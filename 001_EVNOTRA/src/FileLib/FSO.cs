@@ -91,13 +91,14 @@ namespace EVNOTRA.FileLib
         /// <param name="path">文件名称 详细路径</param>
         /// <param name="content">内容</param>
         /// <param name="isAppendLine">是否增加换行</param>
-        public static void WriteStringFile(string path, string content, bool isAppendLine)
+        /// <returns>写入成功返回真，否则返回假</returns>
+        public static bool WriteStringFile(string path, string content, bool isAppendLine)
         {
             try
             {
                 if (path.Length == 0)
                 {
-                    return;
+                    return false;
                 }
 
                 path = path.Replace("/", "\\");	//替换/为\
@@ -109,9 +110,11 @@ namespace EVNOTRA.FileLib
                     sw.Flush();
                     sw.Close();
                 }
+                return true;
             }
             catch
             {
+                return false;
             }
         }
         /// <summary>
@@ -137,9 +140,10 @@ namespace EVNOTRA.FileLib
         /// </summary>
         /// <param name="path">文件名称 详细路径</param>
         /// <param name="content">内容</param>
-        public static void WriteStringFile(string path, string content)
+        /// <returns>写入成功返回真，否则返回假</returns>
+        public static bool WriteStringFile(string path, string content)
         {
-            WriteStringFile(path, content, false);
+            return WriteStringFile(path, content, false);
         } 
 
         #endregion
@@ -281,16 +285,16 @@ namespace EVNOTRA.FileLib
 			string strFileName=System.IO.Path.GetFileName(hpFile.FileName);
 
 			//获取文件扩展名
-			string strFileExt=System.IO.Path.GetExtension(hpFile.FileName).ToUpper();
+			string strFileExt=System.IO.Path.GetExtension(hpFile.FileName.TrimEnd('.',' ')).ToUpper();
 
 			//如果文件名无效，则不接受此文件
 			if(strFileName.Equals(String.Empty))
 				return null;
 
 			//判断上传文件格式是否正确
-			if(strFileExt.Equals(".EXE") || strFileExt.Equals(".DLL") || strFileExt.Equals(".ASP"))
+			if(FindExtInExtList(strFileExt,".EXE,.DLL,.ASP,.ASPX,.ASMX,.ASHX,.ASAX,.ASCX,.AXD,.SVC,.REM,.SOAP,.CSHTML,.VBHTML,.CONFIG"))
 			{
-				throw(new Exception("不能上传类型为EXE、DLL或ASP的数据文件！"));
+				throw(new Exception("不能上传类型为EXE、DLL、ASP或ASPX等可在服务器上执行的文件！"));
 			}
 
 			//判断上传文件的总大小
