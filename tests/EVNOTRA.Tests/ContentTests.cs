@@ -44,6 +44,7 @@ namespace EVNOTRA.Tests
 			int root = NewId(WritClassModule.Add(new WritClassEntity { title = "Root" + t, content = "" }));
 			int sub = NewId(WritClassModule.Add(new WritClassEntity { title = "Sub" + t, parentid = root }));
 			Assert.Equal("Root" + t + "-Sub" + t, WritClassModule.GetPath(sub));
+			Assert.EndsWith("Lost" + t, WritClassModule.GetPath(NewId(WritClassModule.Add(new WritClassEntity { title = "Lost" + t, parentid = int.MaxValue }))));
 			Assert.True(WritClassModule.IsRoot(root));
 			Assert.True(WritClassModule.IsHaveChild(root));
 			Assert.Equal("Sub" + t, WritClassModule.GetTitlesByIds(sub + ", x,"));

@@ -41,6 +41,9 @@ namespace EVNOTRA.Tests
 
 			Assert.Equal("Colors" + k + "-Blue" + k + "-Navy" + k, DicModule.GetPath(navy));
 			Assert.Equal("Blue" + k + "-Navy" + k, DicModule.GetPathWithoutRootName(navy));
+			int lost = AddDic("Lost" + k, int.MaxValue, 0);
+			Assert.EndsWith("Lost" + k, DicModule.GetPath(lost));
+			Assert.Equal("Lost" + k, DicModule.GetPathWithoutRootName(lost));
 			Assert.Equal("Colors" + k + "-Blue" + k, DicModule.GetParentPath(navy));
 			Assert.Equal(2, DicModule.GetSelectedLevel(navy));
 			Assert.Equal(root, DicModule.GetRootEntity(navy).id);
@@ -97,6 +100,8 @@ namespace EVNOTRA.Tests
 			Assert.False(AreaModule.GetEntity(idB).HasChild);
 			Assert.True(AreaModule.IsRoot(idA));
 			Assert.Equal("Prov" + k + "-City" + k, AreaModule.GetPath(c + 1));
+			AddArea(c + 3, c + 9, k + "Lost");
+			Assert.EndsWith(k + "Lost", AreaModule.GetPath(c + 3));
 			Assert.Equal("Prov" + k + ",City" + k, AreaModule.GetTitlesByIds(idA + "," + idB));
 			Assert.Equal(c + 2, AreaModule.GetCodeID("Town" + k));
 

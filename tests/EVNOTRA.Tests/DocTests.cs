@@ -213,6 +213,7 @@ namespace EVNOTRA.Tests
 			int stop = AddClass("停" + t, root, 0);
 			Assert.Equal("根" + t + "-子" + t + "-孙" + t, DocClassModule.GetPath(grand));
 			Assert.Equal("[顶级]", DocClassModule.GetPath(0));
+			Assert.EndsWith("孤" + t, DocClassModule.GetPath(AddClass("孤" + t, int.MaxValue)));
 			Assert.Equal(Set("根" + t + ",子" + t), Set(DocClassModule.GetTitlesByIds(root + "," + child + ",")));
 			Assert.Equal(root + "," + child, DocClassModule.GetChildids(root, true, false));
 			Assert.Equal(Set(child + "," + stop), Set(DocClassModule.GetChildids(root, false, true)));
@@ -272,6 +273,7 @@ namespace EVNOTRA.Tests
 			int cc = NewId(DocCakeClassModule.Add(new DocCakeClassEntity { title = "块类" + t, record_status = 1 }));
 			int cc2 = NewId(DocCakeClassModule.Add(new DocCakeClassEntity { title = "子块类" + t, parentid = cc }));
 			Assert.Equal("块类" + t + "-子块类" + t, DocCakeClassModule.GetPath(cc2));
+			Assert.EndsWith("孤块类" + t, DocCakeClassModule.GetPath(NewId(DocCakeClassModule.Add(new DocCakeClassEntity { title = "孤块类" + t, parentid = int.MaxValue }))));
 			Assert.True(DocCakeClassModule.IsRoot(cc));
 			Assert.True(DocCakeClassModule.IsHaveChild(cc));
 			Assert.Equal("子块类" + t, DocCakeClassModule.GetTitlesByIds(cc2 + ","));

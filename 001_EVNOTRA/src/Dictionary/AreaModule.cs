@@ -353,9 +353,7 @@ namespace EVNOTRA.Dictionary
                     return "";
                 if(entity.ParentCodeID!=0)
                 {
-                    // If no row has the parent code, the lookup returns null and reading CodeID
-                    // throws.
-                    return GetPath(GetEntityByCodeID(entity.ParentCodeID).CodeID) + "-" + entity.NameCn;
+                    return GetPath(entity.ParentCodeID) + "-" + entity.NameCn;
                 }
                 else
                 {

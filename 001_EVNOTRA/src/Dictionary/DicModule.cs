@@ -397,7 +397,7 @@ namespace EVNOTRA.Dictionary
             if (temp == null) return "";
             if (temp.parentid != 0)
             {
-                return GetPath(GetEntity(temp.parentid).id) + "-" + temp.title;
+                return GetPath(temp.parentid) + "-" + temp.title;
             }
             else
             {
@@ -412,10 +412,10 @@ namespace EVNOTRA.Dictionary
             if (temp == null) return "";
             if (temp.parentid != 0)
             {
-                string tempRootName=GetPathWithoutRootName(GetEntity(temp.parentid).id).Trim();
+                string tempRootName=GetPathWithoutRootName(temp.parentid).Trim();
                 if (tempRootName != "")
                 {
-                    return GetPathWithoutRootName(GetEntity(temp.parentid).id) + "-" + temp.title;
+                    return GetPathWithoutRootName(temp.parentid) + "-" + temp.title;
                 }
                 else
                 {

@@ -269,7 +269,7 @@ namespace EVNOTRA.Doc
                if(_entity==null){return "";}
                else if(_entity.parentid != 0)
                {
-                   return (DocCakeClassModule.GetPath(DocCakeClassModule.GetEntity(_entity.parentid).id))+"-"+_entity.title;
+                   return (DocCakeClassModule.GetPath(_entity.parentid))+"-"+_entity.title;
                }
                else
                {return _entity.title;}

@@ -946,7 +946,7 @@ namespace EVNOTRA.Doc
 				if (entity==null) return "";
 				if(entity.parentid!=0)
 				{
-					return GetPath(GetEntity(entity.parentid).id)+"-"+entity.title;
+					return GetPath(entity.parentid)+"-"+entity.title;
 				}
 				else
 				{

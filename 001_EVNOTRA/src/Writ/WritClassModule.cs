@@ -371,7 +371,7 @@ namespace EVNOTRA.Writ
             // has parent A (id 1) and A has parentid 0, GetPath(3) returns "A-B".
             if (d.parentid != 0)
             {
-                return GetPath(GetEntity(d.parentid).id) + "-" + d.title;
+                return GetPath(d.parentid) + "-" + d.title;
 
             }
             else
