@@ -59,6 +59,7 @@ namespace EVNOTRA.Tests
 			TestWeb.Request();
 			Org.Entity[] page = Org.Module.GetEntitys("*", 10, 1, "id", 1, "org_name_cn like '%" + k + "'");
 			Assert.Equal(branch, page[0].id);
+			Assert.False(Org.Module.ChangeParentId(head, branch));   // not under its own child
 			Assert.True(Org.Module.ChangeParentId(branch, 0));
 			Assert.False(Org.Module.IsHaveChild(head));
 			Assert.Equal("", Org.Module.Delete(branch));
@@ -91,6 +92,7 @@ namespace EVNOTRA.Tests
 			TestWeb.Request();
 			Assert.Equal(2, Right.Module.GetEntitys("*", 5, 1, "id", 0, "title like '%" + k + "'").Length);
 
+			Assert.False(Right.Module.ChangeParentId(users, edit));   // not under its own child
 			Assert.Equal("OK!", Right.Module.Delete(edit));
 			Assert.Equal(0, Right.Module.GetIDByTitle("ChangeUser" + k));
 			Assert.Equal(0, Right.Module.GetRecordNumByCondition("id=" + edit));
@@ -133,6 +135,7 @@ namespace EVNOTRA.Tests
 			orphan.title = "Orphan" + k; orphan.content = "c"; orphan.parentid = int.MaxValue;
 			Assert.EndsWith("Orphan" + k, Role.Module.GetPath(NewId(Role.Module.Add(orphan, "", ""))));
 			Assert.Equal(Sorted("Admin" + k + ",Editor" + k), Sorted(Role.Module.GetTitlesByIds(admin + "," + editor + ",")));
+			Assert.False(Role.Module.ChangeParentId(admin, editor));   // not under its own child
 			Assert.Equal("删除成功", Role.Module.Delete(editor));
 			Assert.Null(Role.Module.GetEntity(editor));
 			Assert.Equal("", Right.Module.GetRightsIds("SYSTB_ROLE", editor, true));

@@ -125,6 +125,9 @@ namespace EVNOTRA.Org
 		/// <returns>成功则返回'', 否则返回具体错误信息</returns>
 		public static string update(Entity entity)
 		{
+			//上级不能是本机构或其下级，否则 GetPath 沿环递归不止
+			for (Entity p = GetEntity(entity.parentid); p != null; p = GetEntity(p.parentid))
+				if (p.id == entity.id) return "上级机构不能是本机构或其下级机构";
 			// Same layout as Add with @id in front, so @result moves to index 14.
 			SqlParameter[] parameters = {
 										new SqlParameter("@id", SqlDbType.Int), 
@@ -346,6 +349,9 @@ namespace EVNOTRA.Org
 		/// <returns>操作成功则返回true，否则返回false</returns>
 		public static bool ChangeParentId(int entityid, int newparentid)
 		{
+			//上级不能是本机构或其下级，否则 GetPath 沿环递归不止
+			for (Entity p = GetEntity(newparentid); p != null; p = GetEntity(p.parentid))
+				if (p.id == entityid) return false;
 			// Only parentid is changed, and record_deleted is not checked. The method reports true
 			// as soon as any row matched the id.
 			string sql = "update systb_org set parentid=" + newparentid.ToString() + " where id=" + entityid.ToString();

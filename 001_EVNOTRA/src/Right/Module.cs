@@ -49,6 +49,9 @@ namespace EVNOTRA.Right
 		/// </summary>
 		public static string update(Entity entity)
 		{
+			//上级不能是本权限或其下级，否则 GetPath 沿环递归不止
+			for (Entity p = GetEntity(entity.parentid); p != null; p = GetEntity(p.parentid))
+				if (p.id == entity.id) return "上级权限不能是本权限或其下级权限";
 			int rows=0;
 			SqlParameter[] prams=new SqlParameter[5];
 			prams[rows]=new SqlParameter("@id",SqlDbType.Int);
@@ -219,6 +222,9 @@ namespace EVNOTRA.Right
 		/// <returns></returns>
 		public static bool ChangeParentId(int entityid,int newparentid)
 		{
+			//上级不能是本权限或其下级，否则 GetPath 沿环递归不止
+			for (Entity p = GetEntity(newparentid); p != null; p = GetEntity(p.parentid))
+				if (p.id == entityid) return false;
 			string strsql="update systb_right set parentid="+newparentid.ToString() +" where id="+entityid.ToString();
 			int i=EVNOTRA.DataAccess.CommonSql.ExecuteSqlReturnRowsAffected(EVNOTRA.Dictionary.ConfigHelper.GetConfigString("ConnectionString"),strsql);
 			if(i>0)

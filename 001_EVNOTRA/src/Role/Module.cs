@@ -121,6 +121,9 @@ namespace EVNOTRA.Role
         /// </command>
         public static string update(Entity entity, string AllowRightsIDS, string ForbiddenRightsIDS)
         {
+            //上级不能是本角色或其下级，否则 GetPath 沿环递归不止
+            for (Entity p = GetEntity(entity.parentid); p != null; p = GetEntity(p.parentid))
+                if (p.id == entity.id) return "上级角色不能是本角色或其下级角色";
             SqlParameter[] parameters ={
 				new SqlParameter("@id", SqlDbType.Int),
 				new SqlParameter("@parentid",SqlDbType.Int) ,	
@@ -336,6 +339,9 @@ namespace EVNOTRA.Role
         /// <returns>修改成功为true,否则为false(如果子节点或父节点不存在将返回false)</returns>
         public static bool ChangeParentId(int entityid, int newparentid)
         {
+            //上级不能是本角色或其下级，否则 GetPath 沿环递归不止
+            for (Entity p = GetEntity(newparentid); p != null; p = GetEntity(p.parentid))
+                if (p.id == entityid) return false;
             string sql = "update systb_role set parentid=" + newparentid.ToString() + " where id=" + entityid.ToString();
             int ret = DACFL.ExecuteSqlReturnRowsAffected(CONFIG.GetConfigString("ConnectionString"), sql);
             if (ret > 0)
