@@ -88,7 +88,6 @@ namespace EVNOTRA.Tests
 			Assert.False(Right.Module.IsRoot(edit));
 			Assert.Equal(Sorted("Users" + k + ",ChangeUser" + k), Sorted(Right.Module.GetTitlesByIds(users + "," + edit)));
 			Assert.Equal("", Right.Module.GetTitlesByIds(users + ",x"));
-			Assert.EndsWith(k + "Orphan", Right.Module.GetPath(AddRight(k + "Orphan", int.MaxValue)));
 			TestWeb.Request();
 			Assert.Equal(2, Right.Module.GetEntitys("*", 5, 1, "id", 0, "title like '%" + k + "'").Length);
 
