@@ -246,6 +246,8 @@ namespace EVNOTRA.Tests
 			Assert.Equal(child + "|子" + t + "|简介|" + DocClassModule.GetIndexPageLink(child, true), tpl);
 			string menu = DocClassModule.TransMenuTag("<div id=\"Nav\">{%ChildLevelMenu%}</div>", root);
 			Assert.Equal("<div id=\"Nav\"><ul><li>" + DocClassModule.GetIndexPageLink(child, false) + "</li></ul></div>", menu);
+			string list = DocClassModule.TransPageListDataTag(DocClassModule.TransDocClassTag(DocClassModule.TransMenuTag("<h1>{%DocClass.Title%}</h1>{%PageListData%}", child), child), child, 1);
+			Assert.StartsWith("<h1>子" + t + "</h1><ul class=\"pagelist\">", list);   // tags match in any case
 			int news = AddClass("News" + t);
 			Assert.Contains("<li>" + DocClassModule.GetIndexPageLink(news, false) + "</li>", DocClassModule.TransMenuTag("{%RootLevelMenu%}", root));
 		}

@@ -877,7 +877,7 @@ namespace EVNOTRA.Doc
 		/// <returns></returns>
 		public static string TransMenuTag(string template,int docclassid)
 		{
-			template=System.Text.RegularExpressions.Regex.Replace(template,@"\{%(RootLevelMenu|ParentLevelMenu|SameLevelMenu|ChildLevelMenu)%\}",m=>m.Value.ToLower(),System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+			template=System.Text.RegularExpressions.Regex.Replace(template,@"\{%[^%]*%\}",m=>m.Value.ToLower());
 			
 			template=TransRootLevelMenuTag(template);
 			template=TransParentLevelMenuTag(template,docclassid);
