@@ -290,8 +290,7 @@ myEntity = new AdPosittionClassEntity();
 				if(m==null)return "";
 				if(m.parentid!=0)
 				{
-					int tempupid=m.parentid;
-					return GetPath(tempupid)+"-"+m.title;
+					return GetPath(m.parentid)+"-"+m.title;
 				}
 				else
 				{

@@ -37,7 +37,7 @@ namespace EVNOTRA.Common
 			if(CurrentPage>1)
 			{
 				sb.Append("<a href=\""+(1).ToString()+".htm\">首页</a>");
-				sb.Append("<a href=\""+Convert.ToInt32(CurrentPage-1).ToString()+".htm\">上一页</a>");
+				sb.Append("<a href=\""+(CurrentPage-1).ToString()+".htm\">上一页</a>");
 			}
 			else
 			{
@@ -70,7 +70,7 @@ namespace EVNOTRA.Common
 			}
 			if(TotalPage>CurrentPage)
 			{
-				sb.Append("<a href=\""+Convert.ToInt32(CurrentPage+1).ToString()+".htm\">下一页</a>");
+				sb.Append("<a href=\""+(CurrentPage+1).ToString()+".htm\">下一页</a>");
 				sb.Append("<a href=\""+TotalPage.ToString()+".htm\">最后一页</a>");
 			}
 			else

@@ -222,8 +222,7 @@ namespace EVNOTRA.Dictionary
             // null.
             if(ds.Tables[0].Rows.Count>0)
             {
-                AreaEntity entity = GetEntityByDataRow(ds.Tables[0].Rows[0]);
-                return entity;
+                return GetEntityByDataRow(ds.Tables[0].Rows[0]);
             }
             else
             {

@@ -51,11 +51,10 @@ namespace EVNOTRA.Dictionary
 			}
 			else
 			{
-				string rformula = Formula;
 				char[] separator = new char[] { ',' };
 
 
-				string[] tArray = rformula.Split(separator);
+				string[] tArray = Formula.Split(separator);
 				if (tArray == null)
 				{
 					return null;

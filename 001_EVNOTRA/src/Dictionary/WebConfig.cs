@@ -96,8 +96,7 @@ namespace EVNOTRA.Dictionary
             {
                 // This value and DocSaveFolderPhysicsFullPath are returned without CheckPath, so
                 // no trailing separator is added, unlike the other folder paths.
-                string strpath = ConfigHelper.GetConfigString("DocTemplatePhysicsFullPath");
-                return strpath;
+                return ConfigHelper.GetConfigString("DocTemplatePhysicsFullPath");
             }
         }
         /// <summary>
@@ -118,8 +117,7 @@ namespace EVNOTRA.Dictionary
         {
             get
             {
-                string strpath = ConfigHelper.GetConfigString("DocSaveFolderPhysicsFullPath");
-                return strpath;
+                return ConfigHelper.GetConfigString("DocSaveFolderPhysicsFullPath");
             }
         }
         /// <summary>

@@ -358,8 +358,7 @@ namespace EVNOTRA.Doc
         {
             // id is an int, so the text pasted into the SQL is only digits and an optional sign.
             string sql = "select * from systb_DocCake where id=" + id.ToString();
-            DocCakeEntity entity= GetEntityBySql(sql);
-            return entity;
+            return GetEntityBySql(sql);
         }
         #endregion
 
@@ -394,8 +393,7 @@ namespace EVNOTRA.Doc
         public static DocCakeEntity[] GetAllEntitys()
         {
             string sql = "select * from systb_DocCake";
-            DocCakeEntity[] entitys = GetEntitysBySql(sql);
-            return entitys;
+            return GetEntitysBySql(sql);
         }
         #endregion
         #region GetEntitys
@@ -411,8 +409,7 @@ namespace EVNOTRA.Doc
         public static DocCakeEntity[] GetEntitys(string SelectFieldName, int PageSize, int PageIndex, string orderfldName, int OrderType, string strWhere)
         {
             string sql = PageSql.GetPageSql("systb_DocCake", SelectFieldName, PageSize, PageIndex, orderfldName, OrderType, strWhere);
-            DocCakeEntity[] entitys = GetEntitysBySql(sql);
-            return entitys;
+            return GetEntitysBySql(sql);
         }
         #endregion
         #region GetEntityBySql
@@ -586,8 +583,7 @@ namespace EVNOTRA.Doc
             DocCakeEntity DocCake = GetEntity(DocCakeId);
             if (DocCake != null)
             {
-                string re = GreatDocCakeHtml(DocCake);
-                if (re.IndexOf("生成成功")>-1)
+                if (GreatDocCakeHtml(DocCake).IndexOf("生成成功")>-1)
                 {
                     return true;
                 }

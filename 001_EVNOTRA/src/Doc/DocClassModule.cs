@@ -987,7 +987,6 @@ namespace EVNOTRA.Doc
 		public static string GetAllChildids(int ParentClassId,bool isIncludeSelfParentClassId,bool IncludeAllStatus)
 		{
 			string parentids="";
-			string strsql="";
 			string strsqlchild="";
 			if (IncludeAllStatus)
 			{

@@ -776,9 +776,7 @@ namespace EVNOTRA.Doc
                     if (tagcores[f].StartsWith("doclistcake"))
                     {
 
-                        string _ddd = tagcores[f];
-
-                        string _data = EVNOTRA.Dictionary.DocListTagModule.GetHtmlByDocListTagCoreString(1, 0, _ddd,0);
+                        string _data = EVNOTRA.Dictionary.DocListTagModule.GetHtmlByDocListTagCoreString(1, 0, tagcores[f],0);
 
                         template = template.Replace(tagfulls[f].ToString(), _data);
                     }
@@ -806,9 +804,7 @@ namespace EVNOTRA.Doc
                     if (tagcores[f].StartsWith("doclistcake"))
                     {
 
-                        string _ddd = tagcores[f];
-
-                        string _data = EVNOTRA.Dictionary.DocListTagModule.GetHtmlByDocListTagCoreString(1, classid, _ddd, 1);
+                        string _data = EVNOTRA.Dictionary.DocListTagModule.GetHtmlByDocListTagCoreString(1, classid, tagcores[f], 1);
 
                         template = template.Replace(tagfulls[f].ToString(), _data);
                     }

@@ -77,9 +77,7 @@ namespace EVNOTRA.FileLib
         /// <returns></returns>
         public static string GetString(string path)
         {
-            string str;
-            str=GetStringBuilder(path).ToString();
-            return  str;
+            return GetStringBuilder(path).ToString();
            
         }
         #endregion
@@ -168,9 +166,7 @@ namespace EVNOTRA.FileLib
 		/// <returns></returns>
 		public static bool CheckFileDirExist(string folderName)
 		{
-			bool returnEnum;
-			returnEnum=Directory.Exists(folderName);
-			return returnEnum;
+			return Directory.Exists(folderName);
 		}
 		/// <summary>
 		/// 检查指定文件是否存在
@@ -179,10 +175,7 @@ namespace EVNOTRA.FileLib
 		/// <returns>返回真 或假 </returns>
 		public static bool CheckFileExist(string path)
 		{
-			bool returnEnum;
-			returnEnum=File.Exists(path);			
-
-			return returnEnum;
+			return File.Exists(path);
 
 		}			
 		/// <summary>
@@ -241,11 +234,9 @@ namespace EVNOTRA.FileLib
 				return false;
 			string[] exts=ExtList.Split(new char[]{' ',',',';','-','；','，'});//数组可以有多种符号分隔
 			string t_aext;
-			string t_oext;
 			foreach(string ext in exts)
 			{
-				t_oext=ext;
-				t_aext=t_oext;
+				t_aext=ext;
 				if(!t_aext.StartsWith("."))
 				{
 					t_aext="."+t_aext;

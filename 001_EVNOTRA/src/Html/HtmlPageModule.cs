@@ -35,8 +35,7 @@ namespace EVNOTRA.Html
 
 		public static HtmlPageEntity GetHtmlPageEntityFromUrl(Uri UrlAbsolute)
 		{
-			HtmlPageEntity result = new HtmlPageEntity(UrlAbsolute);
-			return result;
+			return new HtmlPageEntity(UrlAbsolute);
 		}
 	}
 }

@@ -209,7 +209,7 @@ namespace EVNOTRA.Html
 
         public static HtmlTagReferrenseEntity GetEntityBySql(string strsql)
         {
-            return GetEntityBySql(strsql, (SqlParameter[])null);
+            return GetEntityBySql(strsql, null);
         }
         public static HtmlTagReferrenseEntity GetEntityBySql(string strsql, params SqlParameter[] cmdParms)
         {
@@ -223,7 +223,7 @@ namespace EVNOTRA.Html
         }
         public static HtmlTagReferrenseEntity[] GetEntitysBySql(string strsql)
         {
-            return GetEntitysBySql(strsql, (SqlParameter[])null);
+            return GetEntitysBySql(strsql, null);
         }
 
         public static HtmlTagReferrenseEntity[] GetEntitysBySql(string strsql, params SqlParameter[] cmdParms)
@@ -258,12 +258,7 @@ namespace EVNOTRA.Html
             if (tag.StartTag.Trim() == "" || tag.EndTag.Trim() == "")
                 return strHtml;
 
-            string strReturn = "";
-
-
-            strReturn = EVNOTRA.Common.StringLib.GetStrFromTxtByTwoKeystr(strHtml, tag.StartTag, tag.EndTag, isContainTag);
-           
-            return strReturn;
+            return EVNOTRA.Common.StringLib.GetStrFromTxtByTwoKeystr(strHtml, tag.StartTag, tag.EndTag, isContainTag);
         }
 
     }

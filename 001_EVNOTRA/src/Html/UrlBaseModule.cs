@@ -193,7 +193,7 @@ namespace EVNOTRA.Html
         /// <returns>一个数据实体对象</returns>
         public static UrlBaseEntity GetEntityBySql(string strsql)
         {
-            return GetEntityBySql(strsql, (SqlParameter[])null);
+            return GetEntityBySql(strsql, null);
         }
 
         /// <summary>
@@ -220,7 +220,7 @@ namespace EVNOTRA.Html
         /// <returns>数据实体数组</returns>
         public static UrlBaseEntity[] GetEntitysBySql(string strsql)
         {
-            return GetEntitysBySql(strsql, (SqlParameter[])null);
+            return GetEntitysBySql(strsql, null);
         }
 
         /// <summary>

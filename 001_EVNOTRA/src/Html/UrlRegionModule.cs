@@ -80,9 +80,7 @@ namespace EVNOTRA.Html
 
             parameters[i].Direction = ParameterDirection.Output;
 
-            string result = CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "UrlRegion_insert", i, parameters);
-
-            return result;
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "UrlRegion_insert", i, parameters);
         }
 
         /// <summary>
@@ -123,9 +121,7 @@ namespace EVNOTRA.Html
 
             parameters[i].Direction = ParameterDirection.Output;
 
-            string result = CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "UrlRegion_update", i, parameters);
-
-            return result;
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "UrlRegion_update", i, parameters);
         }
 
         /// <summary>
@@ -143,8 +139,7 @@ namespace EVNOTRA.Html
 
             parameters[0].Value = id;
             parameters[1].Direction = ParameterDirection.Output;
-            string result = CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "UrlRegion_delete", 1, parameters);
-            return result;
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"), "UrlRegion_delete", 1, parameters);
         }
 
         /// <summary>
@@ -177,8 +172,7 @@ namespace EVNOTRA.Html
         {
             string strsql = "select * from UrlRegion where record_status=1 and record_deleted=0";
 
-            UrlRegionEntity[] Entitys = GetEntitysBySql(strsql);
-            return Entitys;
+            return GetEntitysBySql(strsql);
         }
 
         /// <summary>

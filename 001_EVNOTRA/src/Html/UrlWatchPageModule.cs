@@ -149,7 +149,7 @@ namespace EVNOTRA.Html
 
         public static UrlWatchPageEntity GetEntityBySql(string strsql)
         {
-            return GetEntityBySql(strsql, (SqlParameter[])null);
+            return GetEntityBySql(strsql, null);
         }
         public static UrlWatchPageEntity GetEntityBySql(string strsql, params SqlParameter[] cmdParms)
         {
@@ -163,7 +163,7 @@ namespace EVNOTRA.Html
         }
         public static UrlWatchPageEntity[] GetEntitysBySql(string strsql)
         {
-            return GetEntitysBySql(strsql, (SqlParameter[])null);
+            return GetEntitysBySql(strsql, null);
         }
 
         public static UrlWatchPageEntity[] GetEntitysBySql(string strsql, params SqlParameter[] cmdParms)

@@ -16,8 +16,7 @@ namespace EVNOTRA.IP
         /// <returns>输出IP地址转换的10进制数，以string类型返回</returns>
         public static string ConvertIpToNumString(string ip)
         {
-            string strip = ip;
-            string[] IP = strip.Split('.');
+            string[] IP = ip.Split('.');
             long EXIP = ((long.Parse(IP[0]) * 256 + int.Parse(IP[1])) * 256 + int.Parse(IP[2])) * 256 + int.Parse(IP[3]);
             return EXIP.ToString();
         }

@@ -25,14 +25,12 @@ namespace EVNOTRA.KeyWord
         {
             get
             {
-                DictionaryWordList list = new DictionaryWordList();
                 if (!(htDictionaryWordList.Contains("StandardLibWordList")))
                 {
                     htDictionaryWordList.Add("StandardLibWordList",StandardLib);
                 }
 
-                list =(DictionaryWordList) htDictionaryWordList["StandardLibWordList"];
-                return list;
+                return (DictionaryWordList) htDictionaryWordList["StandardLibWordList"];
             }
         }
         /// <summary>

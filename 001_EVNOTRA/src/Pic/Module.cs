@@ -87,8 +87,7 @@ namespace EVNOTRA.Pic
 			parameters[0].Value=id;
 
 			parameters[1].Direction=ParameterDirection.Output;
-            string returnstr=CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"),"sysusp_pic_delete",1 ,parameters);
-			return returnstr;
+            return CommonSql.RunProReturnString(ConfigHelper.GetConfigString("ConnectionString"),"sysusp_pic_delete",1 ,parameters);
 		}
 		public static int GetRecordNumByCondition(string @where)
 		{

@@ -180,8 +180,7 @@ namespace EVNOTRA.Pic
             if (entity.parentid != 0)
             {
 
-                int tmpentityId = GetEntity(entity.parentid).id;
-                return GetPath(tmpentityId) + "-" + entity.title;
+                return GetPath(GetEntity(entity.parentid).id) + "-" + entity.title;
             }
             else
             {

@@ -87,8 +87,7 @@ namespace EVNOTRA.Role
             parameters[3].Value = AllowRightsIDS;
             parameters[4].Value = ForbiddenRightsIDS;
             parameters[5].Direction = ParameterDirection.Output;
-            string ret = DACFL.RunProReturnString(CONFIG.GetConfigString("ConnectionString"), "sysusp_role_insert", parameters.Length - 1, parameters);
-            return ret;
+            return DACFL.RunProReturnString(CONFIG.GetConfigString("ConnectionString"), "sysusp_role_insert", parameters.Length - 1, parameters);
         }
 
         /// <summary>
@@ -140,8 +139,7 @@ namespace EVNOTRA.Role
             parameters[4].Value = AllowRightsIDS;
             parameters[5].Value = ForbiddenRightsIDS;
             parameters[6].Direction = ParameterDirection.Output;
-            string ret = DACFL.RunProReturnString(CONFIG.GetConfigString("ConnectionString"), "sysusp_role_update", parameters.Length - 1, parameters);
-            return ret;
+            return DACFL.RunProReturnString(CONFIG.GetConfigString("ConnectionString"), "sysusp_role_update", parameters.Length - 1, parameters);
         }
 
         /// <summary>
@@ -169,8 +167,7 @@ namespace EVNOTRA.Role
                                       new SqlParameter("@result", SqlDbType.NVarChar, 200)};
             parameters[0].Value = id;
             parameters[1].Direction = ParameterDirection.Output;
-            string ret = DACFL.RunProReturnString(CONFIG.GetConfigString("ConnectionString"), "sysusp_role_delete", 1, parameters);
-            return ret;
+            return DACFL.RunProReturnString(CONFIG.GetConfigString("ConnectionString"), "sysusp_role_delete", 1, parameters);
         }
         #endregion
 
@@ -233,7 +230,7 @@ namespace EVNOTRA.Role
         /// </summary>
         public static Entity GetEntityBySql(string strsql)
         {
-            return GetEntityBySql(strsql, (SqlParameter[])null);
+            return GetEntityBySql(strsql, null);
         }
 
         /// <summary>
@@ -257,7 +254,7 @@ namespace EVNOTRA.Role
         /// </summary>
         public static Entity[] GetEntitysBySql(string strsql)
         {
-            return GetEntitysBySql(strsql, (SqlParameter[])null);
+            return GetEntitysBySql(strsql, null);
         }
 
         /// <summary>
@@ -398,8 +395,7 @@ namespace EVNOTRA.Role
                 if (!char.IsDigit(c) && c != ',' && c != ' ') { return ""; }
             }
             string sql = "select title from systb_role where id in(" + ids + ")";
-            string ret = DACFL.ExecuteSqlReturnColumnStrings(CONFIG.GetConfigString("ConnectionString"), sql, 0);
-            return ret;
+            return DACFL.ExecuteSqlReturnColumnStrings(CONFIG.GetConfigString("ConnectionString"), sql, 0);
 		}
 
 		/// <summary>
@@ -411,8 +407,7 @@ namespace EVNOTRA.Role
 		public static string GetRolesIds(string tablename, int TableRecordId)
 		{
             string sql = "select roleid from systb_roledata where  tablename='"+tablename.Trim().ToUpper().Replace("'", "''")+"' and tableid="+TableRecordId.ToString();
-            string ret = DACFL.ExecuteSqlReturnColumnStrings(CONFIG.GetConfigString("ConnectionString"), sql, 0);
-            return ret;
+            return DACFL.ExecuteSqlReturnColumnStrings(CONFIG.GetConfigString("ConnectionString"), sql, 0);
 		}
 
         /// <summary>

@@ -108,7 +108,7 @@ namespace EVNOTRA.SearchEngin
 
         public static SearchLogEntity GetEntityBySql(string strsql)
         {
-            return GetEntityBySql(strsql, (SqlParameter[])null);
+            return GetEntityBySql(strsql, null);
         }
         public static SearchLogEntity GetEntityBySql(string strsql, params SqlParameter[] cmdParms)
         {
@@ -122,7 +122,7 @@ namespace EVNOTRA.SearchEngin
         }
         public static SearchLogEntity[] GetEntitysBySql(string strsql)
         {
-            return GetEntitysBySql(strsql, (SqlParameter[])null);
+            return GetEntitysBySql(strsql, null);
         }
 
         public static SearchLogEntity[] GetEntitysBySql(string strsql, params SqlParameter[] cmdParms)

@@ -119,9 +119,7 @@ namespace EVNOTRA.Spider
 				{
 					entity.title=StringLib.GetStrLen(entity.content,80);
 				}
-				string tmpentity=ParseDataModule.Add(entity);
-
-				ConsoleInfo.showinfo.ShowInfo(tmpentity);
+				ConsoleInfo.showinfo.ShowInfo(ParseDataModule.Add(entity));
 			}
 			else
 			{

@@ -107,8 +107,7 @@ namespace EVNOTRA.Spider
             parameters[5].Value = DFT.FormatString(entity.content);
             parameters[6].Value = DFT.FormatInt32(entity.PageRank);
             parameters[7].Direction = ParameterDirection.Output;
-            string ret = DACFL.RunProReturnString(CONFIG.GetConfigString("ConnectionString"), "ParseData_insert", parameters.Length - 1, parameters);
-            return ret;
+            return DACFL.RunProReturnString(CONFIG.GetConfigString("ConnectionString"), "ParseData_insert", parameters.Length - 1, parameters);
         }
 
         /// <summary>
@@ -165,8 +164,7 @@ namespace EVNOTRA.Spider
             parameters[6].Value = DFT.FormatString(entity.content);
             parameters[7].Value = DFT.FormatInt32(entity.PageRank);
             parameters[8].Direction = ParameterDirection.Output;
-            string ret = DACFL.RunProReturnString(CONFIG.GetConfigString("ConnectionString"), "ParseData_update", parameters.Length - 1, parameters);
-            return ret;
+            return DACFL.RunProReturnString(CONFIG.GetConfigString("ConnectionString"), "ParseData_update", parameters.Length - 1, parameters);
         }
 
         /// <summary>
@@ -194,8 +192,7 @@ namespace EVNOTRA.Spider
                                       new SqlParameter("@result", SqlDbType.NVarChar, 200)};
             parameters[0].Value = id;
             parameters[1].Direction = ParameterDirection.Output;
-            string ret = DACFL.RunProReturnString(CONFIG.GetConfigString("ConnectionString"), "ParseData_delete", 1, parameters);
-            return ret;
+            return DACFL.RunProReturnString(CONFIG.GetConfigString("ConnectionString"), "ParseData_delete", 1, parameters);
         }
 
         /// <summary>
@@ -258,7 +255,7 @@ namespace EVNOTRA.Spider
         /// </summary>
         public static ParseDataEntity GetEntityBySql(string strsql)
         {
-            return GetEntityBySql(strsql, (SqlParameter[])null);
+            return GetEntityBySql(strsql, null);
         }
 
         /// <summary>
@@ -282,7 +279,7 @@ namespace EVNOTRA.Spider
         /// </summary>
         public static ParseDataEntity[] GetEntitysBySql(string strsql)
         {
-            return GetEntitysBySql(strsql, (SqlParameter[])null);
+            return GetEntitysBySql(strsql, null);
         }
 
         /// <summary>

@@ -237,7 +237,7 @@ namespace EVNOTRA.Writ
 		/// <returns>一个数据实体对象</returns>
 		public static WritClassEntity GetEntityBySql(string strsql)
 		{
-			return GetEntityBySql(strsql, ( SqlParameter[] ) null );
+			return GetEntityBySql(strsql, null );
 		}
 		
 		/// <summary>
@@ -264,7 +264,7 @@ namespace EVNOTRA.Writ
 		/// <returns>数据实体数组</returns>
 		public static WritClassEntity[] GetEntitysBySql(string strsql)
 		{
-			return GetEntitysBySql( strsql, ( SqlParameter[] ) null );
+			return GetEntitysBySql( strsql, null );
 		}
 		
 		/// <summary>

@@ -386,8 +386,7 @@ namespace EVNOTRA.Email.Pop3
 				{
 					if(num1 !=0)
 					{
-						string strExNum = strSource.Substring(0,num1);
-						strMessage += strExNum;
+						strMessage += strSource.Substring(0,num1);
 					}
 					strContent = this.GetCharset(strSource.Substring(num1+2,num2-(num1+2)));
 					if(strContent == null)
@@ -431,8 +430,6 @@ namespace EVNOTRA.Email.Pop3
 			string strMessage = string.Empty;
 			string strMessageHtml =string.Empty;
 			ArrayList arrAccessorie=new ArrayList();
-			string strCharsetAccessorie =string.Empty;
-			string strCTEAccessorie = string.Empty;
 			int num1 = -1;
 
 			sw.WriteLine("retr "+intMailNo.ToString().Trim());
