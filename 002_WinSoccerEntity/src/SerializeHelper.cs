@@ -24,16 +24,16 @@ namespace WinSoccer.Entity
             }
             else
             {
-                BinaryFormatter _F = new BinaryFormatter();
-                MemoryStream _M = new MemoryStream();
-                _F.Serialize(_M, o);
+                BinaryFormatter formatter = new BinaryFormatter();
+                MemoryStream stream = new MemoryStream();
+                formatter.Serialize(stream, o);
                 // The stream is rewound because Serialize leaves the position at the end, and
                 // reading from there would fill nothing.
-                _M.Position = 0;
-                Byte[] _B = new Byte[_M.Length];
-                _M.Read(_B, 0, _B.Length);
-                _M.Close();
-                return _B;
+                stream.Position = 0;
+                Byte[] bytes = new Byte[stream.Length];
+                stream.Read(bytes, 0, bytes.Length);
+                stream.Close();
+                return bytes;
             }
         }
 
@@ -51,13 +51,13 @@ namespace WinSoccer.Entity
             }
             try
             {
-                BinaryFormatter _F = new BinaryFormatter();
-                MemoryStream _M = new MemoryStream();
-                _M.Write(b, 0, b.Length);
-                _M.Position = 0;
-                object _Object = _F.Deserialize(_M);
-                _M.Close();
-                return _Object;
+                BinaryFormatter formatter = new BinaryFormatter();
+                MemoryStream stream = new MemoryStream();
+                stream.Write(b, 0, b.Length);
+                stream.Position = 0;
+                object result = formatter.Deserialize(stream);
+                stream.Close();
+                return result;
             }
             catch (Exception)
             {

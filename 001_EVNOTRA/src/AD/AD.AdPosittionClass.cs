@@ -173,13 +173,13 @@ myEntity = new AdPosittionClassEntity();
 		
 		public static  AdPosittionClassEntity GetEntityBySql(string strsql,params SqlParameter[] cmdParms)
 		{
-			AdPosittionClassEntity manager=null;
+			AdPosittionClassEntity myEntity=null;
 			DataSet ds=CommonSql.ExecuteSqlReturnDataSet(ConfigHelper.GetConfigString("ConnectionString"),strsql,cmdParms);
 			if(ds.Tables[0].Rows.Count>0)
 			{
-				manager = GetEntityByDataRow(ds.Tables[0].Rows[0]);
+				myEntity = GetEntityByDataRow(ds.Tables[0].Rows[0]);
 			}	
-			return manager;
+			return myEntity;
 		}
 
 
@@ -227,8 +227,8 @@ myEntity = new AdPosittionClassEntity();
 		public static Boolean IsHaveChild(int id)
 		{
 			Boolean myIsHave=false;
-			AdPosittionClassEntity[] myArrayParent=GetChilds(id);
-			if(myArrayParent.Length>0)
+			AdPosittionClassEntity[] myArrayChild=GetChilds(id);
+			if(myArrayChild.Length>0)
 			{
 				myIsHave=true;
 			}

@@ -20,18 +20,18 @@ namespace EVNOTRA.Common
         {
             try
             {
-                foreach (System.Web.UI.Control control1 in this.Page.Controls[1].Controls)
+                foreach (System.Web.UI.Control control in this.Page.Controls[1].Controls)
                 {
                     //定义TextBox允许输入指定的数据类型和日历控件选择数据格式
-                    if (control1.GetType().ToString() == "System.Web.UI.WebControls.TextBox")
+                    if (control.GetType().ToString() == "System.Web.UI.WebControls.TextBox")
                     {
                         //关闭输入表单元素的自动完成功能
-                        ((System.Web.UI.WebControls.TextBox)control1).Attributes["autocomplete"] = "off";
+                        ((System.Web.UI.WebControls.TextBox)control).Attributes["autocomplete"] = "off";
                         //输入表单元素获得焦点的时候，选中里面的内容
-                        ((System.Web.UI.WebControls.TextBox)control1).Attributes["onfocus"] = "this.select()";
+                        ((System.Web.UI.WebControls.TextBox)control).Attributes["onfocus"] = "this.select()";
                         //只允许输入数字
-                        if (((System.Web.UI.WebControls.TextBox)control1).ID == "orderid")
-                            ((System.Web.UI.WebControls.TextBox)control1).Attributes["onKeypress"] = "var k = window.event.keyCode; if(k < 48 || k > 57){ alert(\"你输入的不是数字!\"); window.event.keyCode = 0; } ";
+                        if (((System.Web.UI.WebControls.TextBox)control).ID == "orderid")
+                            ((System.Web.UI.WebControls.TextBox)control).Attributes["onKeypress"] = "var k = window.event.keyCode; if(k < 48 || k > 57){ alert(\"你输入的不是数字!\"); window.event.keyCode = 0; } ";
                     }
                 }
             }

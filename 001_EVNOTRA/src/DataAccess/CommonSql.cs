@@ -14,13 +14,13 @@ namespace EVNOTRA.DataAccess
 
         public static bool CheckDbExist(string _ConnectionString)
         {
-            bool flag = false;
+            bool exists = false;
             using (SqlConnection connection = new SqlConnection(_ConnectionString))
             {
                 try
                 {
                     connection.Open();
-                    flag = true;
+                    exists = true;
                 }
                 catch (SqlException exception)
                 {
@@ -28,7 +28,7 @@ namespace EVNOTRA.DataAccess
                     throw new Exception(exception.Message);
                 }
             }
-            return flag;
+            return exists;
 
         }
 
@@ -179,13 +179,13 @@ namespace EVNOTRA.DataAccess
             {
                 sqlstr = "select count(*) from " + TableName + " where " + where;
             }
-            DataSet rdr = ExecuteSqlReturnDataSet(_ConnectionString, sqlstr);
+            DataSet ds = ExecuteSqlReturnDataSet(_ConnectionString, sqlstr);
             int resultvalue = 0;
-            if (rdr != null)
+            if (ds != null)
             {
-                resultvalue = System.Convert.ToInt32(rdr.Tables[0].Rows[0][0].ToString());
+                resultvalue = System.Convert.ToInt32(ds.Tables[0].Rows[0][0].ToString());
             }
-            rdr.Dispose();
+            ds.Dispose();
             return resultvalue;
         }
 
@@ -207,13 +207,13 @@ namespace EVNOTRA.DataAccess
             {
                 sqlstr = "select count(*) from " + TableName + " where " + where;
             }
-            DataSet rdr = ExecuteSqlReturnDataSet(_ConnectionString, sqlstr, pm);
+            DataSet ds = ExecuteSqlReturnDataSet(_ConnectionString, sqlstr, pm);
             int resultvalue = 0;
-            if (rdr != null)
+            if (ds != null)
             {
-                resultvalue = System.Convert.ToInt32(rdr.Tables[0].Rows[0][0].ToString());
+                resultvalue = System.Convert.ToInt32(ds.Tables[0].Rows[0][0].ToString());
             }
-            rdr.Dispose();
+            ds.Dispose();
             return resultvalue;
         }
 
@@ -536,21 +536,21 @@ namespace EVNOTRA.DataAccess
             SqlConnection conn = new SqlConnection(_ConnectionString);
             conn.Open();
 
-            SqlDataReader ds;
+            SqlDataReader reader;
 
             SqlCommand command = BuildQueryCommand(conn, storedProcName, parameters);
             command.CommandType = CommandType.StoredProcedure;
 
             try
             {
-                ds = command.ExecuteReader(CommandBehavior.CloseConnection);
+                reader = command.ExecuteReader(CommandBehavior.CloseConnection);
             }
             catch
             {
                 conn.Close();
                 throw;
             }
-            return ds;
+            return reader;
         }
 
         public static DataSet RunProReturnDataSet(string _ConnectionString, string storedProcName, IDataParameter[] parameters, string tableName)

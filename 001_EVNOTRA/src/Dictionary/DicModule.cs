@@ -412,8 +412,8 @@ namespace EVNOTRA.Dictionary
             if (temp == null) return "";
             if (temp.parentid != 0)
             {
-                string tempRootName=GetPathWithoutRootName(temp.parentid).Trim();
-                if (tempRootName != "")
+                string parentPath=GetPathWithoutRootName(temp.parentid).Trim();
+                if (parentPath != "")
                 {
                     return GetPathWithoutRootName(temp.parentid) + "-" + temp.title;
                 }

@@ -54,12 +54,12 @@ namespace EVNOTRA.Dictionary
 				char[] separator = new char[] { ',' };
 
 
-				string[] tArray = Formula.Split(separator);
-				if (tArray == null)
+				string[] fields = Formula.Split(separator);
+				if (fields == null)
 				{
 					return null;
 				}
-				else if (tArray.Length < 11)
+				else if (fields.Length < 11)
 				{
 					return null;
 				}
@@ -70,22 +70,22 @@ namespace EVNOTRA.Dictionary
 					// Field order is fixed: class, include children, line count, font width, order
 					// field, order direction, show class, new window, show date, show hits, CSS
 					// name.
-					tag.classid = DataFormat.FormatInt32(tArray[0]);
-					tag.IsIncludeChildClass = DataFormat.FormatInt32(tArray[1]);
+					tag.classid = DataFormat.FormatInt32(fields[0]);
+					tag.IsIncludeChildClass = DataFormat.FormatInt32(fields[1]);
 
-					tag.linenumber = DataFormat.FormatInt32(tArray[2]);
-					tag.fontwidth = DataFormat.FormatInt32(tArray[3]);
+					tag.linenumber = DataFormat.FormatInt32(fields[2]);
+					tag.fontwidth = DataFormat.FormatInt32(fields[3]);
 
-					tag.orderfield = DataFormat.FormatString(tArray[4]);
-					tag.orderdir = DataFormat.FormatInt32(tArray[5]);
+					tag.orderfield = DataFormat.FormatString(fields[4]);
+					tag.orderdir = DataFormat.FormatInt32(fields[5]);
 
-					tag.isshowclass = DataFormat.FormatInt32(tArray[6]);
-					tag.isopennewwindow = DataFormat.FormatInt32(tArray[7]);
+					tag.isshowclass = DataFormat.FormatInt32(fields[6]);
+					tag.isopennewwindow = DataFormat.FormatInt32(fields[7]);
 
-					tag.isshowdate = DataFormat.FormatInt32(tArray[8]);
-					tag.isshowhits = DataFormat.FormatInt32(tArray[9]);
+					tag.isshowdate = DataFormat.FormatInt32(fields[8]);
+					tag.isshowhits = DataFormat.FormatInt32(fields[9]);
 
-					tag.cssname = DataFormat.FormatString(tArray[10]);
+					tag.cssname = DataFormat.FormatString(fields[10]);
 
 					return tag;
 				}

@@ -184,16 +184,16 @@ namespace EVNOTRA.Doc
 		/// <returns></returns>
 		public static int GetRecordNumByCondition(string where)
 		{
-			string strWhere="";
+			string strsql="";
 			if (where.Trim()=="")
 			{
-				strWhere="select count(*) from systb_docclass";
+				strsql="select count(*) from systb_docclass";
 			}
 			else
 			{
-				strWhere="select count(*) from systb_docclass where "+where;
+				strsql="select count(*) from systb_docclass where "+where;
 			}
-			DataSet ds=CommonSql.ExecuteSqlReturnDataSet(ConfigHelper.GetConfigString("ConnectionString"),strWhere);
+			DataSet ds=CommonSql.ExecuteSqlReturnDataSet(ConfigHelper.GetConfigString("ConnectionString"),strsql);
 			int counts=0;
 			if (ds !=null)
 			{
@@ -265,19 +265,19 @@ namespace EVNOTRA.Doc
 		public static string GetIndexPageLink(int id,bool blank)
 		{
 			DocClassEntity classinfo=GetEntity(id);
-			string text="";
+			string link="";
 
 			if (blank)
 			{
-				text="<a  target=\"_blank\"  href=\""+GetIndexPageHref(id)+"\">";
+				link="<a  target=\"_blank\"  href=\""+GetIndexPageHref(id)+"\">";
 			}
 			else
 			{
-				text="<a    href=\""+GetIndexPageHref(id)+"\">";
+				link="<a    href=\""+GetIndexPageHref(id)+"\">";
 			}
-			text=text +classinfo.title.ToString();
-			text=text+"</a>";
-			return text;
+			link=link +classinfo.title.ToString();
+			link=link+"</a>";
+			return link;
 		}
 		
 		/// <summary>
@@ -299,19 +299,19 @@ namespace EVNOTRA.Doc
 		public static string GetFirstListPageLink(int id,bool blank)
 		{
 			DocClassEntity classinfo=GetEntity(id);
-			string text="";
+			string link="";
 
 			if (blank)
 			{
-				text="<a  target=\"_blank\"  href=\""+GetFirstListPageHref(id)+"\">";
+				link="<a  target=\"_blank\"  href=\""+GetFirstListPageHref(id)+"\">";
 			}
 			else
 			{
-				text="<a    href=\""+GetFirstListPageHref(id)+"\">";
+				link="<a    href=\""+GetFirstListPageHref(id)+"\">";
 			}
-			text=text +classinfo.title.ToString();
-			text=text+"</a>";
-			return text;
+			link=link +classinfo.title.ToString();
+			link=link+"</a>";
+			return link;
 		}
 
 		/// <summary>
@@ -333,19 +333,19 @@ namespace EVNOTRA.Doc
 		/// <returns></returns>
 		public static string GetListPageLink(int classid,int pageid,bool blank)
 		{
-			string text="";
+			string link="";
 
 			if (blank)
 			{
-				text="<a  target=\"_blank\"  href=\""+GetListPageHref(classid,pageid)+"\">";
+				link="<a  target=\"_blank\"  href=\""+GetListPageHref(classid,pageid)+"\">";
 			}
 			else
 			{
-				text="<a    href=\""+GetListPageHref(classid,pageid)+"\">";
+				link="<a    href=\""+GetListPageHref(classid,pageid)+"\">";
 			}
-			text=text+GetListPageHref(classid,pageid);
-			text=text+"</a>";
-			return text;
+			link=link+GetListPageHref(classid,pageid);
+			link=link+"</a>";
+			return link;
 		}
 
 		/// <summary>
@@ -772,29 +772,29 @@ namespace EVNOTRA.Doc
 		/// <returns></returns>
 		public static string TransDocClassTag(string template,int docclassid)
 		{
-			DocClassEntity ext=GetEntity(docclassid);
-			if (ext!=null)
+			DocClassEntity entity=GetEntity(docclassid);
+			if (entity!=null)
 			{
-				if (ext.record_status==1)
+				if (entity.record_status==1)
 				{
-					template=template.Replace("{%docclass.id%}",ext.id.ToString());
-					template=template.Replace("{%docclass.title%}",ext.title);
-					template=template.Replace("{%docclass.intro%}",ext.intro);
-				    template=template.Replace("{%docclass.recordtime%}",ext.record_createtime.ToShortDateString());
-					template=template.Replace("{%docclass.updatetime%}",ext.record_updatetime.ToShortDateString());
+					template=template.Replace("{%docclass.id%}",entity.id.ToString());
+					template=template.Replace("{%docclass.title%}",entity.title);
+					template=template.Replace("{%docclass.intro%}",entity.intro);
+				    template=template.Replace("{%docclass.recordtime%}",entity.record_createtime.ToShortDateString());
+					template=template.Replace("{%docclass.updatetime%}",entity.record_updatetime.ToShortDateString());
 
-					template=template.Replace("{%docclass.link%}",GetIndexPageLink(ext.id,true));
-					template=template.Replace("{%docclass.href%}",GetIndexPageHref(ext.id));
+					template=template.Replace("{%docclass.link%}",GetIndexPageLink(entity.id,true));
+					template=template.Replace("{%docclass.href%}",GetIndexPageHref(entity.id));
 
-					template=template.Replace("{%docclass.firstlistpagelink%}",GetFirstListPageLink(ext.id,true));
-					template=template.Replace("{%docclass.firstlistpagehref%}",GetFirstListPageHref(ext.id));
+					template=template.Replace("{%docclass.firstlistpagelink%}",GetFirstListPageLink(entity.id,true));
+					template=template.Replace("{%docclass.firstlistpagehref%}",GetFirstListPageHref(entity.id));
 
 				}
 				else
 				{
 					
 					template=template.Replace("{%docclass.id%}","");
-					template=template.Replace("{%docclass.title%}",ext.title);
+					template=template.Replace("{%docclass.title%}",entity.title);
 					template=template.Replace("{%docclass.intro%}","");
 					template=template.Replace("{%docclass.level%}","");
 					template=template.Replace("{%docclass.recordtime%}","");

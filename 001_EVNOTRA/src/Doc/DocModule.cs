@@ -598,8 +598,8 @@ namespace EVNOTRA.Doc
 
         public static string GetFileName(int id,DateTime recordtime)
         {
-            string sssss = (id % 1000).ToString();
-            return "html/news/" + recordtime.Year.ToString() + "/" + recordtime.Month.ToString() + "/" + recordtime.Day.ToString() + "/" + sssss + "/" + id.ToString() + ".shtml";
+            string subfolder = (id % 1000).ToString();
+            return "html/news/" + recordtime.Year.ToString() + "/" + recordtime.Month.ToString() + "/" + recordtime.Day.ToString() + "/" + subfolder + "/" + id.ToString() + ".shtml";
 
 
         }

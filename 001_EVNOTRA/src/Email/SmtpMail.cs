@@ -223,23 +223,23 @@ namespace EVNOTRA.Email
 		/// <summary>
 		/// Send data to server,
 		/// </summary>
-		/// <param name="date">data</param>
-		private void SendData(string date)
+		/// <param name="data">data</param>
+		private void SendData(string data)
 		{
 			// Every command and the message body end with CRLF, as SMTP requires. Text is encoded
 			// with the system default code page.
-			date += "\r\n";
-			byte[] sendBytes = System.Text.Encoding.Default.GetBytes(date.ToCharArray());
-			this.SendDate(sendBytes);
+			data += "\r\n";
+			byte[] sendBytes = System.Text.Encoding.Default.GetBytes(data.ToCharArray());
+			this.SendData(sendBytes);
 		}
 		/// <summary>
 		/// Send data
 		/// </summary>
-		/// <param name="date">mail content</param>
-		private void SendDate(byte[] date)
+		/// <param name="data">mail content</param>
+		private void SendData(byte[] data)
 		{
 			int offset = 0;
-			int total = date.Length;
+			int total = data.Length;
 			// Count for the total package be sent.
 			int totalPackage = 0;
 			int sendLength = 75;
@@ -257,12 +257,12 @@ namespace EVNOTRA.Email
 						offset = i * sendLength;
 						if(i == (totalPackage - 1))
 							lastSendLength = total - i * sendLength;
-						netStream.Write(date, offset, lastSendLength);
+						netStream.Write(data, offset, lastSendLength);
 					}
 				}
 				else
 				{
-					netStream.Write(date, 0, date.Length);
+					netStream.Write(data, 0, data.Length);
 				}
 			}
 			catch

@@ -41,15 +41,15 @@ namespace EVNOTRA.Html
 
          
                 
-                string tmp="";
+                string fileName="";
                 if(!(dirIndex == -1))
                 {
-                    tmp = path.Substring( 1+dirIndex);
+                    fileName = path.Substring( 1+dirIndex);
                     
 					path = path.Substring( 0,1+dirIndex );
                   
-                    if(tmp.Equals(""))
-                        tmp = "index.html";
+                    if(fileName.Equals(""))
+                        fileName = "index.html";
 
                     
                 }
@@ -66,12 +66,12 @@ namespace EVNOTRA.Html
                 if(!(endIndex == -1))
                 {
 
-                    string dirNamee = path.Substring(beginIndex,endIndex-beginIndex);
+                    string dirName = path.Substring(beginIndex,endIndex-beginIndex);
 					
 
 
 
-                    aim += dirNamee;
+                    aim += dirName;
                     aim += "\\";
 
                     Directory.CreateDirectory(aim);
@@ -82,7 +82,7 @@ namespace EVNOTRA.Html
             }while(!(endIndex == -1)) ;
 
 		
-            aim += tmp;
+            aim += fileName;
 
             return aim;
 

@@ -54,8 +54,8 @@ namespace EVNOTRA.Html
                     return "";
                 // BaseUrl must be an absolute URI, or the Uri constructor throws
                 // UriFormatException.
-                Uri newurl1 = new Uri(BaseUrl);
-                return new Uri(newurl1, Url_HREF, false).ToString();
+                Uri baseUri = new Uri(BaseUrl);
+                return new Uri(baseUri, Url_HREF, false).ToString();
             }
         }
 

@@ -239,11 +239,11 @@ namespace EVNOTRA.Html
             DataSet ds = CommonSql.ExecuteSqlReturnDataSet(ConfigHelper.GetConfigString("ConnectionString"), strsql, cmdParms);
             if (ds != null)
             {
-                int countdr2 = ds.Tables[0].Rows.Count;
-                UrlRegionEntity[] entitise = new UrlRegionEntity[countdr2];
-                if (countdr2 > 0)
+                int count = ds.Tables[0].Rows.Count;
+                UrlRegionEntity[] entitise = new UrlRegionEntity[count];
+                if (count > 0)
                 {
-                    for (int i = 0; i < countdr2; i++)
+                    for (int i = 0; i < count; i++)
                     {
                         entitise[i] = GetEntityByDataRow(ds.Tables[0].Rows[i]);
                     }

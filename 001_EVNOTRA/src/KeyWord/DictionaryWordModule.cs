@@ -191,11 +191,11 @@ namespace EVNOTRA.KeyWord
         /// <returns>返回一个实体类，如果没有记录，则返回null</returns>
         public static DictionaryWordEntity GetEntityBySql(string strsql, params SqlParameter[] cmdParms)
         {
-            DataSet Tables = CommonSql.ExecuteSqlReturnDataSet(ConfigHelper.GetConfigString("ConnectionString"), strsql, cmdParms);
+            DataSet ds = CommonSql.ExecuteSqlReturnDataSet(ConfigHelper.GetConfigString("ConnectionString"), strsql, cmdParms);
 
-            if (Tables.Tables[0].Rows.Count > 0)
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                return GetEntityByDataRow(Tables.Tables[0].Rows[0]);
+                return GetEntityByDataRow(ds.Tables[0].Rows[0]);
 
             }
             else
@@ -224,12 +224,12 @@ namespace EVNOTRA.KeyWord
             DataSet EntityTables = CommonSql.ExecuteSqlReturnDataSet(ConfigHelper.GetConfigString("ConnectionString"), strsql, cmdParms);
             if (EntityTables != null)
             {
-                int num = (EntityTables.Tables[0].Rows.Count);
-                Entitys = new DictionaryWordEntity[num];
+                int count = EntityTables.Tables[0].Rows.Count;
+                Entitys = new DictionaryWordEntity[count];
 
-                if (num > 0)
+                if (count > 0)
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < count; i++)
                     {
 
                         Entitys[i] = GetEntityByDataRow(EntityTables.Tables[0].Rows[i]);

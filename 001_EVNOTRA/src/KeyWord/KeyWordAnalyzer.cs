@@ -55,12 +55,12 @@ namespace EVNOTRA.KeyWord
 		{
 			string token="";
 			string html="";
-			int boot=0;
+			int boost=0;
 			ArrayList wordarraylist=new ArrayList(); 
 			foreach(DictionaryWordEntity w in wordlist.List)
 			{
 				html=Html;
-				boot=0;
+				boost=0;
 				// This normalises the entries in the caller's list in place, so the list is
 				// lowercased and trimmed after the call.
 				w.TokenWord=w.TokenWord.ToLower();				
@@ -68,7 +68,7 @@ namespace EVNOTRA.KeyWord
 				w.OtherTokenWord=w.OtherTokenWord.ToLower();				
 				w.OtherTokenWord=w.OtherTokenWord.Trim();
 				token=w.TokenWord;
-				boot=boot+StringLib.stringCountInHtml(html,token);
+				boost=boost+StringLib.stringCountInHtml(html,token);
 				// The removal only affects the local copy; every dictionary word starts again from
 				// the full Html.
 				html=Regex.Replace(html,Regex.Escape(token),"",RegexOptions.IgnoreCase);
@@ -78,15 +78,15 @@ namespace EVNOTRA.KeyWord
 					token=(w.OtherTokenWord.Split(','))[j];
 					if(token.Trim().Length>0 && html.Length>0)
 					{
-						boot=boot + StringLib.stringCountInHtml(html,token);
+						boost=boost + StringLib.stringCountInHtml(html,token);
 						html=Regex.Replace(html,Regex.Escape(token),"",RegexOptions.IgnoreCase);
 					}
 				}
-				if(boot>0)
+				if(boost>0)
 				{
 					KeyWordEntity entity=new KeyWordEntity();
 					entity.TokenWord=w.TokenWord;
-					entity.Boost=boot;
+					entity.Boost=boost;
 					wordarraylist.Add(entity);
 				}
 			}

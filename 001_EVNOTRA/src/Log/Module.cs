@@ -162,11 +162,11 @@ namespace EVNOTRA.Log
         /// <returns>返回一个实体类，如果没有记录，则返回null</returns>
         public static Entity GetEntityBySql(string strsql)
         {
-            DataSet Tables = CommonSql.ExecuteSqlReturnDataSet(ConfigHelper.GetConfigString("ConnectionString"), strsql);
+            DataSet ds = CommonSql.ExecuteSqlReturnDataSet(ConfigHelper.GetConfigString("ConnectionString"), strsql);
 
-            if (Tables.Tables[0].Rows.Count > 0)
+            if (ds.Tables[0].Rows.Count > 0)
             {
-                return GetEntityByDataRow(Tables.Tables[0].Rows[0]);
+                return GetEntityByDataRow(ds.Tables[0].Rows[0]);
 
             }
             else
@@ -185,12 +185,12 @@ namespace EVNOTRA.Log
             DataSet EntityTables = CommonSql.ExecuteSqlReturnDataSet(ConfigHelper.GetConfigString("ConnectionString"), strsql);
             if (EntityTables != null)
             {
-                int num = (EntityTables.Tables[0].Rows.Count);
-                Entitys = new Entity[num];
+                int count = EntityTables.Tables[0].Rows.Count;
+                Entitys = new Entity[count];
 
-                if (num > 0)
+                if (count > 0)
                 {
-                    for (int i = 0; i < num; i++)
+                    for (int i = 0; i < count; i++)
                     {
 
                         Entitys[i] = GetEntityByDataRow(EntityTables.Tables[0].Rows[i]);

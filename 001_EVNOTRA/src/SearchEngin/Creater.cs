@@ -104,8 +104,8 @@ namespace EVNOTRA.SearchEngin
             IndexWriter writer = new IndexWriter(FSDirectory.Open(strindexpath), new IndexWriterConfig(LuceneVersion.LUCENE_48, new StandardAnalyzer(LuceneVersion.LUCENE_48)) { OpenMode = OpenMode.APPEND });
             try
             {
-                string strAddgIds = EVNOTRA.Spider.ParseDataModule.GetAddIds();
-                string[] strids = strAddgIds.Split(new char[]{','}, StringSplitOptions.RemoveEmptyEntries);
+                string strAddIds = EVNOTRA.Spider.ParseDataModule.GetAddIds();
+                string[] strids = strAddIds.Split(new char[]{','}, StringSplitOptions.RemoveEmptyEntries);
                 for(int index = 0; index < strids.Length; index++)
                 {
                     int id=Convert.ToInt32(strids[index].ToString());

@@ -14,7 +14,7 @@ namespace EVNOTRA.Spider
 		{
 			string url=uri.ToString();
 			string tagvalue="";
-			bool hanchu=false;
+			bool handled=false;
 
 			//==如果存在则跳出
 			if(ParseDataModule.CheckExistByUrl(uri.ToString()))
@@ -73,14 +73,14 @@ namespace EVNOTRA.Spider
 						tagvalue = HtmlTagReferrenseModule.GetInnerHtml(pageHtml, TagReferLists[i],false) ;
 						ConsoleInfo.showinfo.ShowInfo("[" + HtmlTagReferrenEnum.标题.ToString() + "]" + tagvalue);
 						entity.title=tagvalue.Trim();
-						hanchu=true;
+						handled=true;
 					}
 					else if(TagReferLists[i].TagReferType==1)
 					{
 						tagvalue = HtmlTagReferrenseModule.GetInnerHtml(pageHtml, TagReferLists[i],false) ;
 						ConsoleInfo.showinfo.ShowInfo("[" + HtmlTagReferrenEnum.内容.ToString() + "]内容（略）");
 						entity.content=tagvalue;
-						hanchu=true;
+						handled=true;
 					}
 					else if(TagReferLists[i].TagReferType==2)
 					{
@@ -93,14 +93,14 @@ namespace EVNOTRA.Spider
 						}
 						ConsoleInfo.showinfo.ShowInfo("[" + HtmlTagReferrenEnum.时间.ToString() + "]" + tagvalue);
 						entity.contentdate=Convert.ToDateTime(tagvalue);
-						hanchu=true;
+						handled=true;
 					}
 					else if(TagReferLists[i].TagReferType==3)
 					{
 						tagvalue = HtmlTagReferrenseModule.GetInnerHtml(pageHtml, TagReferLists[i],false) ;
 						ConsoleInfo.showinfo.ShowInfo("[" + HtmlTagReferrenEnum.分类.ToString() + "]" + tagvalue);
 						entity.classname=tagvalue;
-						hanchu=true;
+						handled=true;
 					}
 				}
 
@@ -126,7 +126,7 @@ namespace EVNOTRA.Spider
 				ConsoleInfo.showinfo.ShowInfo("UrlRegion没有配置引用标签:" + url);
 			}
 			// Success here means at least one rule was applied, not that the insert succeeded.
-			if(hanchu)
+			if(handled)
 			{
 				ConsoleInfo.showinfo.ShowInfo("处理成功:" + url);
 			}

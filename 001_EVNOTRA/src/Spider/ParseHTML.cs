@@ -38,36 +38,36 @@ namespace EVNOTRA.Spider
 			string builttag="<";
 			builttag+=m_tag;
 
-			int a=0;
-			Attribute local=null;
-			while((local=this[a])!=null)
+			int i=0;
+			Attribute attr=null;
+			while((attr=this[i])!=null)
 			{
 				builttag+=" ";
-				if(local.Value==null)
+				if(attr.Value==null)
 				{
 					// no value, just a flag							
-					if(local.Delim!=(char)0)
-						builttag+=local.Delim;
-					builttag+=local.Name;
-					if(local.Delim!=(char)0)
-						builttag+=local.Delim;
+					if(attr.Delim!=(char)0)
+						builttag+=attr.Delim;
+					builttag+=attr.Name;
+					if(attr.Delim!=(char)0)
+						builttag+=attr.Delim;
 				}
 				else
 				{
 					// has name/value							
-					builttag+=local.Name;
-					if(local.Value!=null)
+					builttag+=attr.Name;
+					if(attr.Value!=null)
 					{
 						builttag+="=";
-						if(local.Delim!=(char)0)
-							builttag+=local.Delim;
-						builttag+=local.Value;
-						if(local.Delim!=(char)0)
-							builttag+=local.Delim;							
+						if(attr.Delim!=(char)0)
+							builttag+=attr.Delim;
+						builttag+=attr.Value;
+						if(attr.Delim!=(char)0)
+							builttag+=attr.Delim;							
 					}
 
 				}
-				a++;
+				i++;
 			}
 			// end tag
 			builttag+=">";

@@ -318,14 +318,14 @@ namespace EVNOTRA.Email.Pop3
 			string strCharset;
 			byte[] byteArray;
 			
-			int num;
+			int intAdd;
 			if(strSource.IndexOf("?B?") == -1)
 			{
-				num = strSource.IndexOf("?Q?");
-				if(num != -1 && 0 < num &&strSource.Length > num +3)
+				intAdd = strSource.IndexOf("?Q?");
+				if(intAdd != -1 && 0 < intAdd &&strSource.Length > intAdd +3)
 				{
-					strCharset = strSource.Substring(0,num);
-					strSource = strSource.Substring(num + 3);
+					strCharset = strSource.Substring(0,intAdd);
+					strSource = strSource.Substring(intAdd + 3);
 					byteArray = this.ReplaceQP(strSource);
 					try
 					{
@@ -343,11 +343,11 @@ namespace EVNOTRA.Email.Pop3
 			}
 			else
 			{
-				num = strSource.IndexOf("?B?");
-				if(num != -1 && 0 < num)
+				intAdd = strSource.IndexOf("?B?");
+				if(intAdd != -1 && 0 < intAdd)
 				{
-					strCharset = strSource.Substring(0,num);
-					strSource = strSource.Substring(num + 3);
+					strCharset = strSource.Substring(0,intAdd);
+					strSource = strSource.Substring(intAdd + 3);
 					byteArray = this.ReplaceBase64(strSource);
 					try
 					{
@@ -377,29 +377,29 @@ namespace EVNOTRA.Email.Pop3
 			while (true)
 			{
 				string strContent = null;
-				int num1,num2;
-				num1 = strSource.IndexOf("=?");
+				int intStart,intEnd;
+				intStart = strSource.IndexOf("=?");
 				//结束符在字符集和编码方式之后找，编码内容可能以“=”开头
-				num2 = num1 == -1 ? -1 : strSource.IndexOf("?=", strSource.IndexOf("?", strSource.IndexOf("?", num1 + 2) + 1) + 1);
+				intEnd = intStart == -1 ? -1 : strSource.IndexOf("?=", strSource.IndexOf("?", strSource.IndexOf("?", intStart + 2) + 1) + 1);
 
-				if(num1!=-1 && num2!=-1 && num1+1<num2)
+				if(intStart!=-1 && intEnd!=-1 && intStart+1<intEnd)
 				{
-					if(num1 !=0)
+					if(intStart !=0)
 					{
-						strMessage += strSource.Substring(0,num1);
+						strMessage += strSource.Substring(0,intStart);
 					}
-					strContent = this.GetCharset(strSource.Substring(num1+2,num2-(num1+2)));
+					strContent = this.GetCharset(strSource.Substring(intStart+2,intEnd-(intStart+2)));
 					if(strContent == null)
 					{
-						strMessage += strSource.Substring(num1,num2 +2 - num1);
+						strMessage += strSource.Substring(intStart,intEnd +2 - intStart);
 					}
 					else
 					{
 						strMessage += strContent;
 					}
-					if (strSource.Length > num2 + 2)
+					if (strSource.Length > intEnd + 2)
 					{
-						strSource = strSource.Substring(num2 + 2);
+						strSource = strSource.Substring(intEnd + 2);
 					}
 					else
 					{
@@ -430,7 +430,7 @@ namespace EVNOTRA.Email.Pop3
 			string strMessage = string.Empty;
 			string strMessageHtml =string.Empty;
 			ArrayList arrAccessorie=new ArrayList();
-			int num1 = -1;
+			int intTypeFound = -1;
 
 			sw.WriteLine("retr "+intMailNo.ToString().Trim());
 			sw.Flush();
@@ -441,9 +441,9 @@ namespace EVNOTRA.Email.Pop3
 				{
 					while (true)						//取消息头信息
 					{
-						int num3 = -1;						//指示器，判断用。
+						int intAdd = -1;						//指示器，判断用。
 						//没有边界的单部分邮件，正文或附件已读到结束行“.”
-						strRead = (num1 == 0 && strarrBoundary[0] == null && strarrBoundary[1] == null) ? "." : sr.ReadLine();	
+						strRead = (intTypeFound == 0 && strarrBoundary[0] == null && strarrBoundary[1] == null) ? "." : sr.ReadLine();	
 						if(strRead=="." || strRead==null)	//只有信息头
 						{
 							arrReturn.Add(strMessageHtml);
@@ -452,7 +452,7 @@ namespace EVNOTRA.Email.Pop3
 							return arrReturn;
 						}
 						//查找回车以读取邮件内容
-						if(strRead == "" && num1 ==-1)
+						if(strRead == "" && intTypeFound ==-1)
 						{
 							while (true)
 							{
@@ -471,42 +471,42 @@ namespace EVNOTRA.Email.Pop3
 							}
 						}
 						//查找混合邮件边界
-                        num3 = strRead.ToLower().IndexOf("content-type: multipart/mixed");
-						if(num3 == 0)
+                        intAdd = strRead.ToLower().IndexOf("content-type: multipart/mixed");
+						if(intAdd == 0)
 						{
-							num1 = 0;
+							intTypeFound = 0;
 							strarrBoundary[0] = GetBoundary(strRead);
 						}
 
 						//查找备用邮件边界
-                        num3 = strRead.ToLower().IndexOf("content-type: multipart/alternative");
-						if(num3 == 0)
+                        intAdd = strRead.ToLower().IndexOf("content-type: multipart/alternative");
+						if(intAdd == 0)
 						{
-							num1 = 0;
+							intTypeFound = 0;
 							strarrBoundary[1] = GetBoundary(strRead);
 						}
 					
 						//查找TXT邮件内容
-                        num3 = strRead.ToLower().IndexOf("content-type: text/plain");
-						if(num3 == 0)
+                        intAdd = strRead.ToLower().IndexOf("content-type: text/plain");
+						if(intAdd == 0)
 						{
-							num1 = 0;
+							intTypeFound = 0;
 							strMessage = this.GetMailText(strRead,strarrBoundary);
 						}	
 
 						//查找Html邮件内容
-                        num3 = strRead.ToLower().IndexOf("content-type: text/html");
-						if(num3 == 0)
+                        intAdd = strRead.ToLower().IndexOf("content-type: text/html");
+						if(intAdd == 0)
 						{
-							num1 = 0;
+							intTypeFound = 0;
 							strMessageHtml = this.GetMailText(strRead,strarrBoundary);
 						}
 
 						// 查找附件
-                        num3 = strRead.ToLower().IndexOf("content-type: application/");
-						if(num3 == 0)
+                        intAdd = strRead.ToLower().IndexOf("content-type: application/");
+						if(intAdd == 0)
 						{
-							num1 = 0;
+							intTypeFound = 0;
 							arrAccessorie.Add(this.GetAccessorie(strRead,strarrBoundary));
 						}
 					}
