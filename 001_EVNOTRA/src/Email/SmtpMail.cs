@@ -67,7 +67,7 @@ namespace EVNOTRA.Email
 			//傳送發送者的email address
 			this.SendData("MAIL FROM: <" + message.FromAddress.Email + ">");
 			string response = Receive();
-			if(!response.Substring(0, 3).Equals("250"))
+			if(!response.Substring(0, 3).Equals(MailHelper.OK))
 				throw new Exception(response);
 			//傳送收件者(To:)的email address
 			this.SendRecipients(message.ToAddresses);
@@ -78,14 +78,14 @@ namespace EVNOTRA.Email
 			//傳送mail訊息
 			this.SendData("DATA");
 			response = Receive();
-			if(!response.Substring(0, 3).Equals("354"))
+			if(!response.Substring(0, 3).Equals(MailHelper.START_INPUT))
 				throw new Exception(response);
 			//傳送Message，以"."開頭的行前再加一個"."
 			this.SendData(message.ToString().Replace("\r\n.", "\r\n.."));
 			//傳送結束符
 			this.SendData(".");
 			response = Receive();
-			if(!response.Substring(0, 3).Equals("250"))
+			if(!response.Substring(0, 3).Equals(MailHelper.OK))
 				throw new Exception(response);
 			//傳送結束連線
 			this.SendData("QUIT");
@@ -133,7 +133,7 @@ namespace EVNOTRA.Email
 					tcpClient.Connect(smtpServer.HostName, smtpServer.Port);
 					netStream = tcpClient.GetStream();
 					response = Receive();
-					if(response.Substring(0, 3).Equals("220"))
+					if(response.Substring(0, 3).Equals(MailHelper.HELO_REPLY))
 						break;
 				}
 				catch (SocketException socketException)
@@ -176,7 +176,7 @@ namespace EVNOTRA.Email
 				string str = Receive();
 				// 250 is the only reply accepted to HELO or EHLO; any other reply text becomes the
 				// exception message.
-				if(!str.Substring(0, 3).Equals("250"))
+				if(!str.Substring(0, 3).Equals(MailHelper.OK))
 				{
 					throw new Exception(str);
 				}
@@ -199,17 +199,17 @@ namespace EVNOTRA.Email
 				// AUTH LOGIN exchange: 334 asks for the Base64 user name, 334 again for the Base64
 				// password, and 235 confirms. If the first reply is not 334, the login steps are
 				// skipped without an error.
-				if(str.Substring(0, 3).Equals("334"))
+				if(str.Substring(0, 3).Equals(MailHelper.SERVER_CHALLENGE))
 				{
 					SendData(MailEncoder.ConvertToBase64(smtpServer.UserName));
 					str = Receive();
-					if(!str.Substring(0, 3).Equals("334"))
+					if(!str.Substring(0, 3).Equals(MailHelper.SERVER_CHALLENGE))
 					{
 						throw new Exception(str);
 					}
 					SendData(MailEncoder.ConvertToBase64(smtpServer.Password));
 					str = Receive();
-					if(!str.Substring(0, 3).Equals("235"))
+					if(!str.Substring(0, 3).Equals(MailHelper.AUTH_SUCCESSFUL))
 					{
 						throw new Exception(str);
 					}
@@ -247,7 +247,7 @@ namespace EVNOTRA.Email
 			int lastSendLength = sendLength;
 			try
 			{
-				if(total > 75)
+				if(total > sendLength)
 				{
 					// Ceiling division: 160 bytes give 3 writes of 75, 75 and 10 bytes. Payloads
 					// of 75 bytes or fewer go in a single write.
@@ -302,7 +302,7 @@ namespace EVNOTRA.Email
 				response = Receive();
 				if(response != string.Empty)
 				{
-					if(!response.Substring(0, 3).Equals("250") && !response.Substring(0, 3).Equals("251"))
+					if(!response.Substring(0, 3).Equals(MailHelper.OK) && !response.Substring(0, 3).Equals(MailHelper.NOT_LOCAL_WILL_FORWARD))
 					{
 						throw new Exception(response);
 					}

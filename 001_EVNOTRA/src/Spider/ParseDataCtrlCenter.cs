@@ -68,21 +68,21 @@ namespace EVNOTRA.Spider
 				for(int i=0;i<TagReferLists.Length;i++)
 				{
 					//==如果引用类型是标题
-					if(TagReferLists[i].TagReferType==0)
+					if(TagReferLists[i].TagReferType==(int)HtmlTagReferrenEnum.标题)
 					{
 						tagvalue = HtmlTagReferrenseModule.GetInnerHtml(pageHtml, TagReferLists[i],false) ;
 						ConsoleInfo.showinfo.ShowInfo("[" + HtmlTagReferrenEnum.标题.ToString() + "]" + tagvalue);
 						entity.title=tagvalue.Trim();
 						handled=true;
 					}
-					else if(TagReferLists[i].TagReferType==1)
+					else if(TagReferLists[i].TagReferType==(int)HtmlTagReferrenEnum.内容)
 					{
 						tagvalue = HtmlTagReferrenseModule.GetInnerHtml(pageHtml, TagReferLists[i],false) ;
 						ConsoleInfo.showinfo.ShowInfo("[" + HtmlTagReferrenEnum.内容.ToString() + "]内容（略）");
 						entity.content=tagvalue;
 						handled=true;
 					}
-					else if(TagReferLists[i].TagReferType==2)
+					else if(TagReferLists[i].TagReferType==(int)HtmlTagReferrenEnum.时间)
 					{
 						tagvalue = HtmlTagReferrenseModule.GetInnerHtml(pageHtml, TagReferLists[i],false) ;
 						if(!DateTimeLib.CheckIsDateTime(tagvalue))
@@ -95,7 +95,7 @@ namespace EVNOTRA.Spider
 						entity.contentdate=Convert.ToDateTime(tagvalue);
 						handled=true;
 					}
-					else if(TagReferLists[i].TagReferType==3)
+					else if(TagReferLists[i].TagReferType==(int)HtmlTagReferrenEnum.分类)
 					{
 						tagvalue = HtmlTagReferrenseModule.GetInnerHtml(pageHtml, TagReferLists[i],false) ;
 						ConsoleInfo.showinfo.ShowInfo("[" + HtmlTagReferrenEnum.分类.ToString() + "]" + tagvalue);
