@@ -4,7 +4,7 @@ using Xunit;
 
 namespace EVNOTRA.Tests
 {
-	/// <summary>E4-E6: ad position classes, ad positions and their sales through AD/*.</summary>
+	/// <summary>Ad position classes, ad positions and their sales through AD/*.</summary>
 	public class ADTests
 	{
 		static string Key() { return Guid.NewGuid().ToString("N").Substring(0, 8); }

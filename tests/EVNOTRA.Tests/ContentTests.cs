@@ -10,7 +10,7 @@ using Xunit;
 
 namespace EVNOTRA.Tests
 {
-	/// <summary>Downloadable documents, pictures, attachment records and file helpers (E17-E19).</summary>
+	/// <summary>Downloadable documents, pictures, attachment records and file helpers.</summary>
 	public class ContentTests
 	{
 		public ContentTests()

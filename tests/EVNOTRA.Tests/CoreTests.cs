@@ -20,7 +20,7 @@ namespace EVNOTRA.Tests
 		public void CommonSql_QueriesScalarsReadersAndProcedures()
 		{
 			Assert.True(CommonSql.CheckDbExist(Conn));
-			string t = Unique("e1-");
+			string t = Unique("sql-");
 			int id = CommonSql.ExecuteInsertSqlReturnNewId(Conn, "insert into Advice([title],[content]) values(@t,@c)",
 				P("@t", SqlDbType.NVarChar, t), P("@c", SqlDbType.NVarChar, new string('长', 5000)));
 			Assert.True(id > 0);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace EVNOTRA.Tests
 {
-	/// <summary>E8-E10: dictionary tree, area codes, site config variables and their tags.</summary>
+	/// <summary>Dictionary tree, area codes, site config variables and their tags.</summary>
 	public class DictionaryTests
 	{
 		static string Key() { return Guid.NewGuid().ToString("N").Substring(0, 8); }

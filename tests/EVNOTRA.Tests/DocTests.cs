@@ -9,7 +9,7 @@ using Xunit;
 
 namespace EVNOTRA.Tests
 {
-	/// <summary>Articles, article classes, publishing, {%doclist%} tags and content blocks (E11, E13-E16).</summary>
+	/// <summary>Articles, article classes, publishing, {%doclist%} tags and content blocks.</summary>
 	public class DocTests
 	{
 		static readonly Encoding GB = Encoding.GetEncoding("GB2312");

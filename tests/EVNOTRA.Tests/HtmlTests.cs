@@ -12,7 +12,7 @@ using Xunit;
 
 namespace EVNOTRA.Tests
 {
-	/// <summary>E20 fetch a page, E21 HTML to text and mirror paths, E22 spider rule tables, E24 HTML tokenizer.</summary>
+	/// <summary>Fetching a page, HTML to text and mirror paths, spider rule tables, the HTML tokenizer.</summary>
 	public class HtmlTests
 	{
 		/// <summary>Serves html on 127.0.0.1 at a free port until the listener is closed.</summary>

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace EVNOTRA.Tests
 {
-	/// <summary>E31 send mail over SMTP, E32 read mail over POP3, each against a small peer inside the test.</summary>
+	/// <summary>Sending mail over SMTP and reading mail over POP3, each against a small peer inside the test.</summary>
 	public class MailTests
 	{
 		/// <summary>

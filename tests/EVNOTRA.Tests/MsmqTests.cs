@@ -4,7 +4,7 @@ using Xunit;
 
 namespace EVNOTRA.Tests
 {
-	/// <summary>E35 message queue, on the System.Messaging stand-in in stubs/Messaging.</summary>
+	/// <summary>The message queue, on the System.Messaging stand-in in stubs/Messaging.</summary>
 	public class MsmqTests
 	{
 		[Fact]

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace EVNOTRA.Tests
 {
-	/// <summary>E34 logs, E36 organisations, E37 rights, E38 roles, E39 current user and user look-ups.</summary>
+	/// <summary>Logs, organisations, rights, roles, the current user and user look-ups.</summary>
 	public class RightsTests
 	{
 		static string Key() { return Guid.NewGuid().ToString("N").Substring(0, 8); }

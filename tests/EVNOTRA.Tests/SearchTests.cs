@@ -6,7 +6,7 @@ using Xunit;
 
 namespace EVNOTRA.Tests
 {
-	/// <summary>E26 search log and hot words, E27 keyword dictionary and keyword extraction.</summary>
+	/// <summary>Search log and hot words, keyword dictionary and keyword extraction.</summary>
 	public class SearchTests
 	{
 		[Fact]

@@ -10,8 +10,8 @@ using Xunit;
 namespace EVNOTRA.Tests
 {
 	/// <summary>
-	/// The example site 001_EVNOTRA/site, served by scripts/test.sh at ExampleSiteUrl (E2, E28, E29), and the
-	/// page, path and small helpers called directly (E3, E29, E30).
+	/// The example site 001_EVNOTRA/site, served by scripts/test.sh at ExampleSiteUrl, and the
+	/// page, path and small helpers called directly.
 	/// </summary>
 	public class SiteHostTests
 	{

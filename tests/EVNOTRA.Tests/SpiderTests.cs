@@ -8,7 +8,7 @@ using Xunit;
 
 namespace EVNOTRA.Tests
 {
-	/// <summary>E23 parsed pages and extraction by region rules, E25 the full-text index of parsed pages
+	/// <summary>Parsed pages and extraction by region rules, the full-text index of parsed pages
 	/// (one class, so the index rebuild never meets a page being deleted).</summary>
 	public class SpiderTests
 	{

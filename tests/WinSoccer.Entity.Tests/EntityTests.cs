@@ -48,7 +48,7 @@ public class EntityTests
         "Dis3", 0.3m, "Dis1", 0.1m, "Dis0", 0.2m, "AsiaHandicapValue", 0.25m, "BigBetsValue", 2.5m };
 
     [Fact]
-    public void J1_Games()
+    public void Games()
     {
         foreach (OneSoccerGame g in A(M(x => new OneSoccerGame().FromDataReader(x), GameRow), M(x => new Game().FromDataReader(x), GameRow)))
             Assert.False(OneSoccerGame.IsAsiaHandicapValueNull(g.AsiaHandicapValue) || OneSoccerGame.IsBigBetsValueNull(g.BigBetsValue));
@@ -76,7 +76,7 @@ public class EntityTests
     }
 
     [Fact]
-    public void J2_League()
+    public void League()
     {
         var l = M(x => new OneSoccerLeague().FromDataReader(x), "LeagueId", 4, "LeagueName", "N", "LeagueTagName", "T", "LeagueUrl", "u",
             "StartDate", D82, "EndDate", D, "Memo", "m", "IsPrime", true);
@@ -84,24 +84,24 @@ public class EntityTests
     }
 
     [Fact]
-    public void J3_TeamCity() { M(x => new TeamCity().FromDataReader(x), "TeamName", "T", "CityName", "C"); }
+    public void TeamCityRows() { M(x => new TeamCity().FromDataReader(x), "TeamName", "T", "CityName", "C"); }
 
     [Fact]
-    public void J4_Lottery()
+    public void LotteryRows()
     {
         var l = M(x => new Lottery().FromDataReader(x), "LotteryNo", "10001", "GameId", 5, "GameSort", 6, "LotteryType", 3, "LotteryTime", D);
         Assert.Equal(E.LotteryType.HalfFull, l.LotteryType);
     }
 
     [Fact]
-    public void J5_Company()
+    public void CompanyRows()
     {
         var c = M(x => new Company().FromDataReader(x), "CompanyName", "B", "CompanyId", 7, "CompanyType", 2);
         Assert.Equal(E.CompanyType.AH, c.CompanyType);
     }
 
     [Fact]
-    public void J6_OddsSnapshots()
+    public void OddsSnapshots()
     {
         M(x => new OneSoccerEUOdd().FromDataReader(x), "OddsId", 1, "GameId", 2, "CompanyName", "B", "Odd3", 1.8m, "Odd1", 3.2m, "Odd0", 4.5m, "UpdateTime", D, "IsInitial", true);
         M(x => new OneSoccerAsiaHandicap().FromDataReader(x), "AsiaHandicapId", 1, "GameId", 2, "CompanyName", "B", "HomeWaterLevel", 0.9m,
@@ -111,7 +111,7 @@ public class EntityTests
     }
 
     [Fact]
-    public void J7_Dictionaries()
+    public void Dictionaries()
     {
         var a = new AsiaHandicapDictionary().FromDataReader(R("AsiaHandicapText", "平手", "AsiaHandicapValue", 0.25m));
         Eq(A("平手", 0.25m), a.Text, a.Value);
@@ -119,7 +119,7 @@ public class EntityTests
     }
 
     [Fact]
-    public void J8_GameStatistics()
+    public void GameStatistics()
     {
         M(x => new GameEUODispersion().FromDataReader(x), "DispersionId", 1, "GameId", 2, "Dis3", 0.1m, "Dis1", 0.2m, "Dis0", 0.3m);
         var t = M(x => new GameEUOddsTrendsTypes().FromDataReader(x), "GameEUOddsTrendsTypesId", 1, "GameId", 2, "TLTCode72", "A", "TLTCode24", "B",
@@ -128,7 +128,7 @@ public class EntityTests
     }
 
     [Fact]
-    public void J9_Models()
+    public void Models()
     {
         M(x => new EUOddsModel().FromDataReader(x), "EUOddsModelId", 1, "UpdateTime", D, "EUOddsModelName", "M", "LeagueName", "L", "IsHome", true,
             "MinOdd", 1m, "MaxOdd", 2m, "WinDis3Avg", 3m, "WinDis1Avg", 4m, "WinDis0Avg", 5m, "LoseDis3Avg", 6m, "LoseDis1Avg", 7m, "LoseDis0Avg", 8m);
@@ -152,7 +152,7 @@ public class EntityTests
     }
 
     [Fact]
-    public void J10_Forecasts()
+    public void Forecasts()
     {
         var e = M(x => new EUOddsForecastResult().FromDataReader(x), "EUOddsModelId", 1, "EUOddsForecastResultId", 2, "GameId", 3, "ResultHome", 2, "ResultAway", typeof(int), "SaveTime", D);
         Assert.Equal(-1, e.ResultAway);
@@ -166,7 +166,7 @@ public class EntityTests
     }
 
     [Fact]
-    public void J11_FeatureTeam()
+    public void FeatureTeamRows()
     {
         var f = M(x => new FeatureTeam().FromDataReader(x), "FeatureTeamsId", 1, "LeagueName", "L", "TrendsNums", 5, "TeamName", "T", "StartTime", D82, "EndTime", D,
             "UpdateTime", D, "FeatureGameResultType", "HomeWin", "FeatureGameResultReferType", 2);
@@ -174,7 +174,7 @@ public class EntityTests
     }
 
     [Fact]
-    public void J12_MembershipAndBilling()
+    public void MembershipAndBilling()
     {
         var m = M(x => new Member().FromDataReader(x), "MemberId", 1, "MemberName", "n", "Password", "p", "RealName", "r", "QQ", "q", "Email", "e",
             "RegisterIp", "i", "LastLoginIp", "j", "Session", "s", "RegisterTime", D82, "LastLoginTime", D, "LastPaidTime", D, "ExpireTime", typeof(DateTime));
@@ -185,13 +185,13 @@ public class EntityTests
     }
 
     [Fact]
-    public void J13_SystemLog()
+    public void SystemLogRows()
     {
         M(x => new SystemLog().FromDataReader(x), "LogId", 1, "MemberId", 2, "LogType", "t", "LogDetails", "d", "ClientIp", "1.2.3.4", "ClientDevice", "pc", "LogTime", D);
     }
 
     [Fact]
-    public void J14_SerializeHelper()
+    public void SerializeHelperRoundTrip()
     {
         Assert.Equal(new[] { "a", "b" }, (List<string>)SerializeHelper.Deserialize(SerializeHelper.Serialize(new List<string> { "a", "b" })));
         Assert.Null(SerializeHelper.Serialize(null));
@@ -202,7 +202,7 @@ public class EntityTests
     static string Tmp() { return Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wsqc"); }
 
     [Fact]
-    public void J15_QueryConditionFile()
+    public void QueryConditionFile()
     {
         var q = new QueryCondition { Leagues = "英超", StartTime = D, EndTime = D.AddDays(1) };
         q.EUOCompanyList.Add("B"); q.FavorGameIdList.Add(9); q.FavorTeamList.Add("T");
@@ -214,7 +214,7 @@ public class EntityTests
     }
 
     [Fact]
-    public void J15_QueryConditionRefusesOtherTypes()
+    public void QueryConditionRefusesOtherTypes()
     {
         string f = Tmp();
         using (var fs = File.Create(f)) new BinaryFormatter().Serialize(fs, new Uri("http://x/"));
@@ -231,7 +231,7 @@ public class EntityTests
     }
 
     [Fact]
-    public void J16_SharedEnumNumbers()
+    public void SharedEnumNumbers()
     {
         Enum(typeof(E.SystatCalType), "CustomParam=0 AvgOddsDis=1 SingleOddsDis=2");
         Enum(typeof(E.GameResultReferType), "GeneralScore=0 AsiaHandicap=1 BigBets=2");
