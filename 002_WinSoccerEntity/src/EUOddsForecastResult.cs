@@ -105,8 +105,8 @@ namespace WinSoccer.Entity
             // Check for ResultHome < 0 before using it as a goal count.
             ResultHome = DBNull.Value.Equals(dr["ResultHome"]) ? -1 : (Int32)dr["ResultHome"];
             ResultAway = DBNull.Value.Equals(dr["ResultAway"]) ? -1 : (Int32)dr["ResultAway"];
-            // Convert.ToDateTime turns a null or DBNull value into DateTime.MinValue rather than
-            // throwing. A string value is parsed using the current culture.
+            // Convert.ToDateTime throws on a DBNull value, like the direct casts. A string value is
+            // parsed using the current culture.
             SaveTime = Convert.ToDateTime(dr["SaveTime"]);
             return this;
         }

@@ -118,17 +118,16 @@ namespace WinSoccer.Entity
 
 
         /// <summary>
-        /// Every column except LeagueName is cast with no DBNull check, so a null in any of them
-        /// throws and stops the load. LeagueName is the only one that falls back, to an empty
-        /// string.
+        /// Every column except LeagueName and EUOddsModelName is cast with no DBNull check, so a
+        /// null in any of them throws and stops the load. Those two fall back to an empty string.
         /// </summary>
         public EUOddsModel FromDataReader(IDataReader dr)
         {
             EUOddsModelId = (int)dr["EUOddsModelId"];
             LoseDis1Avg = (decimal)dr["LoseDis1Avg"];
             LoseDis0Avg = (decimal)dr["LoseDis0Avg"];
-            // Convert.ToDateTime accepts a DateTime or a parsable string. It turns DBNull into
-            // DateTime.MinValue instead of throwing, unlike the direct casts around it.
+            // Convert.ToDateTime accepts a DateTime or a parsable string. Like the direct casts
+            // around it, it throws on DBNull.
             UpdateTime = Convert.ToDateTime(dr["UpdateTime"]);
             // ToString on DBNull gives an empty string, so a null name loads as "" without
             // throwing.
