@@ -31,14 +31,14 @@ trap cleanup EXIT
 AS_PG="runuser -u postgres --"; [ -z "$SUDO" ] || AS_PG="sudo -u postgres"
 psql_pg() { $AS_PG psql -v ON_ERROR_STOP=1 -q "$@"; }
 
-# Creates the database $1 owned by evnotra and loads 001_EVNOTRA/sql/ into it.
+# Creates the database $1 owned by evnotra and loads EVNOTRA/sql/ into it.
 load_db() {
   local f
   psql_pg -d postgres \
     -c "do \$\$ begin if not exists (select from pg_roles where rolname='evnotra') then create role evnotra login password 'evnotra'; end if; end \$\$" \
     -c "create database $1 owner evnotra"
   psql_pg -d "$1" -c "create extension if not exists citext"
-  for f in 001_EVNOTRA/sql/*.sql; do
+  for f in EVNOTRA/sql/*.sql; do
     PGPASSWORD=evnotra psql -h 127.0.0.1 -U evnotra -d "$1" -v ON_ERROR_STOP=1 -q -f "$f"
   done
 }
@@ -53,13 +53,13 @@ start_tds() {
   for i in $(seq 50); do grep -q listening .run/tds.log && break; sleep 0.2; done
 }
 
-# Serves the example site 001_EVNOTRA/site on 127.0.0.1:$1 with Debian's Mono ASP.NET server
-# (fastcgi-mono-server4, on port $1+1000) behind nginx, in the background. Needs the built 001_EVNOTRA
+# Serves the example site EVNOTRA/site on 127.0.0.1:$1 with Debian's Mono ASP.NET server
+# (fastcgi-mono-server4, on port $1+1000) behind nginx, in the background. Needs the built EVNOTRA
 # (copied into the site's bin/); sets site_pid and nginx_pid.
 start_site() {
-  local port=$1 site="$ROOT/001_EVNOTRA/site" p i
+  local port=$1 site="$ROOT/EVNOTRA/site" p i
   mkdir -p "$site/bin" "$ROOT/.run"
-  cp 001_EVNOTRA/bin/Debug/net48/*.dll "$site/bin/"
+  cp EVNOTRA/bin/Debug/net48/*.dll "$site/bin/"
   cat > "$ROOT/.run/nginx.conf" <<CONF
 daemon off;
 pid $ROOT/.run/nginx.pid;

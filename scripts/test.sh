@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # The project's one test command: installs what is missing (Debian 12 with the .NET SDK),
-# starts PostgreSQL and the SQL Server stand-in, loads 001_EVNOTRA/sql/, builds and runs every test,
+# starts PostgreSQL and the SQL Server stand-in, loads EVNOTRA/sql/, builds and runs every test,
 # then stops what it started.
 set -euo pipefail
 cd "$(dirname "$0")/.."

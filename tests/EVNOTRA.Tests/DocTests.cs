@@ -24,7 +24,7 @@ namespace EVNOTRA.Tests
 
 		static string Template([CallerFilePath] string self = "")
 		{
-			return Path.Combine(Path.GetDirectoryName(self), "../../001_EVNOTRA/template/doc.shtml");
+			return Path.Combine(Path.GetDirectoryName(self), "../../EVNOTRA/template/doc.shtml");
 		}
 
 		internal static string U() { return Guid.NewGuid().ToString("N").Substring(0, 10); }

@@ -10,7 +10,7 @@ using Xunit;
 namespace EVNOTRA.Tests
 {
 	/// <summary>
-	/// The example site 001_EVNOTRA/site, served by scripts/test.sh at ExampleSiteUrl, and the
+	/// The example site EVNOTRA/site, served by scripts/test.sh at ExampleSiteUrl, and the
 	/// page, path and small helpers called directly.
 	/// </summary>
 	public class SiteHostTests
