@@ -49,8 +49,8 @@ namespace WinSoccer.Entity
                 {
                     using (FileStream fs = new FileStream(path, FileMode.Create))
                     {
-                        BinaryFormatter formater = new BinaryFormatter();
-                        formater.Serialize(fs, this);
+                        BinaryFormatter formatter = new BinaryFormatter();
+                        formatter.Serialize(fs, this);
                     }
                 }
                 catch (Exception ex)
@@ -72,12 +72,12 @@ namespace WinSoccer.Entity
             {
                 using (FileStream fs = new FileStream(path, FileMode.Open))
                 {
-                    BinaryFormatter formater = new BinaryFormatter();
+                    BinaryFormatter formatter = new BinaryFormatter();
                     // The binder limits deserialization to the types listed in AllowedTypes. Any
                     // other type in the file throws SerializationException.
-                    formater.Binder = new QueryConditionBinder();
+                    formatter.Binder = new QueryConditionBinder();
 
-                    QueryCondition qc = (QueryCondition)formater.Deserialize(fs);
+                    QueryCondition qc = (QueryCondition)formatter.Deserialize(fs);
 
                     if (qc != null)
                     {
